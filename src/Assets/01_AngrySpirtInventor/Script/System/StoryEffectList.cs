@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StoryEffectList : MonoBehaviour
+{
+    public GameObject[] ModelList = new GameObject[33];
+    
+}

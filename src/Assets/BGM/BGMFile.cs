@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BGMFile : MonoBehaviour
+{
+	public AudioClip BGM=null;
+	public string BGMName=string.Empty;
+}

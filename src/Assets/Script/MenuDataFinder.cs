@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class MenuDataFinder : MonoBehaviour
+{
+    private MenuDataCenter dataCenter;
+
+    public MenuDataCenter DataCenter
+    {
+        get
+        {
+            return dataCenter;
+        }
+    }
+
+    private void OnDisable()
+    {
+        dataCenter = null;
+    }
+
+    private void Awake()
+    {
+        GameObject dataCenterGO = GameObject.FindGameObjectWithTag("BaseMenuSetting");
+        if (dataCenterGO != null)
+        {
+            dataCenter = dataCenterGO.GetComponentInChildren<MenuDataCenter>();
+            dataCenterGO = null;
+        }
+        if (dataCenter == null)
+        {
+            Debug.LogWarning("dataCenter == null in " + gameObject.name);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ButtonCloseDoubleGoldGUI : MonoBehaviour {
+
+	public void OnButtonRelease()
+	{
+		GUIMainMenuControl.DisableGUI(GUIMainMenuControl.DoubleGoldGUI);
+	}
+	
+}

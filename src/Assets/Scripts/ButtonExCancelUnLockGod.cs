@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ButtonExCancelUnLockGod : MonoBehaviour {
+	
+	public void OnButtonRelease(){
+		GUICamera.DisableGUI(GUICamera.ExtraPauseCPUnLockGodUI);
+	}
+}

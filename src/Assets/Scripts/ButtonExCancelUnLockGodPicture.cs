@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonExCancelUnLockGodPicture : MonoBehaviour {
+
+	public void OnButtonRelease(){
+		GUICamera.DisableGUI(GUICamera.ExtraPauseCPUnLockGodUI);
+	}
+	
+}

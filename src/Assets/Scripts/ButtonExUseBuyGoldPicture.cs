@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ButtonExUseBuyGoldPicture : MonoBehaviour {
+
+	public ButtonExConfirmBuyGold exconfirmbuygold;
+	
+	public void OnButtonRelease()
+	{
+		exconfirmbuygold.WaitBuyMessage();
+	}
+}

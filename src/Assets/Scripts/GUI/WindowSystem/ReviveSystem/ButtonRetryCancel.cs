@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonRetryCancel : MonoBehaviour
+{
+    public void OnButtonRelease()
+    {
+        GUICamera.ShowGUI(6);
+    }
+}

@@ -1,0 +1,88 @@
+using UnityEngine;
+
+public class Skill09GravitySphereRE : SkillReceiver
+{
+    protected override void UpdateStateGo()
+    {
+
+    }
+
+    protected override void UpdateStateShot()
+    {
+
+    }
+
+    protected override void UpdateStateHit()
+    {
+    }
+
+    protected override void UpdateStateEnd()
+    {
+    }
+
+    public override void GoReceiverStart(string step)
+    {
+        if (int.Parse(step) == 1)
+        {
+            if (data.NeedBlock)
+                SkillReceiverDefault.SetPlayingSkill(control.charaLegion, true);
+
+            control.isInvincible = true;
+
+            GetComponent<SkillManager>().monsters = ChaData.GetEnemysGameObjects(control.AI.enemyType);
+        }
+        else if (int.Parse(step) == 2)
+        {
+            StateControl.ShakeCamera(0.02f, 1f);
+            control.charaAnimation.Play("s24");
+        }
+    }
+
+    public override void GoReceiverEnd(string step)
+    {
+
+    }
+
+    public override void ShotReceiverStart(string step)
+    {
+
+    }
+
+    public override void ShotReceiverEnd(string step)
+    {
+
+    }
+
+    public override void HitReceiverStart(string step)
+    {
+    }
+
+    public override void HitReceiverEnd(string step)
+    {
+        Transform[] ts = ChaData.GetEnemys(control.AI.enemyType);
+        foreach (Transform t in ts)
+        {
+            t.SendMessage("Hit", data.AtkPercent * control.GAME_Atk, SendMessageOptions.DontRequireReceiver);
+            t.gameObject.AddComponent<ChaStatusModifier>().SetData(data, 9, true);
+        }
+    }
+
+    public override void EndReceiverStart(string step)
+    {
+
+    }
+
+    public override void EndReceiverEnd(string step)
+    {
+        SkillEnd();
+        control.SkillEnd();
+    }
+
+    public override void OnColliderHitTarget(CharaControl tar)
+    {
+    }
+
+    public override void SkillEndHandle()
+    {
+    }
+}

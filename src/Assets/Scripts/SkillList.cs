@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SkillList : MonoBehaviour {
+	public const string GameObjectName = "SkillList";
+	public GameObject[] ModelList;
+}

@@ -1,0 +1,100 @@
+using UnityEngine;
+
+public class Skill69DashFoxRE : SkillReceiver
+{
+    protected override void UpdateStateGo()
+    {
+
+    }
+
+    protected override void UpdateStateShot()
+    {
+
+    }
+
+    protected override void UpdateStateHit()
+    {
+
+    }
+
+    protected override void UpdateStateEnd()
+    {
+
+    }
+
+    public override void GoReceiverStart(string step)
+    {
+        switch (int.Parse(step))
+        {
+            case 1:
+                control.charaAnimation.CrossFade("a16");
+                break;
+        }
+    }
+
+    public override void GoReceiverEnd(string step)
+    {
+    }
+
+    public override void ShotReceiverStart(string step)
+    {
+        switch (int.Parse(step))
+        {
+            case 1:
+
+                if (data.NeedBlock)
+                {
+                    //如果需要格挡，点击一次交由系统判断是否已格挡成功
+                    SkillReceiverDefault.SetPlayingSkill(control.charaLegion, true);
+                }
+
+                control.isInvincible = true;
+
+				for(int i = 0; i < ChaData.charaControls.Length; i++)
+				{
+					if(ChaData.charaControls[i].actionTarget == control)
+					{
+						ChaData.charaControls[i].actionTarget = null;
+					}
+				}
+
+				control.charaAnimation.gameObject.SetActive(false);
+                break;
+        }
+    }
+
+    public override void ShotReceiverEnd(string step)
+    {
+    }
+
+    public override void HitReceiverStart(string step)
+    {
+    }
+
+    public override void HitReceiverEnd(string step)
+    {
+    }
+
+    public override void EndReceiverStart(string step)
+    {
+        
+    }
+
+    public override void EndReceiverEnd(string step)
+    {
+		control.charaAnimation.gameObject.SetActive(true);
+		control.SendMessage("SetShowFCBox", SendMessageOptions.DontRequireReceiver);
+        SkillEnd();
+        control.SkillEnd();
+    }
+
+    public override void OnColliderHitTarget(CharaControl tar)
+    {
+        tar.Hit(data.AtkPercent * control.GAME_Atk);
+    }
+
+    public override void SkillEndHandle()
+    {
+
+    }
+}

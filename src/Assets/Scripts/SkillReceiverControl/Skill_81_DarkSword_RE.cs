@@ -1,0 +1,105 @@
+using UnityEngine;
+
+public class Skill81DarkSwordRE : SkillReceiver
+{
+    protected override void UpdateStateGo()
+    {
+
+    }
+
+    protected override void UpdateStateShot()
+    {
+
+    }
+
+    protected override void UpdateStateHit()
+    {
+
+    }
+
+    protected override void UpdateStateEnd()
+    {
+
+    }
+
+    public override void GoReceiverStart(string step)
+    {
+        switch (int.Parse(step))
+        {
+            case 1:
+
+                if (data.NeedBlock)
+                {
+                    //如果需要格挡，点击一次交由系统判断是否已格挡成功
+                    SkillReceiverDefault.SetPlayingSkill(control.charaLegion, true);
+                }
+
+                control.isInvincible = true;
+                break;
+        }
+    }
+
+    public override void GoReceiverEnd(string step)
+    {
+    }
+
+    public override void ShotReceiverStart(string step)
+    {
+        switch (int.Parse(step))
+        {
+            case 1:
+				control.charaAnimation.Play("a16");
+                break;
+        }
+    }
+
+    public override void ShotReceiverEnd(string step)
+    {
+    }
+
+    public override void HitReceiverStart(string step)
+    {
+        switch (int.Parse(step))
+        {
+            case 1:
+
+                GameObject[] targets = ChaData.GetEnemysGameObjects(control.AI.enemyType);
+
+                GetComponent<SkillManager>().monsters = targets;
+
+
+                foreach (GameObject target in targets)
+                {
+                    target.SendMessage("Hit", data.AtkPercent * control.GAME_Atk, SendMessageOptions.DontRequireReceiver);
+                    target.AddComponent<ChaStatusModifier>().SetData(data, 81, true);
+                }
+                break;
+        }
+    }
+
+    public override void HitReceiverEnd(string step)
+    {
+    }
+
+    public override void EndReceiverStart(string step)
+    {
+
+    }
+
+    public override void EndReceiverEnd(string step)
+    {
+
+        SkillEnd();
+        control.SkillEnd();
+    }
+
+    public override void OnColliderHitTarget(CharaControl tar)
+    {
+        
+    }
+
+    public override void SkillEndHandle()
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ClipDialogClean : StoryClip
+{
+	public override void ClipAct()
+	{
+		GUIDialog.DisableAllString();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ClipSChaDelete : StoryClip
+{
+	public int SChaID;
+	
+	public override void ClipAct()
+	{
+		StoryManager.ModelDelete(SChaID);
+	}
+}

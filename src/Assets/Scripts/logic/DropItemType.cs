@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum DropItemType
+{
+    equip=1,
+    money
+}

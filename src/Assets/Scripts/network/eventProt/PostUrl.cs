@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public struct PostUrl
+{
+    public const string NORMAL_LOGIN = "http://game-server.example/login/";
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class VersionSetting : MonoBehaviour {
+
+	public IAPMarket iapMarket;
+	
+	void Awake()
+	{
+		VersionControl.iapMarket = iapMarket;
+	}
+}

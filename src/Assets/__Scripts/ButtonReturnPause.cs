@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ButtonReturnPause : MonoBehaviour 
+{
+	public void OnButtonRelease()
+	{
+        GUICamera.DisableGUI(8);
+	}
+}

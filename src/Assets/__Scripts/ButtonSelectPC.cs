@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ButtonSelectPC : MonoBehaviour 
+{
+	public int PCNum;
+    public void OnButtonRelease()
+    {
+        StateControl.finger.SelectTar(PCNum);
+    }
+}

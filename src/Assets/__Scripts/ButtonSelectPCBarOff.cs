@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ButtonSelectPCBarOff : MonoBehaviour
+{
+
+    public void OnButtonRelease()
+    {
+        GUISelectPC.PopDown();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EmptyIconSetter : MonoBehaviour {
+
+    public int emptyFrameID;
+}

@@ -1,0 +1,74 @@
+using UnityEngine;
+
+//剑士强化
+
+public class Skill44ThumderBladeRE : SkillReceiver {
+	
+	protected override void UpdateStateGo() {
+		
+	}
+	
+	protected override void UpdateStateShot() {
+		
+	}
+	
+	protected override void UpdateStateHit() {
+		
+	}
+	
+	protected override void UpdateStateEnd() {
+		
+	}
+	
+	public override void GoReceiverStart(string step){
+		if(int.Parse(step) == 1){
+			if(data.NeedBlock){
+				SkillReceiverDefault.SetPlayingSkill(control.charaLegion, true);
+			}
+			control.isInvincible = true;
+		}
+		
+		if(int.Parse(step) == 2){
+			control.charaAnimation.CrossFade("a42");
+		}
+	}
+	
+	public override void GoReceiverEnd(string step){
+		
+	}
+	
+	public override void ShotReceiverStart(string step){
+		if(int.Parse(step) == 1){
+			StateControl.ShakeCamera(0.3f, 0.15f);
+		}
+	}
+	
+	public override void ShotReceiverEnd(string step){
+		
+	}
+	
+	public override void HitReceiverStart(string step){
+		
+	}
+	
+	public override void HitReceiverEnd(string step){
+		
+	}
+	
+	public override void EndReceiverStart(string step){
+		
+	}
+	
+	public override void EndReceiverEnd(string step){
+		SkillEnd();
+		control.SkillEnd();
+	}
+	
+	public override void OnColliderHitTarget(CharaControl tar){
+		tar.Hit(control, data.AtkPercent * control.GAME_Atk);
+	}
+	
+	public override void SkillEndHandle(){
+		
+	}
+}

@@ -1,0 +1,84 @@
+using UnityEngine;
+using System.Collections;
+
+//冰术师强化
+
+public class Skill48GlacialChainsRE : SkillReceiver {
+
+	protected override void UpdateStateGo() {
+		
+	}
+	
+	protected override void UpdateStateShot() {
+		
+	}
+	
+	protected override void UpdateStateHit() {
+		
+	}
+	
+	protected override void UpdateStateEnd() {
+		
+	}
+	
+	public override void GoReceiverStart(string step){
+		if(int.Parse(step) == 1){
+			if(data.NeedBlock){
+				SkillReceiverDefault.SetPlayingSkill(control.charaLegion, true);
+			}
+			control.isInvincible = true;
+		}
+		
+		if(int.Parse(step) == 2){
+			control.charaAnimation.CrossFade("s24");
+		}
+	}
+	
+	public override void GoReceiverEnd(string step){
+		
+	}
+	
+	public override void ShotReceiverStart(string step){
+		if(int.Parse(step) == 2){
+			StateControl.ShakeCamera(0.1f, 0.1f);
+		}
+	}
+	
+	public override void ShotReceiverEnd(string step){
+		
+	}
+	
+	public override void HitReceiverStart(string step){
+		
+	}
+	
+	public override void HitReceiverEnd(string step){
+		Transform[] ens = ChaData.GetEnemys(control.AI.enemyType);
+		foreach(Transform e in ens){
+			e.SendMessage("Hit", data.AtkPercent * control.GAME_Atk, SendMessageOptions.DontRequireReceiver);
+			e.gameObject.AddComponent<ChaStatusModifier>().SetData(data, 48, true);
+		}
+	}
+	
+	public override void EndReceiverStart(string step){
+		
+	}
+	
+	public override void EndReceiverEnd(string step){
+		StartCoroutine(Delay());
+	}
+
+	public IEnumerator Delay(){
+		yield return new WaitForSeconds(0.5f);
+		SkillEnd();
+		control.SkillEnd();
+	}
+
+	public override void OnColliderHitTarget(CharaControl tar){
+		
+	}
+
+	public override void SkillEndHandle(){
+		
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+//武僧强化
+
+public class Skill50RE : SkillReceiverT {
+
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+
+//暗日光
+
+public class Skill58DarknessSkyRE : SkillReceiver {
+
+	protected override void UpdateStateGo() {
+		
+	}
+	
+	protected override void UpdateStateShot() {
+		
+	}
+	
+	protected override void UpdateStateHit() {
+		
+	}
+	
+	protected override void UpdateStateEnd() {
+		
+	}
+	
+	public override void GoReceiverStart(string step){
+		if(int.Parse(step) == 2){
+			if(data.NeedBlock){
+				SkillReceiverDefault.SetPlayingSkill(control.charaLegion, true);
+			}
+			control.isInvincible = true;
+			control.charaAnimation.CrossFade("s01_1");
+			control.charaAnimation.CrossFadeQueued("s01_2");
+			control.charaAnimation.CrossFadeQueued("s01_3");
+		}
+	}
+	
+	public override void GoReceiverEnd(string step){
+		
+	}
+	
+	public override void ShotReceiverStart(string step){
+		if(int.Parse(step) == 1){
+			StateControl.ShakeCamera(0.1f, 5.2f);
+		}
+	}
+	
+	public override void ShotReceiverEnd(string step){
+		
+	}
+	
+	public override void HitReceiverStart(string step){
+		
+	}
+	
+	public override void HitReceiverEnd(string step){
+		
+	}
+	
+	public override void EndReceiverStart(string step){
+		
+	}
+	
+	public override void EndReceiverEnd(string step){
+		SkillEnd();
+		control.SkillEnd();
+	}
+	
+	public override void OnColliderHitTarget(CharaControl tar){
+		tar.Hit(control, data.AtkPercent * control.GAME_Atk);
+	}
+	
+	public override void SkillEndHandle(){
+		
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SkipTutorialButton : MonoBehaviour
+{
+    public void SkipStory()
+    {
+        LevelLoader.instance.Load_FirstChapter();
+    }
+}

@@ -1,0 +1,3 @@
+public class Skill30RE : SkillReceiverT
+{
+}

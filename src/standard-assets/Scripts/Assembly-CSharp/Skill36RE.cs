@@ -1,0 +1,3 @@
+public class Skill36RE : SkillReceiverT
+{
+}

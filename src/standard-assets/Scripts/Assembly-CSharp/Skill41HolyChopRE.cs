@@ -1,0 +1,88 @@
+using System.Collections;
+using UnityEngine;
+
+public class Skill41HolyChopRE : SkillReceiver
+{
+	protected override void UpdateStateGo()
+	{
+	}
+
+	protected override void UpdateStateShot()
+	{
+	}
+
+	protected override void UpdateStateHit()
+	{
+	}
+
+	protected override void UpdateStateEnd()
+	{
+	}
+
+	public override void GoReceiverStart(string step)
+	{
+		if (int.Parse(step) == 1)
+		{
+			this.control.charaAnimation["a41"].wrapMode = WrapMode.Once;
+			this.control.charaAnimation["a41"].speed = this.control.charaAnimation["a41"].length / 1f;
+			this.control.charaAnimation.CrossFade("a41");
+		}
+	}
+
+	public override void GoReceiverEnd(string step)
+	{
+	}
+
+	public override void ShotReceiverStart(string step)
+	{
+		if (int.Parse(step) == 1)
+		{
+			if (this.data.NeedBlock)
+			{
+				SkillReceiverDefault.SetPlayingSkill(this.control.charaLegion, true);
+			}
+			this.control.isInvincible = true;
+			StateControl.ShakeCamera(0.3f, 0.2f);
+			base.StartCoroutine(this.NextAct());
+		}
+	}
+
+	private IEnumerator NextAct()
+	{
+		yield return new WaitForSeconds(0.4f);
+		this.control.SendMessage("AnimationIdle");
+		this.control.SendMessage("SetAttackAnimationSpeed");
+		yield break;
+	}
+
+	public override void ShotReceiverEnd(string step)
+	{
+	}
+
+	public override void HitReceiverStart(string step)
+	{
+	}
+
+	public override void HitReceiverEnd(string step)
+	{
+	}
+
+	public override void EndReceiverStart(string step)
+	{
+	}
+
+	public override void EndReceiverEnd(string step)
+	{
+		base.SkillEnd();
+		this.control.SkillEnd();
+	}
+
+	public override void OnColliderHitTarget(CharaControl tar)
+	{
+		tar.Hit(this.control, this.data.AtkPercent * this.control.GAME_Atk);
+	}
+
+	public override void SkillEndHandle()
+	{
+	}
+}
