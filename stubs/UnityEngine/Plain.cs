@@ -87,6 +87,13 @@ namespace UnityEngine
         public Bounds bounds;
     }
 
+    /// <summary>A bundle of assets loaded at run time; none here holds anything.</summary>
+    public class AssetBundle : Object
+    {
+        public Object Load(string name) { return null; }
+        public void Unload(bool unloadAllLoadedObjects) { }
+    }
+
     public class AudioClip : Object
     {
         public float length { get { return 0f; } }

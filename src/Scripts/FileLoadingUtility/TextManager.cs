@@ -183,6 +183,17 @@ public class TextTable : MonoBehaviour
 			
 		return text;
 	}
+	/// <summary>以編號取文字：TextTable.UITextByID[TEXT_ID.OK]</summary>
+	public class TextByID
+	{
+		private Func<int, string> getText;
+		public TextByID(Func<int, string> getText) { this.getText = getText; }
+		public string this[int ID] { get { return getText(ID); } }
+		public string this[TEXT_ID ID] { get { return getText((int)ID); } }
+	}
+	public static readonly TextByID UITextByID = new TextByID(get_UITextByID);
+	public static readonly TextByID CharacterTextByID = new TextByID(get_CharacterTextByID);
+
 	public static string get_UITextByID(int ID)
 	{
 		string text = string.Empty;

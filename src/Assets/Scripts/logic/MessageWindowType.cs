@@ -6,6 +6,7 @@ public enum MessageWindowType
     /// 會有是否兩種選項
     /// </summary>
     YesNo=0,
+    YesOrNo=YesNo,
     /// <summary>
     /// 只有一個確認鈕
     /// </summary>

@@ -147,9 +147,11 @@ public class MessageBox : MonoBehaviour {
 		iconTrans.gameObject.SetActive(activeState);
 	}
 	
-	public void AddMessage(string infoString, MessageWindowType type, 
-						   MessageContent.PressOKDelegate okEvent, MessageContent.PressNoDelegate noEvent,
-						   int OkButtonText = 2, int NoButtonText = 1)
+	public const int DEFAULTID = 2;
+
+	public void AddMessage(string infoString, MessageWindowType type = MessageWindowType.OK, 
+						   MessageContent.PressOKDelegate okEvent = null, MessageContent.PressNoDelegate noEvent = null,
+						   int OkButtonText = DEFAULTID, int NoButtonText = 1)
 	{
 		MessageContent content = new MessageContent();			
 		content.firstString = infoString;

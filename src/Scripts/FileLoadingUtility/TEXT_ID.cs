@@ -1,0 +1,19 @@
+/// <summary>
+/// UI文字表中有名稱的文字編號
+/// </summary>
+public enum TEXT_ID
+{
+	NO = 1,
+	YES = 2,
+	OK = 2,
+	OUT_OF_MONEY = 25,
+	SHOP_BUY_MONEY_AND_ASK = 200,
+	SHOP_BUY_MONEY = 201,
+	NO_GORLD_FOR_STORE = 206,
+	CHECK_BUY = 270,
+	CHECK_BUY_CHARACTER = 271,
+	EMPTY_STORE = 272,
+	HAD_BEEN_BOUGHT = 273,
+	LEADER_CANNOT_LEAVE = 274,
+	LEVEL_REQUIRE = 275,
+}
