@@ -783,7 +783,7 @@ public abstract class CharaControl : MonoBehaviour
 	
 	public abstract void ActionDeadMessage(bool isNormalDead);
 
-    public void ActionDead(bool isNormalDead)
+    public void ActionDead(bool isNormalDead = true)
     {
         if (isDead) { return; }
         StopCoroutine("AttackAnimationCrit");

@@ -12,6 +12,15 @@ public class GUIMainMenuControl : MonoBehaviour {
 
 	
 	private const int STATE_MainMenu_Total = 3 ;
+
+	public const int ToMenuGUI = STATE_MainMenu_ExtraGold;
+	public const int UnLockGodGUI = STATE_MainMenu_UnLockGod;
+	public const int DoubleGoldGUI = STATE_MainMenu_DoubleGold;
+
+	public class WindowID
+	{
+		public const int ShopWindow = STATE_MainMenu_DoubleGold;
+	}
 	private static GUIMainMenuControl guiMainmenucontrol;
 	private static CharaControl showData;
 

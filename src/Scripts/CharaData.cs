@@ -18,6 +18,18 @@ public class ChaData {
 		Monster,
 		Max
 	};
+	/// <summary>GUIHeroRevive.HeroReviveString的文字編號</summary>
+	public enum StringType{
+		BuyContinueToConnect = 0,
+		CostString = 2,
+		Continue = 3,
+		BornPoint = 4,
+		ItemMallFailure = 5,
+		LackCoupon = 6,
+		CostString2 = 7,
+		BuyContinueToConnect_Picture = 8,
+		Coupon = 9,
+	};
 	public const int MonsterLayer = 25;
 	public const int PCColliderLayer = 26;
 	public const int MonsterColliderLayer = 29;

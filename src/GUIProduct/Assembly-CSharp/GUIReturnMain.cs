@@ -55,7 +55,7 @@ public class GUIReturnMain : GUIDefault {
 	public void CloseGUIReturnMain(){
 		Time.timeScale = instance.ReturnMainTimeScale;
 		instance.IsOpenGuiReturnMain = false;
-		GUICamera.DisableGUI(GUIState.ReturnMain);		
+		GUICamera.DisableGUI(GUICamera.STATE_ReturnMain);		
 	}
 	
 }

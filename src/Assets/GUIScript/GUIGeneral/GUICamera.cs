@@ -50,6 +50,18 @@ public class GUICamera : MonoBehaviour
 	public const int STATE_ReturnMain
 		= 13;
 	private const int STATE_Total = 14;
+
+	public const int ColdTimeHalfUI = STATE_ColdTimeHalf;
+	public const int Heroine_ReviveUI = STATE_HeroRevive;
+	public const int ExtraPauseCPBuyGoldUI = STATE_PauseExtraCP_BuyGold;
+	public const int ExtraPauseCPDoubleGoldUI = STATE_PauseExtraCP_DoubleGold;
+	public const int ExtraPauseCPUnLockGodUI = STATE_PauseExtraCP_UnLockGod;
+
+	public class WindowID
+	{
+		public const int BlackScreen = STATE_TeleBlack;
+		public const int DialogBox = STATE_Dialog;
+	}
 	
 	private static CharaControl showData;
 	public static void ShowGUI(int state){

@@ -65,8 +65,8 @@ public class PassiveSkillTable : DataLoader
 			skill.ATKPercent = float.Parse(node.SelectSingleNode("ATKPercent").InnerText);
 			skill.DEFPercent = float.Parse(node.SelectSingleNode("DEFPercent").InnerText);
 			skill.addMaxHp = float.Parse(node.SelectSingleNode("addMaxHp").InnerText);
-			skill.addATK = float.Parse(node.SelectSingleNode("addATK").InnerText);
-			skill.addDEF = float.Parse(node.SelectSingleNode("addDEF").InnerText);
+			skill.addATK = DataLoader.Encrypt(float.Parse(node.SelectSingleNode("addATK").InnerText));
+			skill.addDEF = DataLoader.Encrypt(float.Parse(node.SelectSingleNode("addDEF").InnerText));
 			skill.ATKRange = float.Parse(node.SelectSingleNode("ATKRange").InnerText);
 			skill.addAPD = float.Parse(node.SelectSingleNode("addAPD").InnerText);
 			skill.addMOV = float.Parse(node.SelectSingleNode("addMOV").InnerText);
