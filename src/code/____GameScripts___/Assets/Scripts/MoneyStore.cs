@@ -62,6 +62,8 @@ public class MoneyStore : MonoBehaviour
     void Awake()
 	{
 		_instance = this;
+		IABBindingFactory.BindingClass.billingSupportedEvent -= BillingSupportedEvent;
+		IABBindingFactory.BindingClass.billingSupportedEvent += BillingSupportedEvent;
 		GetIAPProductList();
 	    Build_TotalProductIDList();
 	}
