@@ -9,7 +9,8 @@ public class NewAdsButton : MonoBehaviour {
 	public GameObject RemindIcon;
 	private int NewUpdate = 0;
 	public static string WebURL = "http://fso.game.example/api/fso2.php";
-	public static string TestURL = "http://192.168.199.1/fso_web/api/fso2.php";
+	//消息的網址：環境變數 NEWS_URL，沒有則是本機
+	public static string TestURL = Environment.GetEnvironmentVariable("NEWS_URL") ?? "http://localhost/fso_web/api/fso2.php";
 	private string md5key = "YOUR_NEWS_MD5_KEY";
 	private string LinkURL = string.Empty;
 	
