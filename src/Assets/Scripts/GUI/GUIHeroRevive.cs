@@ -80,6 +80,7 @@ public class ButtonExtraCPConfirm : MonoBehaviour
             {
                 if (PlayerData.money >= 2500)
                 {
+                    PlayerData.money -= 2500;
                     this.showActive();
                 }
                 else
