@@ -11,6 +11,15 @@ public class StepInfo
 
 public class StepManager : MonoBehaviour
 {
+    // 阶段 (type 的值)
+    public enum SRType
+    {
+        Go,
+        Shot,
+        Hit,
+        End
+    }
+
     [HideInInspector]
     public int type;
     [HideInInspector]

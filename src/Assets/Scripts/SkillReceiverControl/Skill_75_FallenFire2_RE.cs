@@ -45,7 +45,7 @@ public class Skill75FallenFire2RE : SkillReceiver
                     }
                     if (ChaData.charaControls.Length > 0)
                     {
-                        skillMana.player1 = ChaData.charaControls[woman2].gameObject;
+                        skillMana.player2 = ChaData.charaControls[woman2].gameObject;
                     }
                 }
                 break;

@@ -38,7 +38,7 @@ public class Step : MonoBehaviour {
 		bool isReceiverUsed=stepManager.skillManager.isReceiverUsed;
 		
 		if (IsCommandStepID(stepID)==true&&isReceiverUsed==true) {
-			switch (stepManager.type) {
+			switch ((StepManager.SRType)stepManager.type) {
 			case StepManager.SRType.Go:
 				receiver.GoReceiverStart(stepID);
 				break;
@@ -62,7 +62,7 @@ public class Step : MonoBehaviour {
 		yield return StartCoroutine (DoOther());
 		
 		if (IsCommandStepID(stepID)==true&&isReceiverUsed==true) {
-			switch (stepManager.type) {
+			switch ((StepManager.SRType)stepManager.type) {
 			case StepManager.SRType.Go:
 				receiver.GoReceiverEnd(stepID);
 				break;

@@ -45,7 +45,7 @@ public class Skill98StoneSpear2RE : SkillReceiver
                         rand2 = Random.Range(0, ChaData.charaControls.Length);
                     if (ChaData.charaControls.Length > 0)
                     {
-                        Sm.player1 = ChaData.charaControls[rand2].gameObject;
+                        Sm.player2 = ChaData.charaControls[rand2].gameObject;
                     }
                 }
                 break;
