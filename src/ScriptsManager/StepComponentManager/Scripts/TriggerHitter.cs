@@ -17,10 +17,4 @@ public class TriggerHitter : MonoBehaviour
 		hitCatcher.SendMessage("ApplyDamageTo", other.gameObject, SendMessageOptions.DontRequireReceiver);
 		hitCatcher.SendMessage("Catch", other.gameObject, SendMessageOptions.DontRequireReceiver);
 	}
-
-	// StepThrower 把接收者丢过来
-	public void SetHitCatcher(GameObject catcher)
-	{
-		hitCatcher = catcher;
-	}
 }
