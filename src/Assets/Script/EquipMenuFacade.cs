@@ -8,7 +8,7 @@ public class EquipMenuFacade : SubMenuFacade
     {
         get
         {
-            return changeEquipMenuManager.heroInfoUIController.equipIconManager.get_Icons();
+            return changeEquipMenuManager.heroInfoUIController.equipIconManager.Icons;
         }
     }
 
@@ -16,7 +16,7 @@ public class EquipMenuFacade : SubMenuFacade
     {
         get
         {
-            return changeEquipMenuManager.bag.get_ItemIcons;
+            return changeEquipMenuManager.bag.ItemIcons;
         }
     }
 
@@ -32,7 +32,7 @@ public class EquipMenuFacade : SubMenuFacade
     {
         get
         {
-            return changeEquipMenuManager.propsSlotManager.get_Icons();
+            return changeEquipMenuManager.propsSlotManager.Icons;
         }
     }
 

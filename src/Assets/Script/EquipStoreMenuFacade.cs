@@ -8,7 +8,7 @@ public class EquipStoreMenuFacade : SubMenuFacade
     {
         get
         {
-            return equipStoreMenuManager.bag.get_ItemIcons;
+            return equipStoreMenuManager.bag.ItemIcons;
         }
     }
 
@@ -16,7 +16,7 @@ public class EquipStoreMenuFacade : SubMenuFacade
     {
         get
         {
-            return equipStoreMenuManager.store.get_ItemIcons;
+            return equipStoreMenuManager.store.ItemIcons;
         }
     }
 

@@ -36,6 +36,6 @@ public class ItemIconManager : BaseIconManager {
 	#endregion
 	
 	#region #GetSet
-	public ItemIcon[] get_Icons() { return itemIcons; }
+	public ItemIcon[] Icons { get { return itemIcons; } }
 	#endregion
 }

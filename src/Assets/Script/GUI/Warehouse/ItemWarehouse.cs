@@ -1,12 +1,15 @@
 using UnityEngine;
 
-public class WarehouseWithPage : MonoBehaviour, IWarehouseUI
+public class ItemWarehouse : MonoBehaviour, IWarehouseUI
 {
 	//设置的页面菜单，如果使用ButtonPageMenu就把buttonPageMenu设置好，
 	//如果使用ScrollPageMenu就把ScrollPageMenu设置好
 	//两者之间必须设置一个，且不能都设置
 	public ButtonPageMenu buttonPageMenu;
 	public ScrollPageMenu scrollPageMenu;
+	
+	//仓库自己的物品栏（设定物品栏的状态和单选）
+	public ItemIconManager itemIconManager;
 	
 	//最终将使用的页面菜单，在InitializePage()方法中被赋值
 	private IPageMenu pageMenu;
@@ -44,6 +47,14 @@ public class WarehouseWithPage : MonoBehaviour, IWarehouseUI
 		}
 	}
 	
+	public ItemIcon[] ItemIcons
+	{
+		get
+		{
+			return itemIconManager.Icons;
+		}
+	}
+	
 	void OnDestroy()
 	{
 		itemBag = null;
@@ -68,6 +79,12 @@ public class WarehouseWithPage : MonoBehaviour, IWarehouseUI
 		pageMenu.Initialize(warehouseItems, itemBag);
 		
 		intPageIconNum = warehouseItems.Length;
+	}
+	
+	//用仓库自己的物品栏初始化
+	public void Initialize(IItemBag _itemBag)
+	{
+		InitializePage(_itemBag, ItemIcons);
 	}
 	
 	//为某页添加Icon点击事件，
