@@ -62,7 +62,7 @@ public class HeroGMInfo : MonoBehaviour {
 		}
 		GUILayout.Space(10f);
 		if (GUILayout.Button("To Current", GUILayout.Height(Screen.height * 0.1f))) {
-			curCharacter = menuManager.characterMenu.CurCharacterInfo;
+			curCharacter = menuManager.characterMenu.get_CurCharacterInfo();
 			curCharacter.Level = intTargetLevel;
 			
 			menuManager.RefreshDataInMenu();
@@ -87,7 +87,7 @@ public class HeroGMInfo : MonoBehaviour {
 		if (!menuManager.IsFinishInitialize)
 			return;
 		
-		curCharacter = menuManager.characterMenu.CurCharacterInfo;
+		curCharacter = menuManager.characterMenu.get_CurCharacterInfo();
 		
 		scrollPosition = GUILayout.BeginScrollView(scrollPosition, GUIStyle.none);
 		GUILayout.Space(10f);

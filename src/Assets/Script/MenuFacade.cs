@@ -20,7 +20,8 @@ public class MenuFacade : MonoBehaviour
     public enum MenuButtonType
     {
         None, WearingEquips, BagIcons, BagPages, StoreIcons, StorePages, ResetStoreButton,
-        PropsSlot, PlusButton, LeaveButtons, SkillSlots, BuyButton, SubMenuButton, GoToSubMenuButton, GotoMainButton
+        PropsSlot, PlusButton, LeaveButtons, SkillSlots, BuyButton, SubMenuButton, GoToSubMenuButton, GotoMainButton,
+        none = None
     }
 
     public IMenuButton[] SubMenuButton

@@ -52,7 +52,7 @@ public class ChangeEquipMenuManager : HeroInfoWithPlusMenu
             #endregion
 			bag.AddSelectedEventToAllPages( ChangeWarehousePageEvent );
 
-            if( menuDataCenter.EquipTutorialState == EquipTutorialState.ChangeEquipMenuTutorial )
+            if( menuDataCenter.EquipTutorialState == TutorialChecker.TutorialCompletState.Working )
             {
                 this.SelectKnight();
             }

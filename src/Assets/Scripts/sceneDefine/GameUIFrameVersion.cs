@@ -17,5 +17,6 @@ public enum GameUIFrameVersion
     /// <summary>
     /// iphone6 iphone6p
     /// </summary>
-    BiggerIphone5
+    BiggerIphone5,
+    Default = Ipad
 }

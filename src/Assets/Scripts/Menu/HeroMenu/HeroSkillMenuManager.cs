@@ -79,7 +79,7 @@ public class HeroSkillMenuManager : HeroInfoWithPlusMenu
 		}
 
 		// 若在新手教學第一關 則自動選第一個角色
-		if (menuDataCenter.SkillTutorialState == SkillTutorialState.KNIGHT)
+		if (menuDataCenter.SkillTutorialState == TutorialChecker.TutorialCompletState.Working)
 			SelectKnight();
 
 		LinkCharacterSelecting();
@@ -94,7 +94,7 @@ public class HeroSkillMenuManager : HeroInfoWithPlusMenu
 		if (characterMenu.ButtonList.Count == 0)
 			return;
 
-		curCharacter = characterMenu.CurCharacterInfo;
+		curCharacter = characterMenu.get_CurCharacterInfo();
 
 		if (curCharacter.infoIndex == lastCharacterInfoIndex && !GMCommand.GMCommandEnabled)
 			return;
@@ -132,7 +132,7 @@ public class HeroSkillMenuManager : HeroInfoWithPlusMenu
 		UpdateCharacterOrderByTeam();
 
 		// 若在新手教學第一關 則自動選第一個角色
-		if (menuDataCenter.SkillTutorialState == SkillTutorialState.KNIGHT)
+		if (menuDataCenter.SkillTutorialState == TutorialChecker.TutorialCompletState.Working)
 			SelectKnight();
 
 		UpdateCharacterSelecting();
@@ -194,14 +194,14 @@ public class HeroSkillMenuManager : HeroInfoWithPlusMenu
 	{
 		if (learnState)
 		{
-			skillIcon.EnableDrag = true;
+			skillIcon.set_EnableDrag(true);
 			skillIcon.ChangeIcon(skillIcon.SpriteID, skillIcon.AniID, skillIcon.IconID);
 			skillIcon.properties.Hide(PropertySprite.IconProperty.unused, true);
 			curCharacter.RecordLearnedSkill(skillIcon.ItemData, false);
 		}
 		else
 		{
-			skillIcon.EnableDrag = false;
+			skillIcon.set_EnableDrag(false);
 			skillIcon.ChangeIcon(skillIcon.SpriteID + 1, skillIcon.AniID, skillIcon.IconID);
 		}
 	}
@@ -225,7 +225,7 @@ public class HeroSkillMenuManager : HeroInfoWithPlusMenu
 			if (slotManager.CheckUsingState(skillIcons[idx]))
 			{
 				skillIcons[idx].properties.Hide(PropertySprite.IconProperty.unused, false);
-				skillIcons[idx].EnableDrag = false;
+				skillIcons[idx].set_EnableDrag(false);
 			}
 		}
 	}

@@ -89,7 +89,7 @@ public class HeroStoreMenuManager : HeroInfoMenuManager
 	// 回應角色選取改變 即選取不同角色時呼叫
 	protected override void UpdateCharacterSelecting()
 	{
-		CharacterDataAdapter _curCharacter = characterMenu.CurCharacterInfo;
+		CharacterDataAdapter _curCharacter = characterMenu.get_CurCharacterInfo();
 
 		if (curCharacter == _curCharacter)
 			return;
@@ -129,7 +129,7 @@ public class HeroStoreMenuManager : HeroInfoMenuManager
 		if (characterMenu.SelectingID == -1)
 			return;
 
-		if (menuDataCenter.Money < characterMenu.CurCharacterInfo.Price)
+		if (menuDataCenter.Money < characterMenu.get_CurCharacterInfo().Price)
 		{
 			if (!VersionControl.Ver_BuyGoldSwitch)
 			{
@@ -164,7 +164,7 @@ public class HeroStoreMenuManager : HeroInfoMenuManager
 	protected void BuyCharacterEvent()
 	{
 		// 選擇的角色
-		CharacterDataAdapter selectingCharacter = characterMenu.CurCharacterInfo;
+		CharacterDataAdapter selectingCharacter = characterMenu.get_CurCharacterInfo();
 
 		// 註冊出現過的裝備到成就篇
 		for (int equipIdx = 0; equipIdx < selectingCharacter.wearingEquipData.Length; equipIdx++)

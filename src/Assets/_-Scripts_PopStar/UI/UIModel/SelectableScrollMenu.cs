@@ -169,8 +169,8 @@ public class CharacterMenu : SelectableScrollMenu
 	
 	public void Exchange_Character( int oldIndex, int newIndex)
 	{
-		oldIndex = Mathf.Clamp(oldIndex, 0, buttonList.Count);
-		newIndex = Mathf.Clamp(newIndex, 0, buttonList.Count);
+		oldIndex = Mathf.Clamp(oldIndex, 0, buttonList.Count - 1);
+		newIndex = Mathf.Clamp(newIndex, 0, buttonList.Count - 1);
 		
 		CharacterIcon oldIcon = buttonList[oldIndex];
 		buttonList.RemoveAt(oldIndex);

@@ -8,6 +8,7 @@ public class ItemIcon : DraggableIconButton, IWarehouseIcon
 		inBag,
 		inStore,
 		inSlot,
+		inCharacter = wearing,
 	}
 	
 	public delegate void ItemChangedEvent(ItemIcon itemIcon);
@@ -114,6 +115,8 @@ public class ItemIcon : DraggableIconButton, IWarehouseIcon
 		base.set_Selected();      
     }
 	
+	public void Selected() { set_Selected(); }
+	
 	public override void  ChangeToCurIcon()
 	{
 		ChangeIcon(intCurSpriteID, 0 , intCurIconID);
@@ -148,7 +151,7 @@ public class ItemIcon : DraggableIconButton, IWarehouseIcon
 			intCurSpriteID = item.TextureID;
 			intCurAniID = item.AniID;
 
-			if(item.ItemType == ItemTable.ItemType.Equipment)
+			if(item.ItemType == ItemTable.ItemType.Equip)
 			{
 				iconType = IconType.Equip;
 			}

@@ -237,7 +237,7 @@ public class TeamSetMenuManager : MenuManager
 	// 對不同角色有不同的反應 如購買等
 	protected override void UpdateCharacterSelecting()
 	{
-		curCharacter = characterMenu.CurCharacterInfo;
+		curCharacter = characterMenu.get_CurCharacterInfo();
 	}
 
 	// 呼叫下層Menu 在當前的characterList添加角色

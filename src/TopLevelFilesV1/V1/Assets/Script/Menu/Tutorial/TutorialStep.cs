@@ -30,6 +30,7 @@ public class TutorialStep : MonoBehaviour
     public enum FingerType
     {
         drag,
-        point
+        point,
+        Drag = drag
     }
 }
