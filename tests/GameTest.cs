@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +24,57 @@ public abstract class GameTest : IDisposable
         UnityHost.ResourcesPath = Path.Combine(root, "Resources");
         UnityHost.DataPath = dataPath;
         UnityHost.Reset();
+        ResetGameStatics();
+    }
+
+    /// <summary>
+    /// Each test is a fresh run of the game: the scripts' static fields get back the values they
+    /// had when the program started (taken once, before any test ran; collections are copied).
+    /// </summary>
+    static void ResetGameStatics()
+    {
+        if (initialStatics == null)
+        {
+            initialStatics = new List<KeyValuePair<FieldInfo, object>>();
+            foreach (Type type in typeof(GameStart).Assembly.GetTypes())
+            {
+                if (type.ContainsGenericParameters) continue;
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!field.IsLiteral)
+                        initialStatics.Add(new KeyValuePair<FieldInfo, object>(field, Copy(field.GetValue(null))));
+            }
+        }
+        foreach (KeyValuePair<FieldInfo, object> initial in initialStatics)
+        {
+            FieldInfo field = initial.Key;
+            if (!field.IsInitOnly)
+                field.SetValue(null, Copy(initial.Value));
+            else if (initial.Value is Array)
+                Array.Copy((Array)initial.Value, (Array)field.GetValue(null), ((Array)initial.Value).Length);
+            else if (initial.Value is IList && !(initial.Value is Array))
+            {
+                IList list = (IList)field.GetValue(null);
+                list.Clear();
+                foreach (object o in (IList)initial.Value) list.Add(o);
+            }
+            else if (initial.Value is IDictionary)
+            {
+                IDictionary dictionary = (IDictionary)field.GetValue(null);
+                dictionary.Clear();
+                foreach (DictionaryEntry e in (IDictionary)initial.Value) dictionary.Add(e.Key, e.Value);
+            }
+        }
+    }
+
+    static List<KeyValuePair<FieldInfo, object>> initialStatics;
+
+    static object Copy(object value)
+    {
+        if (value is Array) return ((Array)value).Clone();
+        if (value != null && value.GetType().IsGenericType && (value is IList || value is IDictionary || value.GetType().GetGenericTypeDefinition() == typeof(HashSet<>)))
+            return Activator.CreateInstance(value.GetType(), value);
+        return value;
     }
 
     public void Dispose()
@@ -28,6 +82,13 @@ public abstract class GameTest : IDisposable
         UnityHost.Reset();
         if (Directory.Exists(dataPath))
             Directory.Delete(dataPath, true);
+    }
+
+    /// <summary>Ends this run of the game and starts a fresh one on the same data folder.</summary>
+    protected static void Restart()
+    {
+        UnityHost.Reset();
+        ResetGameStatics();
     }
 
     /// <summary>Runs the game's start until it has loaded the save-slot scene.</summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// 遊戲的開始(第一個場景)：建立跨場景保留的系統物件(LevelLoader與讀取畫面、訊息框、選單音效、
-/// 語言、文字表與各資料表)，讀入資料表、文字表與系統設定，再顯示公司Logo並進入存檔選單
+/// 語言、文字表與各資料表、成就)，讀入資料表、文字表與系統設定，再顯示公司Logo並進入存檔選單
 /// </summary>
 public class GameStart : MonoBehaviour
 {
@@ -37,6 +37,7 @@ public class GameStart : MonoBehaviour
 		system.AddComponent<DropBoxTable>();
 		system.AddComponent<StageTypeTable>();
 		system.AddComponent<AchievementLoader>();
+		system.AddComponent<AchievementManager>();
 
 		CreateLevelLoader(system.transform);
 		CreateMessageBox(system.transform);

@@ -88,11 +88,12 @@ public class AutoSpriteBase : SpriteRoot
 {
     public string curAnimName = "";
     public int curAnimIndex = -1;
+    public int curFrame;
     public bool animating;
 
     public void PlayAnim(string name) { curAnimName = name; animating = true; }
     public void PlayAnim(int index) { curAnimIndex = index; curAnimName = index.ToString(); animating = true; }
-    public void PlayAnim(int index, int frame) { PlayAnim(index); }
+    public void PlayAnim(int index, int frame) { PlayAnim(index); curFrame = frame; }
     public void StopAnim() { animating = false; }
     public void SetAnimation(int index) { curAnimIndex = index; }
     public void SetAnimation(string name) { curAnimName = name; }
