@@ -81,6 +81,9 @@ namespace UnityEngine
             string key = path + "|" + (type == null ? "" : type.FullName);
             Object found;
             if (cache.TryGetValue(key, out found) && found != null) return found;
+            Object set;
+            if (assets.TryGetValue(path, out set) && set != null)
+                return type == null || type.IsInstanceOfType(set) ? set : set is GameObject && typeof(Component).IsAssignableFrom(type) ? ((GameObject)set).GetComponent(type) : null;
             found = LoadText(path, type) ?? Placeholder(path, type);
             cache[key] = found;
             return found;
@@ -91,7 +94,10 @@ namespace UnityEngine
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
         public static void UnloadAsset(Object asset) { }
 
-        internal static void ClearCache() { cache.Clear(); }
+        static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+        internal static void ClearCache() { cache.Clear(); assets.Clear(); }
+        internal static void Set(string path, Object asset) { assets[path] = asset; }
 
         static TextAsset LoadText(string path, Type type)
         {

@@ -121,6 +121,9 @@ namespace UnityEngine
         /// <summary>In the next frame's OnGUI, the text field that follows the label or box with this text gives back this text.</summary>
         public static void TypeText(string afterLabel, string text) { GUI.Type(afterLabel, text); }
 
+        /// <summary>Puts an asset (a prefab, a model, a texture…) at a Resources path: Resources.Load gives it back.</summary>
+        public static void SetResource(string path, Object asset) { Resources.Set(path, asset); }
+
         /// <summary>A prefab: a GameObject that is an asset, outside the scene, to be instantiated.</summary>
         public static GameObject NewPrefab(string name) { return new GameObject(name, true); }
 
