@@ -6,8 +6,8 @@ using Xunit;
 /// <summary>The big and small maps, the map paths and the GM console.</summary>
 public class MapTests : GameTest, IDisposable
 {
+    /// <summary>What each scene holds, built when the game loads it.</summary>
     readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-    readonly List<string> loaded = new List<string>();
 
     public MapTests() { UnityHost.LevelLoaded += OnLevelLoaded; }
 
@@ -19,7 +19,6 @@ public class MapTests : GameTest, IDisposable
 
     void OnLevelLoaded(string name)
     {
-        loaded.Add(name);
         Action build;
         if (scenes.TryGetValue(name, out build)) build();
     }
@@ -30,6 +29,7 @@ public class MapTests : GameTest, IDisposable
         EnterMenus(105);
         BigMapMenuManager bigMap = LoadBigMap();
         BigMapButton chapter2 = bigMap.mapButtons[1], chapter3 = bigMap.mapButtons[2];
+        Assert.True(LevelLoader.instance.loading.IsHidden());
         Assert.False(chapter2.IsLocked);
         Assert.True(chapter3.IsLocked);
 
@@ -59,21 +59,21 @@ public class MapTests : GameTest, IDisposable
 
         // From chapter 1 (node 0) to chapter 2 (node 3): through 1 and 2, not the long way by 4.
         Press(bigMap.mapButtons[1]);
-        List<MapPathNode> walked = new List<MapPathNode>();
-        Assert.True(UnityHost.RunUntil(() =>
-        {
-            if (walked.Count == 0 || walked[walked.Count - 1] != mover.targetNode) walked.Add(mover.targetNode);
-            return !mover.enabled;
-        }, 150));
-        Assert.Equal(new[] { nodes[1], nodes[2], nodes[3] }, walked.ToArray());
+        Assert.Equal(new[] { nodes[1], nodes[2], nodes[3] }, Walk(mover));
         Assert.Equal(nodes[3].Position, mover.transform.position);
         UnityHost.Frame();
+        // The leader is at the chapter, facing the way of the last leg (from node 2 to 3).
         Assert.Equal(nodes[3].Position, bigMap.charController.transform.position);
+        Assert.True(Vector3.Distance(Vector3.back, bigMap.charController.transform.forward) < 0.01f);
 
-        // Back to chapter 1: the next hop from 3 towards 0 is 2.
+        // Back towards chapter 1 (3, 2, 1, 0); on the way, chapter 3 (node 2) is chosen instead:
+        // the mover ends its leg to node 1, then takes the next hop from there.
         Press(bigMap.mapButtons[0]);
-        UnityHost.Frame();
-        Assert.Same(nodes[2], mover.targetNode);
+        Run(1.5f);
+        Assert.Same(nodes[1], mover.targetNode);
+        Press(bigMap.mapButtons[2]);
+        Assert.Equal(new[] { nodes[1], nodes[2] }, Walk(mover));
+        Assert.Equal(nodes[2].Position, mover.transform.position);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -82,7 +82,8 @@ public class MapTests : GameTest, IDisposable
     {
         EnterMenus(102);
         SmallMapMenuManager smallMap = LoadSmallMap(0);
-        SmallMapButton[] stages = smallMap.smallMaps[0].GetComponentInChildren<SmallMapButtonManager>().mapButtons;
+        SmallMapButton[] stages = Stages(smallMap, 0);
+        Assert.True(LevelLoader.instance.loading.IsHidden());
         Assert.Same(stages[2], smallMap.CurMapButton);
         Assert.False(stages[2].properties.IsHidden(PropertySprite.IconProperty.selected));
         Assert.False(stages[0].properties.IsHidden(PropertySprite.IconProperty.checkedState));
@@ -113,27 +114,23 @@ public class MapTests : GameTest, IDisposable
     public void HiddenStagePassIsRecordedShownOnTheMapAndSurvivesASave()
     {
         EnterMenus(205);
-        SmallMapMenuManager smallMap = LoadSmallMap(1);
-        SmallMapButton treasure = smallMap.smallMaps[1].GetComponentInChildren<SmallMapButtonManager>().mapButtons[5];
+        SmallMapButton treasure = Stages(LoadSmallMap(1), 1)[5];
         Assert.False(treasure.IsLocked);
         Assert.False(treasure.properties.IsHidden(PropertySprite.IconProperty.treasureMap));
         Assert.True(treasure.properties.IsHidden(PropertySprite.IconProperty.checkedState));
 
         Press(treasure);
         Press(treasure);
-        Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.gameBuildSceneName, 90));
-        Assert.Equal("Level0206", LevelLoader.instance.stageName);
-        // The stage is won: the game records it.
-        PlayerData.SetPassedMap();
+        WinTheBattle("Level0206");
         Assert.True(SmallMapMenuManager.IsPassedHiddenStage(206));
         Assert.False(SmallMapMenuManager.IsPassedHiddenStage(408));
         Assert.Equal(205, PlayerData.passedStage);
-        PlayerData.SavePlayerData();
 
+        // The menus saved it; the next run reads it back and the map shows it passed.
         Restart();
         EnterMenus(205);
         Assert.True(SmallMapMenuManager.IsPassedHiddenStage(206));
-        treasure = LoadSmallMap(1).smallMaps[1].GetComponentInChildren<SmallMapButtonManager>().mapButtons[5];
+        treasure = Stages(LoadSmallMap(1), 1)[5];
         Assert.False(treasure.properties.IsHidden(PropertySprite.IconProperty.checkedState));
         Assert.Empty(UnityHost.Errors);
     }
@@ -166,10 +163,18 @@ public class MapTests : GameTest, IDisposable
         Clicks("Set");
         Assert.Equal(203, PlayerData.passedStage);
 
-        MenuDataCenter.instance.SaveAllDataToXML();
-        // The bag as saved: the leader's first weapon (put in the bag at the start), the new one, the heal potion.
-        Assert.Equal(new[] { 1000, 1010, 900000 }, PlayerData.itemBag.ToArray());
+        // Off to a battle: the menus save the bag, and all of it is in the save slot.
+        Clicks("Stage");
+        Clicks("Play Level0101");
+        Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.gameBuildSceneName, 30));
         Assert.Empty(UnityHost.Errors);
+        Restart();
+        Boot();
+        PlayerData.ReadFileSaveString(1);
+        Assert.Equal(54321, PlayerData.money);
+        Assert.Equal(203, PlayerData.passedStage);
+        // The leader's first weapon (put in the bag at the start), the new one, the heal potion.
+        Assert.Equal(new[] { 1000, 1010, 900000 }, PlayerData.itemBag.ToArray());
     }
 
     [Fact]
@@ -230,6 +235,65 @@ public class MapTests : GameTest, IDisposable
         Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.gameBuildSceneName, 30));
         Assert.Equal("Level0203", LevelLoader.instance.stageName);
         Assert.Equal(1, BigMapMenuManager.curSmallMapID);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void GMAchievementWindowCollectsACategoryAndListsWhatWasGot()
+    {
+        EnterMenus(0);
+        UnityHost.Frame();
+        Clicks("ShowGMCommand");
+        Clicks("Achievement");
+        int weapons = EquipmentTable.weaponKeys.Length;
+        // A new game holds its two heroes' first weapons.
+        Assert.Contains(GUI.controls, c => c.text == "Weapon : 2 / " + weapons);
+        Clicks("Collect Weapon");
+        Clicks("List Weapon");
+        Assert.Equal(new SortedSet<int>(EquipmentTable.weaponKeys), new SortedSet<int>(AchievementManager.weapon));
+        Assert.Contains(AchievementLoader.GetAllWeapon, AchievementManager.playerAchievement);
+        UnityHost.Frame();
+        Assert.Contains(GUI.controls, c => c.text == "Weapon : " + weapons + " / " + weapons);
+        Assert.Contains(GUI.controls, c => c.text == "1010 : Got");
+        Assert.Contains(GUI.controls, c => c.text == "Achievement : 1 / " + AchievementLoader.DataCount);
+        Assert.Contains(GUI.controls, c => c.text == AchievementLoader.GetAllWeapon.intID + " ");
+        Assert.Contains(GUI.controls, c => c.text == "Armor : 2 / " + EquipmentTable.armorKeys.Length);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void GMConsoleTurnsDownWhatItCannotDo()
+    {
+        EnterMenus(0);
+        UnityHost.Frame();
+        Clicks("ShowGMCommand");
+        Clicks("GM Menu 2");
+        int money = PlayerData.money;
+        UnityHost.TypeText("How Much Money Do I Have", "lots");
+        Clicks("I think this number is better");
+        Assert.Equal(money, PlayerData.money);
+        Assert.Contains(GUI.controls, c => c.text == "FAILED: Oops! I think I can't agree with this number.");
+
+        int[] bag = MenuDataCenter.instance.playerItemBag.GetTotalItemID();
+        UnityHost.TypeText("Item ID", "12345");
+        Clicks("I'll get whatever I want");
+        Assert.Contains(GUI.controls, c => c.text == "FAILED: I don't have this item. Try another.");
+        UnityHost.TypeText("Item ID", "sword");
+        Clicks("I'll get whatever I want");
+        Assert.Contains(GUI.controls, c => c.text == "FAILED: I said, \"Item ID\". Try again.");
+        Assert.Equal(bag, MenuDataCenter.instance.playerItemBag.GetTotalItemID());
+
+        // A full bag takes no more equipment.
+        while (MenuDataCenter.instance.playerItemBag.add_ItemToBag(EquipmentTable.get_Equip(2000))) { }
+        bag = MenuDataCenter.instance.playerItemBag.GetTotalItemID();
+        UnityHost.TypeText("Item ID", "1010");
+        Clicks("I'll get whatever I want");
+        Assert.Contains(GUI.controls, c => c.text == "FAILED: Looks like your bag is full! Don't be so greedy.");
+        Assert.Equal(bag, MenuDataCenter.instance.playerItemBag.GetTotalItemID());
+
+        UnityHost.TypeText("PassedMapID", "next");
+        Clicks("Set");
+        Assert.Equal(0, PlayerData.passedStage);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -299,6 +363,18 @@ public class MapTests : GameTest, IDisposable
     static SmallMapButton[] Stages(SmallMapMenuManager smallMap, int smallMapID)
     {
         return smallMap.smallMaps[smallMapID].GetComponentInChildren<SmallMapButtonManager>().mapButtons;
+    }
+
+    /// <summary>Runs the frames until the mover stops; the nodes it headed for, in turn.</summary>
+    static MapPathNode[] Walk(MapMover mover)
+    {
+        List<MapPathNode> walked = new List<MapPathNode>();
+        Assert.True(UnityHost.RunUntil(() =>
+        {
+            if (walked.Count == 0 || walked[walked.Count - 1] != mover.targetNode) walked.Add(mover.targetNode);
+            return !mover.enabled;
+        }, 300));
+        return walked.ToArray();
     }
 
     /// <summary>The battle of the stage loads and is won; the game goes back to the menus.</summary>
