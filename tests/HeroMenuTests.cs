@@ -1,0 +1,482 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The hero menus (hire, team, skills, hero info), achievements, options and menu tutorials.</summary>
+public class HeroMenuTests : GameTest
+{
+    [Fact]
+    public void HeroStoreHiresAHeroForGoldAndTheHeroJoinsTheTeam()
+    {
+        HeroScene s = EnterHeroMenu(2000);
+        Assert.Equal(new[] { 1 }, ChaIds(s.store.characterMenu));
+
+        Press(s.store.buyButton);
+        Assert.Equal(TextTable.UITextByID[TEXT_ID.CHECK_BUY_CHARACTER], MessageBox.Instance.GetMessage(0).firstString);
+        MessageBox.Instance.Set_OK();
+        UnityHost.Frame();
+
+        Assert.Equal(500, PlayerData.money);
+        Assert.Equal(new[] { 0, 9, 1 }, PlayerData.PCList.ConvertAll(pc => pc.ChaID).ToArray());
+        Assert.Empty(s.store.characterMenu.ButtonList);
+        Assert.Equal(1, s.team.dropTargets[2].curCharacterInfo.characterData.chaId);
+        Assert.Contains(TextTable.UITextByID[TEXT_ID.HAD_BEEN_BOUGHT], s.store.selectingInfoBoard.discripText.Text);
+
+        LevelLoader.instance.Load_MainMenu();
+        UnityHost.Frame();
+        Assert.Equal(new[] { 0, 1, 2, -1 }, PlayerData.team);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void HeroStoreOffersHeroesByHireConditionAndRefusesWithoutEnoughGold()
+    {
+        HeroScene s = EnterHeroMenu(2000, 103);
+        // The thief is always for hire, the archer once stage 103 is passed; the magician (105) and the story heroes (hidden stage) are not.
+        Assert.Equal(new[] { 1, 2 }, ChaIds(s.store.characterMenu));
+
+        Tap(s.store.characterMenu.ButtonList[1]);
+        UnityHost.Frame();
+        Assert.Equal(2, s.store.curCharacter.characterData.chaId);
+        Assert.EndsWith("3000", s.store.selectingInfoBoard.moneyText.Text);
+
+        // Not enough gold: the offer to buy gold, and no hero.
+        Press(s.store.buyButton);
+        Assert.Equal(TextTable.UITextByID[TEXT_ID.OUT_OF_MONEY], MessageBox.Instance.GetMessage(0).firstString);
+        MessageBox.Instance.Set_No();
+        Assert.Equal(2000, PlayerData.money);
+        Assert.Equal(2, PlayerData.PCList.Count);
+
+        // Enough gold but the purchase is declined: nothing changes.
+        Tap(s.store.characterMenu.ButtonList[0]);
+        UnityHost.Frame();
+        Press(s.store.buyButton);
+        MessageBox.Instance.Set_No();
+        Assert.Equal(2000, PlayerData.money);
+        Assert.Equal(2, s.store.characterMenu.ButtonList.Count);
+        Assert.True(s.team.dropTargets[2].IsEmpty);
+
+        // Accepting the offer to buy gold opens the gold store.
+        Tap(s.store.characterMenu.ButtonList[1]);
+        UnityHost.Frame();
+        Press(s.store.buyButton);
+        MessageBox.Instance.Set_OK();
+        Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.equipMenuSceneName, 10));
+        Assert.Equal(2, LevelLoader.instance.defaultSubMenuID);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void TeamTakesUpToFourHeroesAndKeepsTheLastOne()
+    {
+        HeroScene s = EnterHeroMenu(0, 0, 1, 1, 2, 3);
+        TeamSetMenuManager team = s.team;
+        Assert.Equal(new[] { 1, 2, 3 }, ChaIds(team.characterMenu));
+        Assert.Equal(TextTable.get_UITextByID(49), team.leaveTeamButtons[0].inOutText.Text);
+        Assert.Equal(TextTable.get_UITextByID(50), team.leaveTeamButtons[2].inOutText.Text);
+
+        // The "add" button puts the selected hero in its place; a tap on a hero of the list puts it in the first free place.
+        Tap(team.leaveTeamButtons[3]);
+        UnityHost.Frame();
+        Assert.Equal(1, team.dropTargets[3].curCharacterInfo.characterData.chaId);
+        Tap(team.characterMenu.ButtonList[0]);
+        UnityHost.Frame();
+        Assert.Equal(2, team.dropTargets[2].curCharacterInfo.characterData.chaId);
+        Assert.Equal(new[] { 3 }, ChaIds(team.characterMenu));
+
+        // Four at most: the fifth stays out.
+        Tap(team.characterMenu.ButtonList[0]);
+        UnityHost.Frame();
+        Assert.Equal(new[] { 3 }, ChaIds(team.characterMenu));
+
+        // Members leave, but the last one stays.
+        for (int i = 0; i < 3; i++)
+        {
+            Tap(team.leaveTeamButtons[i]);
+            UnityHost.Frame();
+        }
+        Assert.Equal(new[] { -1, -1, -1, 1 }, Array.ConvertAll(team.dropTargets, t => t.CurCharInfoIndex == -1 ? -1 : t.curCharacterInfo.characterData.chaId));
+        Tap(team.leaveTeamButtons[3]);
+        UnityHost.Frame();
+        Assert.False(team.dropTargets[3].IsEmpty);
+        Assert.Equal(TextTable.UITextByID[TEXT_ID.LEADER_CANNOT_LEAVE], MessageBox.Instance.GetMessage(0).firstString);
+        MessageBox.Instance.Set_OK();
+        Assert.Equal(TextTable.get_UITextByID(50), team.leaveTeamButtons[0].inOutText.Text);
+
+        // Leaving the menu saves the team, packed to the front.
+        LevelLoader.instance.Load_MainMenu();
+        UnityHost.Frame();
+        Assert.Equal(new[] { 2, -1, -1, -1 }, PlayerData.team);
+        Assert.Equal(1, PlayerData.PCList[PlayerData.team[0]].ChaID);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void SkillMenuLearnsEquipsAndUpgradesASkillForGold()
+    {
+        HeroScene s = EnterHeroMenu(3000);
+        HeroSkillMenuManager skill = s.skill;
+        PC knight = PlayerData.PCList[0];
+        Assert.Equal(0, skill.curCharacter.characterData.chaId);
+
+        // Learn: the knight's second passive skill, for 1000 gold; it goes to a free slot.
+        Press(skill.skillWarehouseUI.buttonPageMenu.Pages[1]);
+        ItemIcon learning = WarehouseIcon(skill, 100100);
+        Press(learning);
+        Assert.Equal(TextTable.UITextByID[TEXT_ID.CHECK_BUY], MessageBox.Instance.GetMessage(0).firstString);
+        MessageBox.Instance.Set_OK();
+        Assert.Equal(2000, PlayerData.money);
+        Assert.Contains(100100, knight.LearnedPassiveSkills);
+        Assert.Equal(new[] { 100000, 100100, -1 }, knight.PassiveSkills);
+        Assert.Equal(100100, skill.slotManager.Icons[1].ItemData.ItemID);
+
+        // Equip: an active skill dragged from the warehouse to a slot.
+        Press(skill.skillWarehouseUI.buttonPageMenu.Pages[0]);
+        ItemIcon rage = WarehouseIcon(skill, 200);
+        Press(rage);
+        rage.DragControl.dragButton.Button.DragDrop(skill.slotManager.Icons[0].GetComponentInChildren<ItemSlotDropBoard>().gameObject);
+        Assert.Equal(200, knight.ActiveSkills[0]);
+        Assert.Equal(200, skill.slotManager.Icons[0].ItemData.ItemID);
+
+        // Upgrade: the equipped skill, for its plus price.
+        Press(skill.slotManager.Icons[0]);
+        Assert.True(skill.plusButton.PlusState);
+        Press(skill.plusButton);
+        MessageBox.Instance.Set_OK();
+        Assert.Equal(1000, PlayerData.money);
+        Assert.Equal(201, knight.ActiveSkills[0]);
+        Assert.Contains(201, knight.LearnedActiveSkills);
+        Assert.DoesNotContain(200, knight.LearnedActiveSkills);
+        Assert.Equal(201, skill.slotManager.Icons[0].ItemData.ItemID);
+        Assert.Equal(201, WarehouseIcon(skill, 201).ItemData.ItemID);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void SkillMenuRefusesUnpaidOrTopSkillsAndUnequipsASkillDraggedBack()
+    {
+        HeroScene s = EnterHeroMenu(500);
+        HeroSkillMenuManager skill = s.skill;
+        PC knight = PlayerData.PCList[0];
+        Press(skill.skillWarehouseUI.buttonPageMenu.Pages[1]);
+
+        // Learning for more gold than the player has.
+        Press(WarehouseIcon(skill, 100100));
+        Assert.Equal(TextTable.UITextByID[TEXT_ID.OUT_OF_MONEY], MessageBox.Instance.GetMessage(0).firstString);
+        MessageBox.Instance.Set_OK();
+        Assert.DoesNotContain(100100, knight.LearnedPassiveSkills);
+        Assert.Null(skill.slotManager.Icons[1].ItemData);
+
+        // Upgrading for more gold than the player has: the offer to buy gold, declined.
+        ItemIcon basic = WarehouseIcon(skill, 100000);
+        Press(basic);
+        Assert.True(skill.plusButton.PlusState);
+        Press(skill.plusButton);
+        Assert.Equal(TextTable.UITextByID[TEXT_ID.OUT_OF_MONEY], MessageBox.Instance.GetMessage(0).firstString);
+        MessageBox.Instance.Set_No();
+        Assert.Equal(100000, knight.PassiveSkills[0]);
+        Assert.Equal(500, PlayerData.money);
+
+        // A skill in a slot can't be dragged again; dragged back from its slot, it is unequipped.
+        Assert.False(basic.DragControl.PermitDrag);
+        ItemIcon slot = skill.slotManager.Icons[0];
+        Press(slot);
+        slot.DragControl.dragButton.Button.DragDrop(skill.skillDropBoard.gameObject);
+        Assert.Equal(-1, knight.PassiveSkills[0]);
+        Assert.Null(slot.ItemData);
+        Assert.True(WarehouseIcon(skill, 100000).DragControl.PermitDrag);
+
+        // Another hero's skills; a skill at its top level can't be upgraded.
+        Tap(skill.characterMenu.ButtonList[1]);
+        UnityHost.Frame();
+        Assert.Equal(9, skill.curCharacter.characterData.chaId);
+        Press(skill.skillWarehouseUI.buttonPageMenu.Pages[0]);
+        Press(WarehouseIcon(skill, 1300));
+        Assert.False(skill.plusButton.PlusState);
+        Press(skill.plusButton);
+        Assert.Equal(0, MessageBox.Instance.MessageCount);
+        Assert.Equal(500, PlayerData.money);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    // ------------------------------------------------------------------
+    // The menus as the game joins them: the start, a new save slot, the menu data scene, then a menu scene.
+
+    /// <summary>Boots, opens a new save slot with this money, builds the menu data and opens the hero menu.</summary>
+    static HeroScene EnterHeroMenu(int money, int passedStage = 0, int tutorialState = 1, params int[] hiredHeroes)
+    {
+        EnterMenus(money, passedStage, tutorialState, hiredHeroes);
+        HeroScene scene = null;
+        LoadScene(LevelLoader.heroMenuSceneName, LevelLoader.instance.Load_HeroMenu, () => scene = BuildHeroScene());
+        Assert.True(UnityHost.RunUntil(() => scene.store.IsFinishInitialize && scene.team.IsFinishInitialize && scene.skill.IsFinishInitialize, 60));
+        UnityHost.Frame();
+        return scene;
+    }
+
+    static MenuDataCenter EnterMenus(int money, int passedStage, int tutorialState, params int[] hiredHeroes)
+    {
+        Boot();
+        PlayerData.ReadFileSaveString(1);
+        foreach (int chaId in hiredHeroes)
+            PlayerData.PCList.Add(PlayerData.BuildPCData(chaId, false));
+        PlayerData.money = money;
+        PlayerData.passedStage = passedStage;
+        PlayerData.tutorialCompleteState[0] = PlayerData.tutorialCompleteState[1] = tutorialState;
+        LoadScene(LevelLoader.buildMenuDataSceneName, LevelLoader.instance.Load_Menu, BuildMenuData);
+        Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.buildMenuDataSceneName
+            && MenuDataCenter.instance != null && MenuDataCenter.instance.LoadDataCompelet
+            && LevelLoader.instance.CurrentLevel == LevelLoader.mainMenuSceneName, 30));
+        UnityHost.Frame();
+        return MenuDataCenter.instance;
+    }
+
+    /// <summary>Asks for a scene and builds its objects when it has loaded.</summary>
+    static void LoadScene(string name, Action load, Action build)
+    {
+        bool loaded = false;
+        Action<string> onLoad = n => { if (n == name && !loaded) { loaded = true; build(); } };
+        UnityHost.LevelLoaded += onLoad;
+        try
+        {
+            load();
+            Assert.True(UnityHost.RunUntil(() => loaded, 30));
+        }
+        finally { UnityHost.LevelLoaded -= onLoad; }
+    }
+
+    /// <summary>The menu data scene: the kept base menu with MenuDataCenter, its prefab and bags, and the way back to the main menu.</summary>
+    static void BuildMenuData()
+    {
+        GameObject root = new GameObject("BaseMenuSetting");
+        root.SetActive(false);
+        root.tag = "BaseMenuSetting";
+        root.AddComponent<SetDontDestoryThis>();
+
+        MenuDataCenter center = Child<MenuDataCenter>(root, "MenuDataCenter");
+        GameObject cda = UnityHost.NewPrefab("CharacterDataAdapter");
+        CharacterDataAdapter adapter = cda.AddComponent<CharacterDataAdapter>();
+        adapter.SkillBag = NewBag(cda, "SkillBag", ItemTable.ItemType.ActiveSkill, ItemTable.ItemType.PassiveSkill);
+        center.CDAPrefab = adapter;
+        center.characterBuilder = Child<CharacterBuilder>(center.gameObject, "CharacterBuilder");
+        center.characterBuilder.bigModelID = new int[0];
+        center.equipStore = Child<EquipStore>(center.gameObject, "EquipStore");
+        center.equipStore.storeItemBag = NewBag(center.equipStore.gameObject, "StoreBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
+        center.playerItemBag = NewBag(center.gameObject, "PlayerBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
+
+        GameObject back = Child<Transform>(root, "BackToMainController").gameObject;
+        NewIconButton<GoToSubMenuButton>(back, "GoToMain");
+        root.SetActive(true);
+    }
+
+    static BigItemBag NewBag(GameObject parent, string name, params ItemTable.ItemType[] types)
+    {
+        BigItemBag bag = Child<BigItemBag>(parent, name);
+        bag.smallBag = Array.ConvertAll(types, t =>
+        {
+            SmallItemBag small = Child<SmallItemBag>(bag.gameObject, t.ToString());
+            small.allowedType = t;
+            return small;
+        });
+        return bag;
+    }
+
+    /// <summary>The hero menu scene's objects: hero store, team set and skill menus, their sub-menu buttons and the menu facade.</summary>
+    sealed class HeroScene
+    {
+        public HeroStoreMenuManager store;
+        public TeamSetMenuManager team;
+        public HeroSkillMenuManager skill;
+        public SubMenuIconManager subMenus;
+        public MenuFacade facade;
+    }
+
+    static HeroScene BuildHeroScene()
+    {
+        GameObject root = new GameObject("HeroMenu");
+        root.SetActive(false);
+        HeroScene s = new HeroScene();
+
+        s.store = Child<HeroStoreMenuManager>(root, "HeroStore");
+        s.store.characterMenu = NewCharacterMenu(s.store.gameObject);
+        s.store.heroInfoUIController = NewHeroInfo(s.store.gameObject);
+        s.store.buyButton = NewIconButton<EventTwoStateButton>(s.store.gameObject, "BuyButton");
+        s.store.selectingInfoBoard = NewInfoBoard(s.store.gameObject);
+
+        s.team = Child<TeamSetMenuManager>(root, "TeamSet");
+        s.team.characterMenu = NewCharacterMenu(s.team.gameObject);
+        s.team.dropTargets = new TeamDropTarget[4];
+        s.team.leaveTeamButtons = new LeaveTeamButton[4];
+        for (int i = 0; i < 4; i++)
+        {
+            TeamDropTarget target = Child<TeamDropTarget>(s.team.gameObject, "Team" + i);
+            target.teamOrder = i;
+            target.heroStage = Child<HeroStage>(target.gameObject, "HeroStage");
+            target.lvText = Child<SpriteText>(target.gameObject, "Lv");
+            target.characterIcon = NewIconButton<CharacterIcon>(target.gameObject, "Icon");
+            LeaveTeamButton leave = NewButton<LeaveTeamButton>(target.gameObject, "Leave");
+            leave.inOutText = Child<SpriteText>(leave.gameObject, "Text");
+            target.teamButton = s.team.leaveTeamButtons[i] = leave;
+            s.team.dropTargets[i] = target;
+        }
+
+        s.skill = Child<HeroSkillMenuManager>(root, "HeroSkill");
+        GameObject skillGo = s.skill.gameObject;
+        s.skill.characterMenu = NewCharacterMenu(skillGo);
+        s.skill.heroInfoUIController = NewHeroInfo(skillGo);
+        s.skill.selectingInfoBoard = NewInfoBoard(skillGo);
+        s.skill.plusButton = NewButton<PlusButton>(skillGo, "PlusButton");
+        s.skill.plusButton.plusSprite = Child<PackedSprite>(s.skill.plusButton.gameObject, "Sprite");
+        s.skill.slotManager = NewIconManager<SkillSlotManager>(skillGo, "SkillSlots", 3, ItemIcon.ItemState.inSlot, true);
+        foreach (Transform icon in s.skill.slotManager.iconParent.transform)
+        {
+            ItemSlotDropBoard board = Child<ItemSlotDropBoard>(icon.gameObject, "DropBoard");
+            board.slotIcon = icon.GetComponent<ItemIcon>();
+            board.allowedTypes = new[] { DraggableIconButton.IconType.Skill };
+        }
+        s.skill.skillDropBoard = Child<ItemIconDropBoard>(skillGo, "SkillDropBoard");
+        s.skill.skillDropBoard.allowedTypes = new[] { DraggableIconButton.IconType.Skill };
+        s.skill.skillDropBoard.processStates = new[] { ItemIcon.ItemState.inSlot };
+        ItemWarehouse warehouse = s.skill.skillWarehouseUI = Child<ItemWarehouse>(skillGo, "SkillWarehouse");
+        warehouse.itemIconManager = NewIconManager<ItemIconManager>(warehouse.gameObject, "Icons", 6, ItemIcon.ItemState.inBag, true);
+        warehouse.buttonPageMenu = Child<ButtonPageMenu>(warehouse.gameObject, "Pages");
+        PageIconManager pages = warehouse.buttonPageMenu.pageIconManager = Child<PageIconManager>(warehouse.buttonPageMenu.gameObject, "PageIcons");
+        pages.iconParent = pages.gameObject;
+        NewIconButton<PageIcon>(pages.gameObject, "Active").itemTypeInPage = ItemTable.ItemType.ActiveSkill;
+        NewIconButton<PageIcon>(pages.gameObject, "Passive").itemTypeInPage = ItemTable.ItemType.PassiveSkill;
+
+        s.subMenus = Child<SubMenuIconManager>(root, "SubMenus");
+        s.subMenus.subMenus = new MenuManager[] { s.store, s.team, s.skill };
+        UIPanelManager panels = Child<UIPanelManager>(s.subMenus.gameObject, "Panels");
+        s.subMenus.subMenuIcons = Array.ConvertAll(s.subMenus.subMenus, menu =>
+        {
+            SubMenuIcon icon = NewIconButton<SubMenuIcon>(s.subMenus.gameObject, menu.name + "Icon");
+            icon.panelButton = icon.gameObject.AddComponent<UIBtnChangePanel>();
+            icon.panelButton.panelManager = panels;
+            icon.panelButton.panel = menu.name;
+            menu.menuChangeButton = icon;
+            return icon;
+        });
+
+        s.facade = Child<MenuFacade>(root, "MenuFacade");
+        s.facade.tag = "MenuFacade";
+        s.facade.subMenuIconManager = s.subMenus;
+        s.facade.heroStoreMenu = Child<HeroStoreMenuFacade>(s.facade.gameObject, "HeroStore");
+        s.facade.heroStoreMenu.heroStoreMenuManager = s.store;
+        s.facade.teamMenu = Child<TeamMenuFacade>(s.facade.gameObject, "Team");
+        s.facade.teamMenu.teamSetMenuManager = s.team;
+        s.facade.skillMenu = Child<SkillMenuFacade>(s.facade.gameObject, "Skill");
+        s.facade.skillMenu.heroSkillMenu = s.skill;
+
+        root.SetActive(true);
+        return s;
+    }
+
+    static CharacterMenu NewCharacterMenu(GameObject parent)
+    {
+        CharacterMenu menu = Child<CharacterMenu>(parent, "CharacterMenu");
+        menu.uiScrollList = Child<UIScrollList>(menu.gameObject, "List");
+        menu.selectionController = Child<SingleSelectionController>(menu.gameObject, "Selection");
+        GameObject prefab = UnityHost.NewPrefab("CharacterIcon");
+        menu.iconPrefab = DressIconButton(prefab.AddComponent<CharacterIcon>());
+        return menu;
+    }
+
+    static HeroInfoUIController NewHeroInfo(GameObject parent)
+    {
+        HeroInfoUIController info = Child<HeroInfoUIController>(parent, "HeroInfo");
+        info.equipIconManager = NewIconManager<ItemIconManager>(info.gameObject, "Equips", 4, ItemIcon.ItemState.wearing, false);
+        info.lvText = Child<SpriteText>(info.gameObject, "Lv");
+        info.attackValueText = Child<SpriteText>(info.gameObject, "Atk");
+        info.protectValueText = Child<SpriteText>(info.gameObject, "Def");
+        info.heroStage = Child<HeroStage>(info.gameObject, "HeroStage");
+        return info;
+    }
+
+    static SelectingInfoBoard NewInfoBoard(GameObject parent)
+    {
+        SelectingInfoBoard board = Child<SelectingInfoBoard>(parent, "InfoBoard");
+        board.nameText = Child<SpriteText>(board.gameObject, "Name");
+        board.discripText = Child<SpriteText>(board.gameObject, "Discrip");
+        board.atkText = Child<SpriteText>(board.gameObject, "Atk");
+        board.defText = Child<SpriteText>(board.gameObject, "Def");
+        board.moneyText = Child<SpriteText>(board.gameObject, "Money");
+        board.plusMoneyText = Child<SpriteText>(board.gameObject, "PlusMoney");
+        board.tutorialText = Child<SpriteText>(board.gameObject, "Tutorial");
+        return board;
+    }
+
+    /// <summary>An item icon manager with its icons; draggable icons carry a drag controller.</summary>
+    static T NewIconManager<T>(GameObject parent, string name, int count, ItemIcon.ItemState state, bool draggable) where T : ItemIconManager
+    {
+        T manager = Child<T>(parent, name);
+        manager.state = state;
+        manager.iconParent = manager.gameObject;
+        for (int i = 0; i < count; i++)
+        {
+            ItemIcon icon = NewIconButton<ItemIcon>(manager.gameObject, name + i);
+            if (!draggable) continue;
+            DragIconController drag = Child<DragIconController>(icon.gameObject, "Drag");
+            drag.gameObject.AddComponent<MeshRenderer>();
+            drag.dragButton = drag.gameObject.AddComponent<DragButton>();
+            drag.dragButton.dragSprite = Child<DragSprite>(drag.gameObject, "DragSprite");
+            drag.dragButton.dragSprite.GetComponent<SuperIconSprite>().elementPrefabs = new SuperIconElement[0];
+            icon.dragController = drag;
+        }
+        return manager;
+    }
+
+    static T NewIconButton<T>(GameObject parent, string name) where T : SuperIconButton
+    {
+        return DressIconButton(NewButton<T>(parent, name));
+    }
+
+    static T DressIconButton<T>(T button) where T : SuperIconButton
+    {
+        if (button.inputDetectButton == null)
+        {
+            button.gameObject.AddComponent<MeshRenderer>();
+            button.inputDetectButton = button.gameObject.AddComponent<UIButton>();
+        }
+        button.superIconSprite = Child<SuperIconSprite>(button.gameObject, "Icon");
+        button.superIconSprite.elementPrefabs = new SuperIconElement[0];
+        button.properties = Child<IconPropertyManager>(button.gameObject, "Properties");
+        button.properties.properyPrefabs = new PropertySprite[0];
+        return button;
+    }
+
+    static T NewButton<T>(GameObject parent, string name) where T : BaseButton
+    {
+        T button = Child<T>(parent, name);
+        button.gameObject.AddComponent<MeshRenderer>();
+        button.inputDetectButton = button.gameObject.AddComponent<UIButton>();
+        return button;
+    }
+
+    static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child.GetComponent<T>() ?? child.AddComponent<T>();
+    }
+
+    static ItemIcon WarehouseIcon(HeroSkillMenuManager skill, int skillId)
+    {
+        return Array.Find(skill.skillWarehouseUI.ItemIcons, icon => icon.ItemData != null && icon.ItemData.ItemID == skillId);
+    }
+
+    static int[] ChaIds(CharacterMenu menu)
+    {
+        return menu.ButtonList.ConvertAll(b => b.CharacterInfo.characterData.chaId).ToArray();
+    }
+
+    /// <summary>A pointer event on the button's input control, as EZ GUI gives it.</summary>
+    static void Input(BaseButton button, POINTER_INFO.INPUT_EVENT evt)
+    {
+        POINTER_INFO ptr = new POINTER_INFO(evt);
+        button.inputDetectButton.OnInput(ref ptr);
+    }
+
+    static void Press(BaseButton button) { Input(button, POINTER_INFO.INPUT_EVENT.PRESS); }
+    static void Tap(BaseButton button) { Input(button, POINTER_INFO.INPUT_EVENT.TAP); }
+}
