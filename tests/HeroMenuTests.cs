@@ -9,7 +9,7 @@ public class HeroMenuTests : GameTest
     [Fact]
     public void HeroStoreHiresAHeroForGoldAndTheHeroJoinsTheTeam()
     {
-        HeroScene s = EnterHeroMenu(2000);
+        HeroScene s = EnterHeroMenu(Slot(2000));
         Assert.Equal(new[] { 1 }, ChaIds(s.store.characterMenu));
 
         Press(s.store.buyButton);
@@ -32,7 +32,7 @@ public class HeroMenuTests : GameTest
     [Fact]
     public void HeroStoreOffersHeroesByHireConditionAndRefusesWithoutEnoughGold()
     {
-        HeroScene s = EnterHeroMenu(2000, 103);
+        HeroScene s = EnterHeroMenu(Slot(2000, 103));
         // The thief is always for hire, the archer once stage 103 is passed; the magician (105) and the story heroes (hidden stage) are not.
         Assert.Equal(new[] { 1, 2 }, ChaIds(s.store.characterMenu));
 
@@ -70,7 +70,7 @@ public class HeroMenuTests : GameTest
     [Fact]
     public void TeamTakesUpToFourHeroesAndKeepsTheLastOne()
     {
-        HeroScene s = EnterHeroMenu(0, 0, 1, 1, 2, 3);
+        HeroScene s = EnterHeroMenu(Slot(0, more: () => Hire(1, 2, 3)));
         TeamSetMenuManager team = s.team;
         Assert.Equal(new[] { 1, 2, 3 }, ChaIds(team.characterMenu));
         Assert.Equal(TextTable.get_UITextByID(49), team.leaveTeamButtons[0].inOutText.Text);
@@ -115,7 +115,7 @@ public class HeroMenuTests : GameTest
     [Fact]
     public void SkillMenuLearnsEquipsAndUpgradesASkillForGold()
     {
-        HeroScene s = EnterHeroMenu(3000);
+        HeroScene s = EnterHeroMenu(Slot(3000));
         HeroSkillMenuManager skill = s.skill;
         PC knight = PlayerData.PCList[0];
         Assert.Equal(0, skill.curCharacter.characterData.chaId);
@@ -156,7 +156,7 @@ public class HeroMenuTests : GameTest
     [Fact]
     public void SkillMenuRefusesUnpaidOrTopSkillsAndUnequipsASkillDraggedBack()
     {
-        HeroScene s = EnterHeroMenu(500);
+        HeroScene s = EnterHeroMenu(Slot(500));
         HeroSkillMenuManager skill = s.skill;
         PC knight = PlayerData.PCList[0];
         Press(skill.skillWarehouseUI.buttonPageMenu.Pages[1]);
@@ -200,13 +200,136 @@ public class HeroMenuTests : GameTest
         Assert.Empty(UnityHost.Errors);
     }
 
+    [Fact]
+    public void HeroInfoShowsStatsFromLevelAndEquipmentAndUpgradesTheWornWeapon()
+    {
+        HeroScene s = EnterHeroMenu(Slot(600, more: () => PlayerData.PCList[0].Level = 10));
+        HeroInfoUIController info = s.skill.heroInfoUIController;
+        // Knight, level 10: attack 30 + 10 x 3 + sword 10, defence 12 + 10 x 1 + armour 5 + gloves 2; HP (320 + 10 x 25) x 1.1.
+        Assert.Equal(new[] { "10", "70", "29" }, new[] { info.lvText.Text, info.attackValueText.Text, info.protectValueText.Text });
+        Assert.Equal(627f, s.skill.curCharacter.HP, 3);
+        Assert.Equal(1000, info.equipIconManager.Icons[0].ItemData.ItemID);
+
+        Tap(s.skill.characterMenu.ButtonList[1]);
+        UnityHost.Frame();
+        // Priest, level 1: 18 + 3 + staff 7; 8 + 1 + robe 3 + gloves 2.
+        Assert.Equal(new[] { "1", "28", "14" }, new[] { info.lvText.Text, info.attackValueText.Text, info.protectValueText.Text });
+        Assert.Equal(265f, s.skill.curCharacter.HP, 3);
+
+        // The worn sword upgraded for 500 gold: sword+1 (16).
+        Tap(s.skill.characterMenu.ButtonList[0]);
+        UnityHost.Frame();
+        Press(info.equipIconManager.Icons[0]);
+        Assert.EndsWith("500", s.skill.selectingInfoBoard.plusMoneyText.Text);
+        Press(s.skill.plusButton);
+        MessageBox.Instance.Set_OK();
+        Assert.Equal(100, PlayerData.money);
+        Assert.Equal(1001, PlayerData.PCList[0].EquipID[0]);
+        Assert.Equal(1001, info.equipIconManager.Icons[0].ItemData.ItemID);
+        Assert.Equal("76", info.attackValueText.Text);
+        Assert.False(s.skill.plusButton.PlusState);
+        Assert.Contains(1000, AchievementManager.weapon);
+
+        // An empty equipment place has nothing to upgrade.
+        Press(info.equipIconManager.Icons[3]);
+        Assert.False(s.skill.plusButton.PlusState);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void MenusOfANewGameTakeTheKnightsSwordToTheBagForTheEquipTutorial()
+    {
+        HeroScene s = EnterHeroMenu(Slot(0, 0, -1, -1));
+        Assert.Equal(-1, PlayerData.PCList[0].EquipID[0]);
+        Assert.Null(s.skill.heroInfoUIController.equipIconManager.Icons[0].ItemData);
+        Assert.Equal("33", s.skill.heroInfoUIController.attackValueText.Text);
+
+        LevelLoader.instance.Load_MainMenu();
+        UnityHost.Frame();
+        Assert.Equal(new[] { 1000, 900000 }, PlayerData.itemBag.ToArray());
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void AchievementMenuListsDoneAchievementsFirstAndGivesTheirRewards()
+    {
+        AchievementMenu menu = EnterAchievementMenu(Slot(300, 105, more: () => PlayerData.PCList[1].Level = PlayerData.PCList[0].Level = 10));
+        List<AchievementButton> buttons = AchievementButtons(menu);
+        Assert.Equal(AchievementLoader.DataCount, buttons.Count);
+
+        // Stage 105 passed (10001, 1000 gold) and two heroes at level 10 (10006, a sword): done, listed first.
+        int[] done = { 10001, 10006 };
+        for (int i = 0; i < buttons.Count; i++)
+        {
+            AchievementData data = AchievementDataOf(buttons[i]);
+            bool isDone = i < done.Length;
+            Assert.Equal(isDone, Array.IndexOf(done, data.intID) >= 0);
+            Assert.Equal(isDone ? Color.white : Color.gray, buttons[i].achieveText.Color);
+            Assert.Equal(isDone ? data.intIconID + 1 : data.intIconID, buttons[i].superIconSprite.GetComponentInChildren<PackedSprite>().curFrame);
+            Assert.Equal(isDone, buttons[i].shareButton.myEvent != null);
+        }
+        Assert.Equal(1300, PlayerData.money);
+        Assert.Contains(1010, PlayerData.itemBag);
+
+        // The info board shows the selected one.
+        Assert.Equal(TextTable.get_AchievementTextByID(10001), menu.selectingInfoBoard.nameText.Text);
+        Tap(buttons[4]);
+        Assert.Equal(TextTable.get_AchievementTextByID(AchievementDataOf(buttons[4]).intDesID), menu.selectingInfoBoard.discripText.Text);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void AchievementsDoneAreSavedAndNotRewardedTwice()
+    {
+        EnterAchievementMenu(Slot(300, 105));
+        Assert.Equal(1300, PlayerData.money);
+        PlayerData.SavePlayerData();
+
+        Restart();
+        AchievementMenu menu = EnterAchievementMenu(null);
+        Assert.Equal(1300, PlayerData.money);
+        AchievementButton first = AchievementButtons(menu)[0];
+        Assert.Equal(10001, AchievementDataOf(first).intID);
+        Assert.Equal(Color.white, first.achieveText.Color);
+        Assert.Single(AchievementManager.playerAchievement);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void OptionsMenuChangesLanguageMusicAndSoundAndSavesThem()
+    {
+        SystemMenuManager menu = EnterOptionsMenu();
+        Assert.True(menu.englishButton.IsSelecting());
+        Assert.True(menu.openMusicButton.IsSelecting());
+        Assert.True(menu.openVolumnButton.IsSelecting());
+
+        Tap(menu.chineseButton);
+        Tap(menu.closeMusicButton);
+        Tap(menu.closeVolumnButton);
+        Assert.False(menu.englishButton.IsSelecting());
+        Assert.Equal(LanguageManager.Language.Chinese, LanguageManager.instance.CurLanguage);
+        Assert.Equal((int)LanguageManager.Language.Chinese, SystemData.languageID);
+        Assert.False(SystemData.isBGMEnable);
+        Assert.False(SystemData.isSoundEnable);
+
+        LevelLoader.instance.Load_MainMenu();
+        Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.mainMenuSceneName, 10));
+        Assert.Empty(UnityHost.Errors);
+
+        Restart();
+        Boot();
+        Assert.Equal(LanguageManager.Language.Chinese, LanguageManager.instance.CurLanguage);
+        Assert.False(SystemData.isBGMEnable);
+        Assert.False(SystemData.isSoundEnable);
+    }
+
     // ------------------------------------------------------------------
     // The menus as the game joins them: the start, a new save slot, the menu data scene, then a menu scene.
 
-    /// <summary>Boots, opens a new save slot with this money, builds the menu data and opens the hero menu.</summary>
-    static HeroScene EnterHeroMenu(int money, int passedStage = 0, int tutorialState = 1, params int[] hiredHeroes)
+    /// <summary>Boots, opens save slot 1, builds the menu data and opens the hero menu.</summary>
+    static HeroScene EnterHeroMenu(Action prepare)
     {
-        EnterMenus(money, passedStage, tutorialState, hiredHeroes);
+        EnterMenus(prepare);
         HeroScene scene = null;
         LoadScene(LevelLoader.heroMenuSceneName, LevelLoader.instance.Load_HeroMenu, () => scene = BuildHeroScene());
         Assert.True(UnityHost.RunUntil(() => scene.store.IsFinishInitialize && scene.team.IsFinishInitialize && scene.skill.IsFinishInitialize, 60));
@@ -214,21 +337,37 @@ public class HeroMenuTests : GameTest
         return scene;
     }
 
-    static MenuDataCenter EnterMenus(int money, int passedStage, int tutorialState, params int[] hiredHeroes)
+    /// <summary>Boots, reads save slot 1 (then prepare changes it) and runs the menu data scene until the main menu is asked for.</summary>
+    static MenuDataCenter EnterMenus(Action prepare)
     {
         Boot();
         PlayerData.ReadFileSaveString(1);
-        foreach (int chaId in hiredHeroes)
-            PlayerData.PCList.Add(PlayerData.BuildPCData(chaId, false));
-        PlayerData.money = money;
-        PlayerData.passedStage = passedStage;
-        PlayerData.tutorialCompleteState[0] = PlayerData.tutorialCompleteState[1] = tutorialState;
+        if (prepare != null) prepare();
         LoadScene(LevelLoader.buildMenuDataSceneName, LevelLoader.instance.Load_Menu, BuildMenuData);
         Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.buildMenuDataSceneName
             && MenuDataCenter.instance != null && MenuDataCenter.instance.LoadDataCompelet
             && LevelLoader.instance.CurrentLevel == LevelLoader.mainMenuSceneName, 30));
         UnityHost.Frame();
         return MenuDataCenter.instance;
+    }
+
+    /// <summary>A new game's player data with this money, passed stage and tutorial states (finished by default).</summary>
+    static Action Slot(int money, int passedStage = 0, int equipTutorial = 1, int skillTutorial = 1, Action more = null)
+    {
+        return () =>
+        {
+            PlayerData.money = money;
+            PlayerData.passedStage = passedStage;
+            PlayerData.tutorialCompleteState[0] = equipTutorial;
+            PlayerData.tutorialCompleteState[1] = skillTutorial;
+            if (more != null) more();
+        };
+    }
+
+    static void Hire(params int[] chaIds)
+    {
+        foreach (int chaId in chaIds)
+            PlayerData.PCList.Add(PlayerData.BuildPCData(chaId, false));
     }
 
     /// <summary>Asks for a scene and builds its objects when it has loaded.</summary>
@@ -370,6 +509,86 @@ public class HeroMenuTests : GameTest
 
         root.SetActive(true);
         return s;
+    }
+
+    static AchievementMenu EnterAchievementMenu(Action prepare)
+    {
+        EnterMenus(prepare);
+        AchievementMenu menu = null;
+        LoadScene(LevelLoader.achievementMenuSceneName, LevelLoader.instance.Load_AchievementMenu, () =>
+        {
+            GameObject root = new GameObject("AchievementMenu");
+            root.SetActive(false);
+            menu = root.AddComponent<AchievementMenu>();
+            menu.achievementList = Child<UIScrollList>(root, "List");
+            menu.selectionController = Child<SingleSelectionController>(root, "Selection");
+            menu.selectingInfoBoard = NewInfoBoard(root);
+            GameObject prefab = UnityHost.NewPrefab("AchievementButton");
+            prefab.AddComponent<UIListItemContainer>();
+            AchievementButton button = DressIconButton(prefab.AddComponent<AchievementButton>());
+            button.superIconSprite.elementPrefabs = new[] { NewIconElement() };
+            button.achieveText = Child<SpriteText>(prefab, "Text");
+            button.achieveText.gameObject.AddComponent<LanguageChanger>();
+            button.achieveText.Color = Color.gray;
+            button.shareText = Child<SpriteText>(prefab, "ShareText");
+            button.shareButton = NewButton<EventButton>(prefab, "Share");
+            menu.buttonPrefab = button;
+            root.SetActive(true);
+        });
+        UnityHost.RunFrames(2);
+        return menu;
+    }
+
+    static SuperIconElement NewIconElement()
+    {
+        GameObject prefab = UnityHost.NewPrefab("IconElement");
+        SuperIconElement element = prefab.AddComponent<SuperIconElement>();
+        element.packedSprite = prefab.GetComponent<PackedSprite>();
+        return element;
+    }
+
+    /// <summary>The buttons the achievement list shows, in order.</summary>
+    static List<AchievementButton> AchievementButtons(AchievementMenu menu)
+    {
+        List<AchievementButton> buttons = new List<AchievementButton>();
+        for (int i = 0; i < menu.achievementList.Count; i++)
+            buttons.Add(menu.achievementList.GetItem(i).gameObject.GetComponent<AchievementButton>());
+        return buttons;
+    }
+
+    static AchievementData AchievementDataOf(AchievementButton button)
+    {
+        foreach (int key in AchievementLoader.Keys)
+            if (TextTable.get_AchievementTextByID(AchievementLoader.GetData(key).intTextID) == button.achieveText.Text)
+                return AchievementLoader.GetData(key);
+        return null;
+    }
+
+    /// <summary>The options scene: language, music and sound selectors, each a group of two-state buttons.</summary>
+    static SystemMenuManager EnterOptionsMenu()
+    {
+        EnterMenus(null);
+        SystemMenuManager menu = null;
+        LoadScene(LevelLoader.systemOptionSceneName, LevelLoader.instance.Load_SystemOptionMenu, () =>
+        {
+            GameObject root = new GameObject("SystemMenu");
+            root.SetActive(false);
+            menu = root.AddComponent<SystemMenuManager>();
+            menu.LanguageSelector = Child<SelectableTwoStateManager>(root, "Language").gameObject;
+            menu.chineseButton = NewIconButton<SelectableTwoStateButton>(menu.LanguageSelector, "Chinese");
+            menu.chinaButton = NewIconButton<SelectableTwoStateButton>(menu.LanguageSelector, "China");
+            menu.englishButton = NewIconButton<SelectableTwoStateButton>(menu.LanguageSelector, "English");
+            menu.MusicSelector = Child<SelectableTwoStateManager>(root, "Music").gameObject;
+            menu.openMusicButton = NewIconButton<SelectableTwoStateButton>(menu.MusicSelector, "Open");
+            menu.closeMusicButton = NewIconButton<SelectableTwoStateButton>(menu.MusicSelector, "Close");
+            menu.VolumnSelector = Child<SelectableTwoStateManager>(root, "Volumn").gameObject;
+            menu.openVolumnButton = NewIconButton<SelectableTwoStateButton>(menu.VolumnSelector, "Open");
+            menu.closeVolumnButton = NewIconButton<SelectableTwoStateButton>(menu.VolumnSelector, "Close");
+            root.SetActive(true);
+        });
+        Assert.True(UnityHost.RunUntil(() => menu.IsFinishInitialize, 10));
+        UnityHost.Frame();
+        return menu;
     }
 
     static CharacterMenu NewCharacterMenu(GameObject parent)
