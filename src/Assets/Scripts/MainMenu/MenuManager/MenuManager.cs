@@ -67,6 +67,13 @@ public class MenuManager : MonoBehaviour
 		}
 		
 		booFinishInitialize = true;
+		
+		// 選單場景不會自動關掉讀取畫面（LoadMenuScene），選單初始化完成後由選單關掉
+		if(LevelLoader.instance != null)
+		{
+			LevelLoader.instance.LoadingValue = 1.0f;
+			LevelLoader.instance.loading.Hide(true);
+		}
 	}
 	#endregion
 	
