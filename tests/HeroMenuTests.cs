@@ -10,6 +10,7 @@ public class HeroMenuTests : GameTest
     public void HeroStoreHiresAHeroForGoldAndTheHeroJoinsTheTeam()
     {
         HeroScene s = EnterHeroMenu(Slot(2000));
+        Assert.True(LevelLoader.instance.loading.IsHidden());
         Assert.Equal(new[] { 1 }, ChaIds(s.store.characterMenu));
 
         Press(s.store.buyButton);
@@ -323,6 +324,59 @@ public class HeroMenuTests : GameTest
         Assert.False(SystemData.isSoundEnable);
     }
 
+    [Fact]
+    public void SkillTutorialStepsThroughAndLocksAllButtonsButTheOneItPointsAt()
+    {
+        HeroScene s = EnterHeroMenu(Slot(0, 0, 1, -1));
+        GameObject tutorial = NewSkillTutorialPrefab();
+        UnityHost.SetResource("GamePrefab/Menu/Tutorial/SkillTutorial", tutorial);
+        SkillMenuFacade skillMenu = s.facade.skillMenu;
+
+        // Opening the skill menu starts the tutorial: first a touch on the screen.
+        Press(s.subMenus.subMenuIcons[2]);
+        Assert.Equal((int)TutorialChecker.TutorialCompletState.Working, PlayerData.tutorialCompleteState[1]);
+        Assert.True(UnityHost.RunUntil(() => GameObject.Find("SkillTutorial(Clone)/00_Touch").GetComponent<TouchScreenStep>().enabled, 30));
+        TouchScreenStep touch = GameObject.Find("SkillTutorial(Clone)/00_Touch").GetComponent<TouchScreenStep>();
+        Assert.Equal(TextTable.get_UITextByID(60), skillMenu.InfoBoard.tutorialText.Text);
+        Press(touch.blockButton);
+        UnityHost.RunFrames(2);
+
+        // Then "press the first skill": everything is locked but that icon.
+        IMenuButton goal = skillMenu.BagIcons[0];
+        Assert.True(Enabled(goal));
+        Assert.All(Others(goal, skillMenu.BagIcons, skillMenu.SkillSlots, skillMenu.WearingEquips, skillMenu.BagPages, s.facade.SubMenuButton,
+            new[] { skillMenu.PlusButton, skillMenu.GoToMainButton }), b => Assert.False(Enabled(b)));
+        Assert.Equal(TextTable.get_UITextByID(61), skillMenu.InfoBoard.tutorialText.Text);
+        Press((BaseButton)skillMenu.SkillSlots[1]);
+        Press(s.skill.plusButton);
+        Assert.False(((ItemIcon)skillMenu.SkillSlots[1]).IsSelecting());
+        Press((BaseButton)goal);
+        UnityHost.RunFrames(2);
+
+        // Then "drag it to the first slot": the icon and the slot are open.
+        IMenuButton slot = skillMenu.SkillSlots[0];
+        Assert.True(Enabled(goal) && Enabled(slot));
+        Assert.False(Enabled(skillMenu.SkillSlots[1]));
+        ItemIcon rage = (ItemIcon)goal;
+        rage.DragControl.dragButton.Button.DragDrop(((ItemIcon)slot).GetComponentInChildren<ItemSlotDropBoard>().gameObject);
+        UnityHost.RunFrames(3);
+
+        // The end: the tutorial is finished and removed, and every button is open again.
+        Assert.Equal(200, PlayerData.PCList[0].ActiveSkills[0]);
+        Assert.Equal((int)TutorialChecker.TutorialCompletState.Finished, PlayerData.tutorialCompleteState[1]);
+        Assert.Null(GameObject.Find("SkillTutorial(Clone)"));
+        Assert.All(Others(null, skillMenu.BagIcons, skillMenu.SkillSlots, skillMenu.WearingEquips, skillMenu.BagPages, s.facade.SubMenuButton,
+            new[] { skillMenu.PlusButton, skillMenu.GoToMainButton }), b => Assert.True(Enabled(b)));
+        Assert.False(s.skill.selectingInfoBoard.LockInTutorialState);
+
+        // A finished tutorial doesn't start again.
+        Press(s.subMenus.subMenuIcons[0]);
+        Press(s.subMenus.subMenuIcons[2]);
+        UnityHost.Frame();
+        Assert.Null(GameObject.Find("SkillTutorial(Clone)"));
+        Assert.Empty(UnityHost.Errors);
+    }
+
     // ------------------------------------------------------------------
     // The menus as the game joins them: the start, a new save slot, the menu data scene, then a menu scene.
 
@@ -497,6 +551,11 @@ public class HeroMenuTests : GameTest
             return icon;
         });
 
+        TutorialChecker checker = Child<TutorialChecker>(root, "SkillTutorialChecker");
+        checker.type = TutorialChecker.TutorialType.skill;
+        checker.prefabName = "SkillTutorial";
+        checker.triggerButton = s.subMenus.subMenuIcons[2];
+
         s.facade = Child<MenuFacade>(root, "MenuFacade");
         s.facade.tag = "MenuFacade";
         s.facade.subMenuIconManager = s.subMenus;
@@ -589,6 +648,58 @@ public class HeroMenuTests : GameTest
         Assert.True(UnityHost.RunUntil(() => menu.IsFinishInitialize, 10));
         UnityHost.Frame();
         return menu;
+    }
+
+    /// <summary>The skill tutorial prefab: a touch on the screen, press the first skill, drag it to the first slot, the end.</summary>
+    static GameObject NewSkillTutorialPrefab()
+    {
+        GameObject root = UnityHost.NewPrefab("SkillTutorial");
+        TutorialStepController controller = root.AddComponent<TutorialStepController>();
+        controller.type = TutorialStepController.StepType.MenuStep;
+        controller.finger = Child<TutorialFinger>(root, "Finger");
+        controller.finger.tinyFinger = Child<PackedSprite>(controller.finger.gameObject, "TinyFinger");
+        controller.finger.tinyFinger.gameObject.AddComponent<Animation>();
+        controller.mask = Child<TutorialMask>(root, "Mask");
+        controller.mask.holeTrans = Child<Transform>(controller.mask.gameObject, "Hole");
+        controller.mask.fingerTrans = controller.finger.transform;
+        UIButton block = Child<UIButton>(root, "BlockButton");
+        block.gameObject.AddComponent<MeshRenderer>();
+
+        TouchScreenStep touch = Child<TouchScreenStep>(root, "00_Touch");
+        touch.menuType = MenuFacade.MenuType.skill;
+        touch.textID = 60;
+        touch.blockButton = block;
+        MenuTutorialStep press = Child<MenuTutorialStep>(root, "01_PressSkill");
+        press.menuType = MenuFacade.MenuType.skill;
+        press.fingerType = TutorialStep.FingerType.point;
+        press.startButtonType = MenuFacade.MenuButtonType.none;
+        press.goalButtonType = MenuFacade.MenuButtonType.BagIcons;
+        press.completeType = MenuTutorialStep.CompleteType.press;
+        press.textID = 61;
+        MenuTutorialStep drag = Child<MenuTutorialStep>(root, "02_DragSkill");
+        drag.menuType = MenuFacade.MenuType.skill;
+        drag.fingerType = TutorialStep.FingerType.drag;
+        drag.startButtonType = MenuFacade.MenuButtonType.BagIcons;
+        drag.goalButtonType = MenuFacade.MenuButtonType.SkillSlots;
+        drag.completeType = MenuTutorialStep.CompleteType.havingData;
+        drag.textID = 62;
+        MenuEndStep end = Child<MenuEndStep>(root, "03_End");
+        end.menuType = MenuFacade.MenuType.skill;
+        end.completeType = TutorialChecker.TutorialType.skill;
+        controller.steps = new TutorialStep[] { touch, press, drag, end };
+        return root;
+    }
+
+    static bool Enabled(IMenuButton button) { return ((BaseButton)button).IsEnableControl; }
+
+    /// <summary>Every button of these groups but the one.</summary>
+    static List<IMenuButton> Others(IMenuButton one, params IMenuButton[][] groups)
+    {
+        List<IMenuButton> others = new List<IMenuButton>();
+        foreach (IMenuButton[] group in groups)
+            foreach (IMenuButton button in group)
+                if (button != one) others.Add(button);
+        return others;
     }
 
     static CharacterMenu NewCharacterMenu(GameObject parent)
@@ -697,5 +808,10 @@ public class HeroMenuTests : GameTest
     }
 
     static void Press(BaseButton button) { Input(button, POINTER_INFO.INPUT_EVENT.PRESS); }
+    static void Press(UIButton button)
+    {
+        POINTER_INFO ptr = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.PRESS);
+        button.OnInput(ref ptr);
+    }
     static void Tap(BaseButton button) { Input(button, POINTER_INFO.INPUT_EVENT.TAP); }
 }
