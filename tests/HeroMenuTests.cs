@@ -271,6 +271,9 @@ public class HeroMenuTests : GameTest
         }
         Assert.Equal(1300, PlayerData.money);
         Assert.Contains(1010, PlayerData.itemBag);
+        Assert.True(GUIAchievement.IsShowing);
+        Assert.Equal(TextTable.get_AchievementTextByID(10001), GUIAchievement.control.achString.Text);
+        Assert.Equal(TextTable.get_UITextByID(58) + TextTable.get_AchievementTextByID(AchievementLoader.GetData(10001).intRewardTextID), GUIAchievement.control.rewardString.Text);
 
         // The info board shows the selected one.
         Assert.Equal(TextTable.get_AchievementTextByID(10001), menu.selectingInfoBoard.nameText.Text);
@@ -280,19 +283,35 @@ public class HeroMenuTests : GameTest
     }
 
     [Fact]
-    public void AchievementsDoneAreSavedAndNotRewardedTwice()
+    public void AchievementWindowStepsThroughNewOnesAndSavesThemWhichAreNotRewardedTwice()
     {
-        EnterAchievementMenu(Slot(300, 105));
-        Assert.Equal(1300, PlayerData.money);
-        PlayerData.SavePlayerData();
+        EnterAchievementMenu(Slot(300, 105, more: () => PlayerData.PCList[1].Level = PlayerData.PCList[0].Level = 10));
+        UIButton next = GUIAchievement.control.GetComponentInChildren<ButtonCancel>().GetComponent<UIButton>();
+        Tap(next);
+        UnityHost.Frame();
+        Assert.Equal(TextTable.get_AchievementTextByID(10006), GUIAchievement.control.achString.Text);
+        Tap(next);
+        UnityHost.Frame();
+        Assert.False(GUIAchievement.IsShowing);
+        Assert.Empty(AchievementManager.newAchievement);
 
+        // Closing the window saved the game: at the next start they are still done, not rewarded again and not shown as new.
         Restart();
         AchievementMenu menu = EnterAchievementMenu(null);
         Assert.Equal(1300, PlayerData.money);
+        Assert.Equal(2, AchievementManager.playerAchievement.Count);
+        Assert.False(GUIAchievement.IsShowing);
         AchievementButton first = AchievementButtons(menu)[0];
         Assert.Equal(10001, AchievementDataOf(first).intID);
         Assert.Equal(Color.white, first.achieveText.Color);
-        Assert.Single(AchievementManager.playerAchievement);
+
+        // Sharing a done one shows its window again; "next" closes it.
+        Press(first.shareButton);
+        Assert.True(GUIAchievement.IsShowing);
+        Assert.Equal(TextTable.get_AchievementTextByID(10001), GUIAchievement.control.achString.Text);
+        Tap(next = GUIAchievement.control.GetComponentInChildren<ButtonCancel>().GetComponent<UIButton>());
+        UnityHost.Frame();
+        Assert.False(GUIAchievement.IsShowing);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -374,6 +393,47 @@ public class HeroMenuTests : GameTest
         Press(s.subMenus.subMenuIcons[2]);
         UnityHost.Frame();
         Assert.Null(GameObject.Find("SkillTutorial(Clone)"));
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void TutorialStepToPressAndConfirmWaitsForTheMessageToBeAnswered()
+    {
+        HeroScene s = EnterHeroMenu(Slot(2000, 0, 1, -1));
+        TutorialStepController controller = NewTutorialPrefab("SkillTutorial");
+        MenuTutorialStep confirm = NewMenuStep(controller, "01_BuySkill", MenuTutorialStep.CompleteType.pressAndConfirm, MenuFacade.MenuButtonType.BagIcons, 1, 61);
+        confirm.confirmTextID = 62;
+        controller.steps = new TutorialStep[]
+        {
+            NewMenuStep(controller, "00_PassivePage", MenuTutorialStep.CompleteType.press, MenuFacade.MenuButtonType.BagPages, 1, 60),
+            confirm,
+            NewEndStep(controller),
+        };
+        UnityHost.SetResource("GamePrefab/Menu/Tutorial/SkillTutorial", controller.gameObject);
+        SkillMenuFacade skillMenu = s.facade.skillMenu;
+
+        Press(s.subMenus.subMenuIcons[2]);
+        Assert.True(UnityHost.RunUntil(() => Enabled(skillMenu.BagPages[1]) && !Enabled(skillMenu.BagPages[0]), 30));
+        Press((BaseButton)skillMenu.BagPages[1]);
+        Assert.True(UnityHost.RunUntil(() => Enabled(skillMenu.BagIcons[1]) && !Enabled(skillMenu.BagPages[1]), 5));
+
+        // Pressing the skill to buy asks for a confirmation: the step waits, with its confirmation text, and the menu stays locked.
+        Press((BaseButton)skillMenu.BagIcons[1]);
+        UnityHost.RunFrames(3);
+        Assert.Equal(TextTable.UITextByID[TEXT_ID.CHECK_BUY], MessageBox.Instance.GetMessage(0).firstString);
+        Assert.Equal(TextTable.get_UITextByID(62), skillMenu.InfoBoard.tutorialText.Text);
+        TutorialMask mask = GameObject.Find("SkillTutorial(Clone)").GetComponent<TutorialStepController>().mask;
+        Assert.True(mask.IsHiden());
+        Assert.False(confirm.IsComplete);
+        Assert.False(Enabled(skillMenu.PlusButton));
+
+        MessageBox.Instance.Set_OK();
+        UnityHost.RunFrames(3);
+        Assert.Contains(100100, PlayerData.PCList[0].LearnedPassiveSkills);
+        Assert.Equal(1000, PlayerData.money);
+        Assert.Equal((int)TutorialChecker.TutorialCompletState.Finished, PlayerData.tutorialCompleteState[1]);
+        Assert.Null(GameObject.Find("SkillTutorial(Clone)"));
+        Assert.True(Enabled(skillMenu.PlusButton) && Enabled(skillMenu.BagIcons[0]) && Enabled(s.facade.SubMenuButton[0]));
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -459,7 +519,27 @@ public class HeroMenuTests : GameTest
 
         GameObject back = Child<Transform>(root, "BackToMainController").gameObject;
         NewIconButton<GoToSubMenuButton>(back, "GoToMain");
+
+        // The achievement window, with its close ("next") button.
+        GUIAchievement window = Child<GUIAchievement>(root, "GUIAchievement");
+        window.achString = NewText(window.gameObject, "Name");
+        window.rewardString = NewText(window.gameObject, "Reward");
+        window.achContentString = NewText(window.gameObject, "Content");
+        window.shareString = NewText(window.gameObject, "Share");
+        window.achIcon = Child<PackedSprite>(window.gameObject, "Icon");
+        window.facebookCheck = Child<PackedSprite>(window.gameObject, "FacebookCheck");
+        window.twitterCheck = Child<PackedSprite>(window.gameObject, "TwitterCheck");
+        UIButton cancel = Child<UIButton>(window.gameObject, "Cancel");
+        cancel.scriptWithMethodToInvoke = cancel.gameObject.AddComponent<ButtonCancel>();
+        cancel.methodToInvoke = "OnButtonRelease";
         root.SetActive(true);
+    }
+
+    static SpriteText NewText(GameObject parent, string name)
+    {
+        SpriteText text = Child<SpriteText>(parent, name);
+        text.gameObject.AddComponent<LanguageChanger>();
+        return text;
     }
 
     static BigItemBag NewBag(GameObject parent, string name, params ItemTable.ItemType[] types)
@@ -653,7 +733,25 @@ public class HeroMenuTests : GameTest
     /// <summary>The skill tutorial prefab: a touch on the screen, press the first skill, drag it to the first slot, the end.</summary>
     static GameObject NewSkillTutorialPrefab()
     {
-        GameObject root = UnityHost.NewPrefab("SkillTutorial");
+        TutorialStepController controller = NewTutorialPrefab("SkillTutorial");
+        TouchScreenStep touch = Child<TouchScreenStep>(controller.gameObject, "00_Touch");
+        touch.menuType = MenuFacade.MenuType.skill;
+        touch.textID = 60;
+        touch.blockButton = controller.transform.Find("BlockButton").GetComponent<UIButton>();
+        controller.steps = new TutorialStep[]
+        {
+            touch,
+            NewMenuStep(controller, "01_PressSkill", MenuTutorialStep.CompleteType.press, MenuFacade.MenuButtonType.BagIcons, 0, 61),
+            NewMenuStep(controller, "02_DragSkill", MenuTutorialStep.CompleteType.havingData, MenuFacade.MenuButtonType.SkillSlots, 0, 62, MenuFacade.MenuButtonType.BagIcons, 0),
+            NewEndStep(controller),
+        };
+        return controller.gameObject;
+    }
+
+    /// <summary>A menu tutorial prefab: the step controller, its finger, mask and screen-wide block button; the steps are added as children.</summary>
+    static TutorialStepController NewTutorialPrefab(string name)
+    {
+        GameObject root = UnityHost.NewPrefab(name);
         TutorialStepController controller = root.AddComponent<TutorialStepController>();
         controller.type = TutorialStepController.StepType.MenuStep;
         controller.finger = Child<TutorialFinger>(root, "Finger");
@@ -662,32 +760,32 @@ public class HeroMenuTests : GameTest
         controller.mask = Child<TutorialMask>(root, "Mask");
         controller.mask.holeTrans = Child<Transform>(controller.mask.gameObject, "Hole");
         controller.mask.fingerTrans = controller.finger.transform;
-        UIButton block = Child<UIButton>(root, "BlockButton");
-        block.gameObject.AddComponent<MeshRenderer>();
+        Child<UIButton>(root, "BlockButton").gameObject.AddComponent<MeshRenderer>();
+        return controller;
+    }
 
-        TouchScreenStep touch = Child<TouchScreenStep>(root, "00_Touch");
-        touch.menuType = MenuFacade.MenuType.skill;
-        touch.textID = 60;
-        touch.blockButton = block;
-        MenuTutorialStep press = Child<MenuTutorialStep>(root, "01_PressSkill");
-        press.menuType = MenuFacade.MenuType.skill;
-        press.fingerType = TutorialStep.FingerType.point;
-        press.startButtonType = MenuFacade.MenuButtonType.none;
-        press.goalButtonType = MenuFacade.MenuButtonType.BagIcons;
-        press.completeType = MenuTutorialStep.CompleteType.press;
-        press.textID = 61;
-        MenuTutorialStep drag = Child<MenuTutorialStep>(root, "02_DragSkill");
-        drag.menuType = MenuFacade.MenuType.skill;
-        drag.fingerType = TutorialStep.FingerType.drag;
-        drag.startButtonType = MenuFacade.MenuButtonType.BagIcons;
-        drag.goalButtonType = MenuFacade.MenuButtonType.SkillSlots;
-        drag.completeType = MenuTutorialStep.CompleteType.havingData;
-        drag.textID = 62;
-        MenuEndStep end = Child<MenuEndStep>(root, "03_End");
+    /// <summary>A skill menu step pointing at the goal button (dragging from the start button if there is one).</summary>
+    static MenuTutorialStep NewMenuStep(TutorialStepController controller, string name, MenuTutorialStep.CompleteType complete,
+        MenuFacade.MenuButtonType goal, int goalIndex, int textID, MenuFacade.MenuButtonType start = MenuFacade.MenuButtonType.none, int startIndex = 0)
+    {
+        MenuTutorialStep step = Child<MenuTutorialStep>(controller.gameObject, name);
+        step.menuType = MenuFacade.MenuType.skill;
+        step.fingerType = start == MenuFacade.MenuButtonType.none ? TutorialStep.FingerType.point : TutorialStep.FingerType.drag;
+        step.startButtonType = start;
+        step.startButtonIndex = startIndex;
+        step.goalButtonType = goal;
+        step.goalButtonIndex = goalIndex;
+        step.completeType = complete;
+        step.textID = textID;
+        return step;
+    }
+
+    static MenuEndStep NewEndStep(TutorialStepController controller)
+    {
+        MenuEndStep end = Child<MenuEndStep>(controller.gameObject, "99_End");
         end.menuType = MenuFacade.MenuType.skill;
         end.completeType = TutorialChecker.TutorialType.skill;
-        controller.steps = new TutorialStep[] { touch, press, drag, end };
-        return root;
+        return end;
     }
 
     static bool Enabled(IMenuButton button) { return ((BaseButton)button).IsEnableControl; }
@@ -808,9 +906,12 @@ public class HeroMenuTests : GameTest
     }
 
     static void Press(BaseButton button) { Input(button, POINTER_INFO.INPUT_EVENT.PRESS); }
-    static void Press(UIButton button)
+    static void Press(UIButton button) { Input(button, POINTER_INFO.INPUT_EVENT.PRESS); }
+    static void Tap(UIButton button) { Input(button, POINTER_INFO.INPUT_EVENT.TAP); }
+
+    static void Input(UIButton button, POINTER_INFO.INPUT_EVENT evt)
     {
-        POINTER_INFO ptr = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.PRESS);
+        POINTER_INFO ptr = new POINTER_INFO(evt);
         button.OnInput(ref ptr);
     }
     static void Tap(BaseButton button) { Input(button, POINTER_INFO.INPUT_EVENT.TAP); }
