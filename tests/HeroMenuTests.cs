@@ -23,10 +23,21 @@ public class HeroMenuTests : GameTest
         Assert.Empty(s.store.characterMenu.ButtonList);
         Assert.Equal(1, s.team.dropTargets[2].curCharacterInfo.characterData.chaId);
         Assert.Contains(TextTable.UITextByID[TEXT_ID.HAD_BEEN_BOUGHT], s.store.selectingInfoBoard.discripText.Text);
+        Assert.Equal(new[] { 0, 9, 1 }, ChaIds(s.skill.characterMenu));
 
+        // Back to the store later: it is empty and can't be used.
+        Press(s.subMenus.subMenuIcons[1]);
+        Press(s.subMenus.subMenuIcons[0]);
+        Assert.Equal(TextTable.UITextByID[TEXT_ID.EMPTY_STORE], s.store.selectingInfoBoard.discripText.Text);
+        Assert.False(s.store.buyButton.IsEnableControl);
+
+        // Leaving the menus saves the new hero and team.
         LevelLoader.instance.Load_MainMenu();
         UnityHost.Frame();
         Assert.Equal(new[] { 0, 1, 2, -1 }, PlayerData.team);
+        PlayerData.ReadFileSaveString(1);
+        Assert.Equal(new[] { 0, 9, 1 }, PlayerData.PCList.ConvertAll(pc => pc.ChaID).ToArray());
+        Assert.Equal(500, PlayerData.money);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -65,6 +76,30 @@ public class HeroMenuTests : GameTest
         MessageBox.Instance.Set_OK();
         Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.equipMenuSceneName, 10));
         Assert.Equal(2, LevelLoader.instance.defaultSubMenuID);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void HeroMenuOpenedAgainKeepsWhatWasHiredAndHiresMore()
+    {
+        HeroScene s = EnterHeroMenu(Slot(5000, 103));
+        Press(s.store.buyButton);
+        MessageBox.Instance.Set_OK();
+        LevelLoader.instance.Load_MainMenu();
+        Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.mainMenuSceneName, 10));
+
+        LoadScene(LevelLoader.heroMenuSceneName, LevelLoader.instance.Load_HeroMenu, () => s = BuildHeroScene());
+        Assert.True(UnityHost.RunUntil(() => s.store.IsFinishInitialize && s.team.IsFinishInitialize && s.skill.IsFinishInitialize, 10));
+        UnityHost.Frame();
+        Assert.Equal(new[] { 2 }, ChaIds(s.store.characterMenu));
+        Assert.Equal(1, s.team.dropTargets[2].curCharacterInfo.characterData.chaId);
+
+        Press(s.store.buyButton);
+        MessageBox.Instance.Set_OK();
+        UnityHost.Frame();
+        Assert.Equal(500, PlayerData.money);
+        Assert.Equal(2, s.team.dropTargets[3].curCharacterInfo.characterData.chaId);
+        Assert.Equal(new[] { 0, 9, 1, 2 }, ChaIds(s.skill.characterMenu));
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -110,6 +145,33 @@ public class HeroMenuTests : GameTest
         UnityHost.Frame();
         Assert.Equal(new[] { 2, -1, -1, -1 }, PlayerData.team);
         Assert.Equal(1, PlayerData.PCList[PlayerData.team[0]].ChaID);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void SkillMenuListsTheHeroesInTheNewTeamOrder()
+    {
+        HeroScene s = EnterHeroMenu(Slot(0, more: () => Hire(1, 2)));
+        Assert.Equal(new[] { 0, 9, 1, 2 }, ChaIds(s.skill.characterMenu));
+
+        // The knight leaves, the thief and the archer join: thief, priest, archer.
+        Tap(s.team.leaveTeamButtons[0]);
+        UnityHost.Frame();
+        Tap(s.team.characterMenu.ButtonList[0]);
+        UnityHost.Frame();
+        Tap(s.team.characterMenu.ButtonList[0]);
+        UnityHost.Frame();
+        Assert.Equal(new[] { 0 }, ChaIds(s.team.characterMenu));
+
+        Press(s.subMenus.subMenuIcons[2]);
+        UnityHost.Frame();
+        Assert.Equal(new[] { 1, 9, 2, 0 }, ChaIds(s.skill.characterMenu));
+        Assert.Equal(1, s.skill.curCharacter.characterData.chaId);
+        Assert.Equal("39", s.skill.heroInfoUIController.attackValueText.Text);
+
+        LevelLoader.instance.Load_MainMenu();
+        UnityHost.Frame();
+        Assert.Equal(new[] { 2, 1, 3, -1 }, PlayerData.team);
         Assert.Empty(UnityHost.Errors);
     }
 
