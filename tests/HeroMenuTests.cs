@@ -32,8 +32,7 @@ public class HeroMenuTests : GameTest
         Assert.False(s.store.buyButton.IsEnableControl);
 
         // Leaving the menus saves the new hero and team.
-        LevelLoader.instance.Load_MainMenu();
-        UnityHost.Frame();
+        BackToMainMenu();
         Assert.Equal(new[] { 0, 1, 2, -1 }, PlayerData.team);
         PlayerData.ReadFileSaveString(1);
         Assert.Equal(new[] { 0, 9, 1 }, PlayerData.PCList.ConvertAll(pc => pc.ChaID).ToArray());
@@ -85,12 +84,9 @@ public class HeroMenuTests : GameTest
         HeroScene s = EnterHeroMenu(Slot(5000, 103));
         Press(s.store.buyButton);
         MessageBox.Instance.Set_OK();
-        LevelLoader.instance.Load_MainMenu();
-        Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.mainMenuSceneName, 10));
+        BackToMainMenu();
 
-        LoadScene(LevelLoader.heroMenuSceneName, LevelLoader.instance.Load_HeroMenu, () => s = BuildHeroScene());
-        Assert.True(UnityHost.RunUntil(() => s.store.IsFinishInitialize && s.team.IsFinishInitialize && s.skill.IsFinishInitialize, 10));
-        UnityHost.Frame();
+        s = OpenHeroMenu();
         Assert.Equal(new[] { 2 }, ChaIds(s.store.characterMenu));
         Assert.Equal(1, s.team.dropTargets[2].curCharacterInfo.characterData.chaId);
 
@@ -141,8 +137,7 @@ public class HeroMenuTests : GameTest
         Assert.Equal(TextTable.get_UITextByID(50), team.leaveTeamButtons[0].inOutText.Text);
 
         // Leaving the menu saves the team, packed to the front.
-        LevelLoader.instance.Load_MainMenu();
-        UnityHost.Frame();
+        BackToMainMenu();
         Assert.Equal(new[] { 2, -1, -1, -1 }, PlayerData.team);
         Assert.Equal(1, PlayerData.PCList[PlayerData.team[0]].ChaID);
         Assert.Empty(UnityHost.Errors);
@@ -169,8 +164,7 @@ public class HeroMenuTests : GameTest
         Assert.Equal(1, s.skill.curCharacter.characterData.chaId);
         Assert.Equal("39", s.skill.heroInfoUIController.attackValueText.Text);
 
-        LevelLoader.instance.Load_MainMenu();
-        UnityHost.Frame();
+        BackToMainMenu();
         Assert.Equal(new[] { 2, 1, 3, -1 }, PlayerData.team);
         Assert.Empty(UnityHost.Errors);
     }
@@ -213,6 +207,32 @@ public class HeroMenuTests : GameTest
         Assert.DoesNotContain(200, knight.LearnedActiveSkills);
         Assert.Equal(201, skill.slotManager.Icons[0].ItemData.ItemID);
         Assert.Equal(201, WarehouseIcon(skill, 201).ItemData.ItemID);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void SkillInfoPagesShowTheCooldownShortenedByTheHerosPassiveSkill()
+    {
+        HeroScene s = EnterHeroMenu(Slot(0, more: () => Hire(3)));
+        SelectingInfoBoard board = s.skill.selectingInfoBoard;
+
+        // The knight's war cry: 20 s.
+        Press(WarehouseIcon(s.skill, 200));
+        Assert.Equal(TextTable.get_SkillTextByID(ActiveSkillTable.get_ActiveSkill(200).nameID), board.nameText.Text);
+        Assert.False(board.pageButton.IsHiden);
+        Press(board.pageButton);
+        Assert.Equal(TextTable.get_UITextByID(60) + " : 20", board.propertyTexts[0].Text);
+
+        // The magician's meteor rain: 25 s, 3 s less with the magician's passive skill; its upgrade price.
+        Tap(s.skill.characterMenu.ButtonList[2]);
+        UnityHost.Frame();
+        Assert.Equal(3, s.skill.curCharacter.characterData.chaId);
+        Press(WarehouseIcon(s.skill, 1000));
+        Assert.EndsWith("1500", board.plusMoneyText.Text);
+        Press(board.pageButton);
+        Assert.Equal(TextTable.get_UITextByID(60) + " : 22", board.propertyTexts[0].Text);
+        Press(board.pageButton);
+        Assert.Equal(TextTable.get_SkillTextByID(ActiveSkillTable.get_ActiveSkill(1000).nameID), board.nameText.Text);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -307,8 +327,7 @@ public class HeroMenuTests : GameTest
         Assert.Null(s.skill.heroInfoUIController.equipIconManager.Icons[0].ItemData);
         Assert.Equal("33", s.skill.heroInfoUIController.attackValueText.Text);
 
-        LevelLoader.instance.Load_MainMenu();
-        UnityHost.Frame();
+        BackToMainMenu();
         Assert.Equal(new[] { 1000, 900000 }, PlayerData.itemBag.ToArray());
         Assert.Empty(UnityHost.Errors);
     }
@@ -394,8 +413,7 @@ public class HeroMenuTests : GameTest
         Assert.False(SystemData.isBGMEnable);
         Assert.False(SystemData.isSoundEnable);
 
-        LevelLoader.instance.Load_MainMenu();
-        Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.mainMenuSceneName, 10));
+        BackToMainMenu();
         Assert.Empty(UnityHost.Errors);
 
         Restart();
@@ -464,7 +482,7 @@ public class HeroMenuTests : GameTest
         HeroScene s = EnterHeroMenu(Slot(2000, 0, 1, -1));
         TutorialStepController controller = NewTutorialPrefab("SkillTutorial");
         MenuTutorialStep confirm = NewMenuStep(controller, "01_BuySkill", MenuTutorialStep.CompleteType.pressAndConfirm, MenuFacade.MenuButtonType.BagIcons, 1, 61);
-        confirm.confirmTextID = 62;
+        confirm.confirmTextID = 64;
         controller.steps = new TutorialStep[]
         {
             NewMenuStep(controller, "00_PassivePage", MenuTutorialStep.CompleteType.press, MenuFacade.MenuButtonType.BagPages, 1, 60),
@@ -483,7 +501,7 @@ public class HeroMenuTests : GameTest
         Press((BaseButton)skillMenu.BagIcons[1]);
         UnityHost.RunFrames(3);
         Assert.Equal(TextTable.UITextByID[TEXT_ID.CHECK_BUY], MessageBox.Instance.GetMessage(0).firstString);
-        Assert.Equal(TextTable.get_UITextByID(62), skillMenu.InfoBoard.tutorialText.Text);
+        Assert.Equal(TextTable.get_UITextByID(64), skillMenu.InfoBoard.tutorialText.Text);
         TutorialMask mask = GameObject.Find("SkillTutorial(Clone)").GetComponent<TutorialStepController>().mask;
         Assert.True(mask.IsHiden());
         Assert.False(confirm.IsComplete);
@@ -506,6 +524,11 @@ public class HeroMenuTests : GameTest
     static HeroScene EnterHeroMenu(Action prepare)
     {
         EnterMenus(prepare);
+        return OpenHeroMenu();
+    }
+
+    static HeroScene OpenHeroMenu()
+    {
         HeroScene scene = null;
         LoadScene(LevelLoader.heroMenuSceneName, LevelLoader.instance.Load_HeroMenu, () => scene = BuildHeroScene());
         Assert.True(UnityHost.RunUntil(() => scene.store.IsFinishInitialize && scene.team.IsFinishInitialize && scene.skill.IsFinishInitialize, 60));
@@ -514,7 +537,7 @@ public class HeroMenuTests : GameTest
     }
 
     /// <summary>Boots, reads save slot 1 (then prepare changes it) and runs the menu data scene until the main menu is asked for.</summary>
-    static MenuDataCenter EnterMenus(Action prepare)
+    static void EnterMenus(Action prepare)
     {
         Boot();
         PlayerData.ReadFileSaveString(1);
@@ -524,7 +547,6 @@ public class HeroMenuTests : GameTest
             && MenuDataCenter.instance != null && MenuDataCenter.instance.LoadDataCompelet
             && LevelLoader.instance.CurrentLevel == LevelLoader.mainMenuSceneName, 30));
         UnityHost.Frame();
-        return MenuDataCenter.instance;
     }
 
     /// <summary>A new game's player data with this money, passed stage and tutorial states (finished by default).</summary>
@@ -544,6 +566,15 @@ public class HeroMenuTests : GameTest
     {
         foreach (int chaId in chaIds)
             PlayerData.PCList.Add(PlayerData.BuildPCData(chaId, false));
+    }
+
+    /// <summary>The base menu's "back to the main menu" button, pressed and released, until the main menu is loaded.</summary>
+    static void BackToMainMenu()
+    {
+        GoToSubMenuButton back = GameObject.Find("BaseMenuSetting/BackToMainController").GetComponentInChildren<GoToSubMenuButton>();
+        Press(back);
+        Tap(back);
+        Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.mainMenuSceneName, 10));
     }
 
     /// <summary>Asks for a scene and builds its objects when it has loaded.</summary>
@@ -580,7 +611,7 @@ public class HeroMenuTests : GameTest
         center.playerItemBag = NewBag(center.gameObject, "PlayerBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
 
         GameObject back = Child<Transform>(root, "BackToMainController").gameObject;
-        NewIconButton<GoToSubMenuButton>(back, "GoToMain");
+        NewIconButton<GoToSubMenuButton>(back, "GoToMain").subMenu = GoToSubMenuButton.SubMenuList.Main;
 
         // The achievement window, with its close ("next") button.
         GUIAchievement window = Child<GUIAchievement>(root, "GUIAchievement");
@@ -804,7 +835,7 @@ public class HeroMenuTests : GameTest
         {
             touch,
             NewMenuStep(controller, "01_PressSkill", MenuTutorialStep.CompleteType.press, MenuFacade.MenuButtonType.BagIcons, 0, 61),
-            NewMenuStep(controller, "02_DragSkill", MenuTutorialStep.CompleteType.havingData, MenuFacade.MenuButtonType.SkillSlots, 0, 62, MenuFacade.MenuButtonType.BagIcons, 0),
+            NewMenuStep(controller, "02_DragSkill", MenuTutorialStep.CompleteType.havingData, MenuFacade.MenuButtonType.SkillSlots, 0, 64, MenuFacade.MenuButtonType.BagIcons, 0),
             NewEndStep(controller),
         };
         return controller.gameObject;
@@ -893,6 +924,10 @@ public class HeroMenuTests : GameTest
         board.moneyText = Child<SpriteText>(board.gameObject, "Money");
         board.plusMoneyText = Child<SpriteText>(board.gameObject, "PlusMoney");
         board.tutorialText = Child<SpriteText>(board.gameObject, "Tutorial");
+        board.propertyTexts = new SpriteText[4];
+        for (int i = 0; i < board.propertyTexts.Length; i++)
+            board.propertyTexts[i] = Child<SpriteText>(board.gameObject, "Property" + i);
+        board.pageButton = NewButton<EventButton>(board.gameObject, "NextPage");
         return board;
     }
 
@@ -961,20 +996,14 @@ public class HeroMenuTests : GameTest
     }
 
     /// <summary>A pointer event on the button's input control, as EZ GUI gives it.</summary>
-    static void Input(BaseButton button, POINTER_INFO.INPUT_EVENT evt)
-    {
-        POINTER_INFO ptr = new POINTER_INFO(evt);
-        button.inputDetectButton.OnInput(ref ptr);
-    }
-
-    static void Press(BaseButton button) { Input(button, POINTER_INFO.INPUT_EVENT.PRESS); }
-    static void Press(UIButton button) { Input(button, POINTER_INFO.INPUT_EVENT.PRESS); }
-    static void Tap(UIButton button) { Input(button, POINTER_INFO.INPUT_EVENT.TAP); }
-
     static void Input(UIButton button, POINTER_INFO.INPUT_EVENT evt)
     {
         POINTER_INFO ptr = new POINTER_INFO(evt);
         button.OnInput(ref ptr);
     }
-    static void Tap(BaseButton button) { Input(button, POINTER_INFO.INPUT_EVENT.TAP); }
+
+    static void Press(UIButton button) { Input(button, POINTER_INFO.INPUT_EVENT.PRESS); }
+    static void Tap(UIButton button) { Input(button, POINTER_INFO.INPUT_EVENT.TAP); }
+    static void Press(BaseButton button) { Press(button.inputDetectButton); }
+    static void Tap(BaseButton button) { Tap(button.inputDetectButton); }
 }
