@@ -66,6 +66,10 @@ public class MenuManager : MonoBehaviour
 			menuChangeButton.selectingEvent += RefreshDataInMenu;
 		}
 		
+		// 再等一個畫格：角色目錄在它的 Update 回報目前選取的角色 (LinkCharacterSelecting)，
+		// 之後才算初始化完成，切到此選單時 (RefreshDataInMenu) 才取得到目前的角色
+		yield return 0;
+		
 		booFinishInitialize = true;
 	}
 	#endregion
