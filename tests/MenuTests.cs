@@ -1,0 +1,521 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The menus: the kept menu data (MenuDataCenter), the main menu's buttons, the equipment menu
+/// (equip, swap, unequip, props slots, plus upgrade) and the equipment shop (buy, sell, restock).
+/// </summary>
+public class MenuTests : GameTest, IDisposable
+{
+    readonly List<string> levels = new List<string>();
+    readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+
+    public MenuTests()
+    {
+        UnityHost.LevelLoaded += OnLevelLoaded;
+        scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuDataScene();
+    }
+
+    public new void Dispose()
+    {
+        UnityHost.LevelLoaded -= OnLevelLoaded;
+        base.Dispose();
+    }
+
+    void OnLevelLoaded(string name)
+    {
+        levels.Add(name);
+        Action build;
+        if (scenes.TryGetValue(name, out build)) build();
+    }
+
+    // ---------------------------------------------------------------- menu data
+
+    [Fact]
+    public void MenuDataIsBuiltFromTheSaveAndWrittenBack()
+    {
+        Boot();
+        PlayerData.ReadFileSaveString(1);
+        PlayerData.money = 4321;
+        PlayerData.itemBag.Add(101010);
+        PlayerData.props[2] = 930000;
+        PlayerData.PCList.Add(PlayerData.BuildPCData(2, false));
+        PlayerData.team[2] = 2;
+        PlayerData.tutorialCompleteState[0] = 1;
+        MenuDataCenter center = OpenMenus();
+
+        Assert.Equal(new[] { LevelLoader.buildMenuDataSceneName, LevelLoader.mainMenuSceneName }, levels.ToArray());
+        Assert.True(center.LoadDataCompelet);
+        Assert.Equal(GoodGuyTable.keyArray.Length, center.CharacterInfo.Length);
+        Assert.Equal(new[] { 0, 9, 2, -1 }, TeamIds(center));
+        foreach (CharacterDataAdapter hero in center.CharacterInfo)
+            Assert.Equal(hero.characterData.chaId == 0 || hero.characterData.chaId == 9 || hero.characterData.chaId == 2, hero.BoughtState);
+        Assert.Equal(1000, center.CharacterInfo[center.teamInfoIndex[0]].Get_WearingEquip(0).ItemID);
+        Assert.Equal(new[] { 101010, 900000 }, Sorted(center.PlayerBag.GetTotalItemID()));
+        Assert.Null(center.PropsSlot[0]);
+        Assert.Equal(930000, center.PropsSlot[2].ItemID);
+        Assert.Equal(4321, center.Money);
+        Assert.NotEmpty(center.StoreBag.GetTotalItemID());
+        Assert.True(PlayerPrefs.HasKey("equipStore1"));
+
+        // The menus change the data; leaving them writes it back, and the next start reads the same.
+        int[] stock = center.StoreBag.GetTotalItemID();
+        center.PlayerBag.add_ItemToBag(EquipmentTable.get_Equip(920000));
+        center.PropsSlot[0] = EquipmentTable.get_Equip(900000);
+        center.teamInfoIndex[1] = -1;
+        center.Money = 1234;
+        center.SaveAllDataToXML();
+
+        Restart();
+        Boot();
+        PlayerData.ReadFileSaveString(1);
+        center = OpenMenus();
+        Assert.Equal(new[] { 101010, 900000, 920000 }, Sorted(center.PlayerBag.GetTotalItemID()));
+        Assert.Equal(900000, center.PropsSlot[0].ItemID);
+        Assert.Equal(930000, center.PropsSlot[2].ItemID);
+        Assert.Equal(new[] { 0, 2, -1, -1 }, TeamIds(center));
+        Assert.True(center.CharacterInfo[Array.FindIndex(center.CharacterInfo, c => c.characterData.chaId == 9)].BoughtState);
+        Assert.Equal(1234, center.Money);
+        Assert.Equal(Sorted(stock), Sorted(center.StoreBag.GetTotalItemID()));
+        AssertNoErrors();
+    }
+
+    // ---------------------------------------------------------------- main menu
+
+    [Fact]
+    public void MainMenuButtonsLoadTheirScenesAndTheKeptButtonComesBack()
+    {
+        Boot();
+        PlayerData.ReadFileSaveString(1);
+        PlayerData.passedStage = 102;
+        BigMapMenuManager.curSmallMapID = 1;
+        PlayerData.gameProcessStep = PlayerData.GameProcessStep.others;
+        PlayerData.SavePlayerData();
+        PlayerData.ReadFileSaveString(1);
+        Dictionary<GoToSubMenuButton.SubMenuList, GoToSubMenuButton> mainMenu = null;
+        scenes[LevelLoader.mainMenuSceneName] = () => mainMenu = BuildMainMenuScene();
+        MenuDataCenter center = OpenMenus();
+        GoToSubMenuButton back = center.transform.parent.Find("BackToMainController").GetComponentInChildren<GoToSubMenuButton>();
+
+        var expected = new[]
+        {
+            Tuple.Create(GoToSubMenuButton.SubMenuList.Equip, LevelLoader.equipMenuSceneName),
+            Tuple.Create(GoToSubMenuButton.SubMenuList.Hero, LevelLoader.heroMenuSceneName),
+            Tuple.Create(GoToSubMenuButton.SubMenuList.Achievement, LevelLoader.achievementMenuSceneName),
+            Tuple.Create(GoToSubMenuButton.SubMenuList.BigMap, LevelLoader.bigMapSceneName),
+            Tuple.Create(GoToSubMenuButton.SubMenuList.SmallMap, LevelLoader.smallMapSceneName),
+            Tuple.Create(GoToSubMenuButton.SubMenuList.System, LevelLoader.systemOptionSceneName),
+            Tuple.Create(GoToSubMenuButton.SubMenuList.Money, LevelLoader.equipMenuSceneName),
+        };
+        foreach (var pair in expected)
+        {
+            Assert.Equal(pair.Item2, LoadBy(mainMenu[pair.Item1]));
+            Assert.Equal(pair.Item2, Application.loadedLevelName);
+            Assert.Same(center, MenuDataCenter.instance);
+            if (pair.Item1 == GoToSubMenuButton.SubMenuList.SmallMap)
+                Assert.Equal(1, LevelLoader.instance.smallMapID);
+            if (pair.Item1 == GoToSubMenuButton.SubMenuList.Money)
+                Assert.Equal(2, LevelLoader.instance.defaultSubMenuID);
+            Assert.Equal(LevelLoader.mainMenuSceneName, LoadBy(back));
+        }
+
+        // The save-slot button saves and goes back to the save slots.
+        PlayerData.money = 777;
+        Assert.Equal(LevelLoader.recordSceneName, LoadBy(mainMenu[GoToSubMenuButton.SubMenuList.Record]));
+        PlayerData.ResetData();
+        PlayerData.ReadFileSaveString(1);
+        Assert.Equal(777, PlayerData.money);
+        AssertNoErrors();
+    }
+
+    // ---------------------------------------------------------------- equipment
+
+    [Fact]
+    public void EquipmentMenuEquipsSwapsAndUnequipsFromTheBag()
+    {
+        EquipScene scene = OpenEquipMenu(1010, 301000);
+        ChangeEquipMenuManager menu = scene.equip;
+        CharacterDataAdapter knight = menu.curCharacter;
+        Assert.Equal(0, knight.characterData.chaId);
+        int attack = knight.AttackValue;
+        Assert.Equal(attack.ToString(), menu.heroInfoUIController.attackValueText.Text);
+
+        // Equip: the decoration goes from the bag onto the empty slot.
+        Drag(BagIcon(menu.bag, 301000), menu.wearEquipBoard);
+        Assert.Equal(301000, knight.playerCharacter.EquipID[3]);
+        Assert.Equal(301000, menu.heroInfoUIController.equipIconManager.Icons[3].ItemData.ItemID);
+        Assert.Null(BagIcon(menu.bag, 301000));
+
+        // Swap: the bag's weapon is worn, the worn one takes its place in the bag.
+        Drag(BagIcon(menu.bag, 1010), menu.wearEquipBoard);
+        Assert.Equal(1010, knight.playerCharacter.EquipID[0]);
+        Assert.NotNull(BagIcon(menu.bag, 1000));
+        Assert.Null(BagIcon(menu.bag, 1010));
+        Assert.Equal((attack - 10 + 25).ToString(), menu.heroInfoUIController.attackValueText.Text);
+
+        // Unequip: the armour goes back to the bag.
+        Drag(menu.heroInfoUIController.equipIconManager.Icons[1], menu.addToBagBoard);
+        Assert.Equal(-1, knight.playerCharacter.EquipID[1]);
+        Assert.True(menu.heroInfoUIController.equipIconManager.Icons[1].IsEmpty);
+        Assert.NotNull(BagIcon(menu.bag, 101000));
+
+        // Leaving the menu writes the bag and the heroes to the save.
+        Assert.Equal(LevelLoader.mainMenuSceneName, LoadBy(BackButton()));
+        PlayerData.ResetData();
+        PlayerData.ReadFileSaveString(1);
+        Assert.Equal(new[] { 1010, -1, 201000, 301000 }, PlayerData.PCList[0].EquipID);
+        Assert.Equal(new[] { 1000, 101000, 900000 }, Sorted(PlayerData.itemBag.ToArray()));
+        AssertNoErrors();
+    }
+
+    // ---------------------------------------------------------------- helpers
+
+    class EquipScene
+    {
+        public ChangeEquipMenuManager equip;
+        public EquipStoreMenuManager store;
+        public SubMenuIconManager subMenus;
+        public UIPanelManager panels;
+    }
+
+    /// <summary>
+    /// Opens the menus on a new game in slot 1 (tutorials done, these items added to the bag) and
+    /// goes to the equipment scene through the main menu's button, until its sub-menus are ready.
+    /// </summary>
+    EquipScene OpenEquipMenu(params int[] bagItems)
+    {
+        Boot();
+        PlayerData.ReadFileSaveString(1);
+        PlayerData.tutorialCompleteState[0] = 1;
+        PlayerData.tutorialCompleteState[1] = 1;
+        PlayerData.itemBag.AddRange(bagItems);
+        Dictionary<GoToSubMenuButton.SubMenuList, GoToSubMenuButton> mainMenu = null;
+        EquipScene scene = null;
+        scenes[LevelLoader.mainMenuSceneName] = () => mainMenu = BuildMainMenuScene();
+        scenes[LevelLoader.equipMenuSceneName] = () => scene = BuildEquipScene();
+        OpenMenus();
+        Assert.Equal(LevelLoader.equipMenuSceneName, LoadBy(mainMenu[GoToSubMenuButton.SubMenuList.Equip]));
+        Assert.True(UnityHost.RunUntil(() => !scene.subMenus.enabled, 30));
+        UnityHost.Frame();
+        return scene;
+    }
+
+    static GoToSubMenuButton BackButton()
+    {
+        return MenuDataCenter.instance.transform.parent.Find("BackToMainController").GetComponentInChildren<GoToSubMenuButton>();
+    }
+
+    /// <summary>The bag's icon showing this item on the page of its kind (the page is chosen as a player would).</summary>
+    static ItemIcon BagIcon(ItemWarehouse bag, int itemID)
+    {
+        foreach (PageIcon page in bag.buttonPageMenu.Pages)
+        {
+            if (page.itemTypeInPage != EquipmentTable.get_Equip(itemID).ItemType) continue;
+            if (!page.IsSelecting()) Press(page);
+            foreach (ItemIcon icon in bag.ItemIcons)
+                if (icon.ItemData != null && icon.ItemData.ItemID == itemID) return icon;
+        }
+        return null;
+    }
+
+    /// <summary>A drag of the icon onto a drop board, as EZ GUI delivers it: press, drag, drop, release.</summary>
+    static void Drag(ItemIcon icon, Component target)
+    {
+        Press(icon);
+        UIButton button = icon.DragControl.dragButton.Button;
+        POINTER_INFO drag = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.DRAG);
+        drag.devicePos = new Vector3(100f, 0f, 0f);
+        button.OnInput(ref drag);
+        Assert.True(button.IsDraggable, icon.name + " did not start a drag");
+        button.DragDrop(target.gameObject);
+        POINTER_INFO release = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.RELEASE);
+        button.OnInput(ref release);
+        UnityHost.Frame();
+    }
+
+    static void Press(BaseButton button)
+    {
+        POINTER_INFO press = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.PRESS);
+        button.inputDetectButton.OnInput(ref press);
+    }
+
+    /// <summary>Taps the button and runs until a scene is loaded and its objects have started; the scene's name.</summary>
+    string LoadBy(BaseButton button)
+    {
+        levels.Clear();
+        Tap(button);
+        Assert.True(UnityHost.RunUntil(() => levels.Count > 0, 30), button.name + " loaded no scene");
+        UnityHost.Frame();
+        return levels[0];
+    }
+
+    /// <summary>A tap on a button, as EZ GUI delivers it: a press, then the tap.</summary>
+    static void Tap(BaseButton button)
+    {
+        POINTER_INFO press = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.PRESS);
+        button.inputDetectButton.OnInput(ref press);
+        POINTER_INFO tap = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP);
+        button.inputDetectButton.OnInput(ref tap);
+    }
+
+    static void AssertNoErrors()
+    {
+        Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
+    }
+
+    static int[] TeamIds(MenuDataCenter center)
+    {
+        return Array.ConvertAll(center.teamInfoIndex, i => i == -1 ? -1 : center.CharacterInfo[i].characterData.chaId);
+    }
+
+    static int[] Sorted(int[] ids)
+    {
+        int[] copy = (int[])ids.Clone();
+        Array.Sort(copy);
+        return copy;
+    }
+
+    /// <summary>Loads the menus as the save-slot scene does (LevelLoader.Load_Menu) until the main menu is loaded.</summary>
+    MenuDataCenter OpenMenus()
+    {
+        levels.Clear();
+        LevelLoader.instance.Load_Menu();
+        Assert.True(UnityHost.RunUntil(() => levels.Contains(LevelLoader.mainMenuSceneName), 60));
+        UnityHost.Frame();
+        return MenuDataCenter.instance;
+    }
+
+    /// <summary>
+    /// Scene 01.5_BuildMenuData: the kept menu setting (BaseMenuSetting) with MenuDataCenter, the
+    /// hero data prefab, the hero model builder, the equipment store, the player's bag and the
+    /// button back to the main menu.
+    /// </summary>
+    static void BuildMenuDataScene()
+    {
+        GameObject root = new GameObject("BaseMenuSetting");
+        root.SetActive(false);
+        root.tag = "BaseMenuSetting";
+        root.AddComponent<SetDontDestoryThis>();
+
+        MenuDataCenter center = NewChild<MenuDataCenter>(root, "MenuDataCenter");
+        GameObject heroPrefab = UnityHost.NewPrefab("CharacterDataAdapter");
+        heroPrefab.AddComponent<CharacterDataAdapter>().SkillBag = NewBag(heroPrefab, "SkillBag", ItemTable.ItemType.ActiveSkill, ItemTable.ItemType.PassiveSkill);
+        center.CDAPrefab = heroPrefab.GetComponent<CharacterDataAdapter>();
+        center.characterBuilder = NewChild<CharacterBuilder>(root, "CharacterBuilder");
+        center.characterBuilder.bigModelID = new int[0];
+        center.equipStore = NewChild<EquipStore>(root, "EquipStore");
+        center.equipStore.storeItemBag = NewBag(center.equipStore.gameObject, "StoreBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
+        center.playerItemBag = NewBag(root, "PlayerBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
+
+        GoToSubMenuButton back = NewButton<GoToSubMenuButton>(NewChild<Transform>(root, "BackToMainController").gameObject, "BackToMain");
+        back.subMenu = GoToSubMenuButton.SubMenuList.Main;
+        root.SetActive(true);
+    }
+
+    /// <summary>Scene 01.6_MainMenu: a button for each sub-menu.</summary>
+    static Dictionary<GoToSubMenuButton.SubMenuList, GoToSubMenuButton> BuildMainMenuScene()
+    {
+        GameObject root = new GameObject("MainMenu");
+        root.SetActive(false);
+        Dictionary<GoToSubMenuButton.SubMenuList, GoToSubMenuButton> buttons = new Dictionary<GoToSubMenuButton.SubMenuList, GoToSubMenuButton>();
+        foreach (GoToSubMenuButton.SubMenuList subMenu in new[] {
+            GoToSubMenuButton.SubMenuList.Equip, GoToSubMenuButton.SubMenuList.Hero, GoToSubMenuButton.SubMenuList.Achievement,
+            GoToSubMenuButton.SubMenuList.BigMap, GoToSubMenuButton.SubMenuList.SmallMap, GoToSubMenuButton.SubMenuList.System,
+            GoToSubMenuButton.SubMenuList.Money, GoToSubMenuButton.SubMenuList.Record })
+        {
+            GoToSubMenuButton button = NewButton<GoToSubMenuButton>(root, subMenu.ToString());
+            button.subMenu = subMenu;
+            buttons[subMenu] = button;
+        }
+        root.SetActive(true);
+        return buttons;
+    }
+
+    /// <summary>
+    /// Scene 02_Menu_equip: the sub-menu icons (equipment, shop, money store) with their panels,
+    /// the equipment menu and the shop, and the menu facade.
+    /// </summary>
+    static EquipScene BuildEquipScene()
+    {
+        GameObject root = new GameObject("EquipMenuScene");
+        root.SetActive(false);
+        EquipScene scene = new EquipScene();
+        scene.panels = NewChild<UIPanelManager>(root, "Panels");
+        scene.subMenus = NewChild<SubMenuIconManager>(root, "SubMenuIcons");
+        string[] names = { "Equip", "EquipStore", "MoneyStore" };
+        scene.subMenus.subMenuIcons = new SubMenuIcon[names.Length];
+        for (int i = 0; i < names.Length; i++)
+        {
+            NewChild<UIPanel>(scene.panels.gameObject, names[i]);
+            SubMenuIcon icon = NewChild<SubMenuIcon>(scene.subMenus.gameObject, names[i]);
+            icon.panelButton = icon.gameObject.AddComponent<UIBtnChangePanel>();
+            icon.panelButton.panelManager = scene.panels;
+            icon.panelButton.panel = names[i];
+            scene.subMenus.subMenuIcons[i] = icon;
+        }
+        scene.equip = BuildChangeEquipMenu(root);
+        scene.equip.menuChangeButton = scene.subMenus.subMenuIcons[0];
+        scene.store = BuildEquipStoreMenu(root);
+        scene.store.menuChangeButton = scene.subMenus.subMenuIcons[1];
+        scene.subMenus.subMenus = new MenuManager[] { scene.equip, scene.store };
+        MenuFacade facade = NewChild<MenuFacade>(root, "MenuFacade");
+        facade.gameObject.tag = "MenuFacade";
+        facade.subMenuIconManager = scene.subMenus;
+        root.SetActive(true);
+        return scene;
+    }
+
+    static ChangeEquipMenuManager BuildChangeEquipMenu(GameObject parent)
+    {
+        ChangeEquipMenuManager menu = NewChild<ChangeEquipMenuManager>(parent, "ChangeEquipMenu");
+        GameObject go = menu.gameObject;
+        menu.characterMenu = NewCharacterMenu(go);
+        menu.heroInfoUIController = NewChild<HeroInfoUIController>(go, "HeroInfo");
+        menu.heroInfoUIController.equipIconManager = NewIconManager<ItemIconManager>(menu.heroInfoUIController.gameObject, "Equips", ItemIcon.ItemState.inCharacter, 4);
+        menu.heroInfoUIController.heroStage = NewChild<HeroStage>(menu.heroInfoUIController.gameObject, "HeroStage");
+        menu.heroInfoUIController.attackValueText = NewChild<SpriteText>(menu.heroInfoUIController.gameObject, "Attack");
+        menu.heroInfoUIController.protectValueText = NewChild<SpriteText>(menu.heroInfoUIController.gameObject, "Protect");
+        menu.bag = NewWarehouse(go, "Bag", ItemIcon.ItemState.inBag);
+        menu.addToBagBoard = NewDropBoard(go, "AddToBagBoard", ItemIcon.ItemState.inCharacter, ItemIcon.ItemState.inSlot);
+        menu.wearEquipBoard = NewDropBoard(go, "WearEquipBoard", ItemIcon.ItemState.inBag);
+        menu.wearEquipBoard.allowedTypes = new[] { DraggableIconButton.IconType.Equip };
+        menu.propsSlotManager = NewIconManager<PropsSlotManager>(go, "PropsSlots", ItemIcon.ItemState.inSlot, 3);
+        foreach (ItemIcon slot in menu.propsSlotManager.GetComponentsInChildren<ItemIcon>(true))
+        {
+            ItemSlotDropBoard board = NewChild<ItemSlotDropBoard>(slot.gameObject, "DropBoard");
+            board.slotIcon = slot;
+            board.allowedTypes = new[] { DraggableIconButton.IconType.Props };
+        }
+        menu.itemCompare = NewChild<ItemCompare>(go, "Compare");
+        menu.itemCompare.itemIconParents = menu.bag.itemIconManager.transform;
+        menu.selectingInfoBoard = NewInfoBoard(go);
+        menu.plusButton = NewButton<PlusButton>(go, "Plus");
+        menu.plusButton.plusSprite = NewChild<PackedSprite>(menu.plusButton.gameObject, "Sprite");
+        return menu;
+    }
+
+    static EquipStoreMenuManager BuildEquipStoreMenu(GameObject parent)
+    {
+        EquipStoreMenuManager menu = NewChild<EquipStoreMenuManager>(parent, "EquipStoreMenu");
+        GameObject go = menu.gameObject;
+        menu.characterMenu = NewCharacterMenu(go);
+        menu.bag = NewWarehouse(go, "Bag", ItemIcon.ItemState.inBag);
+        menu.store = NewWarehouse(go, "Store", ItemIcon.ItemState.inStore);
+        menu.bagDropboard = NewDropBoard(go, "BagBoard", ItemIcon.ItemState.inStore);
+        menu.storeDropboard = NewDropBoard(go, "StoreBoard", ItemIcon.ItemState.inBag);
+        menu.sellButton = NewButton<EventTwoStateButton>(go, "Sell");
+        menu.sellButton.superIconSprite = NewIconSprite(menu.sellButton.gameObject, "Icon");
+        menu.buyButton = NewButton<EventTwoStateButton>(go, "Buy");
+        menu.buyButton.superIconSprite = NewIconSprite(menu.buyButton.gameObject, "Icon");
+        menu.resetStoreButton = NewButton<EventButton>(go, "Restock");
+        menu.itemCompare = NewChild<ItemCompare>(go, "Compare");
+        menu.itemCompare.itemIconParents = menu.store.itemIconManager.transform;
+        menu.selectingInfoBorad = NewInfoBoard(go);
+        return menu;
+    }
+
+    /// <summary>The scrolling list of heroes, with its hero icon prefab.</summary>
+    static CharacterMenu NewCharacterMenu(GameObject parent)
+    {
+        CharacterMenu menu = NewChild<CharacterMenu>(parent, "Characters");
+        GameObject iconPrefab = UnityHost.NewPrefab("CharacterIcon");
+        menu.iconPrefab = iconPrefab.AddComponent<CharacterIcon>();
+        menu.iconPrefab.inputDetectButton = iconPrefab.AddComponent<UIButton>();
+        menu.uiScrollList = NewChild<UIScrollList>(menu.gameObject, "List");
+        menu.selectionController = menu.gameObject.AddComponent<SingleSelectionController>();
+        return menu;
+    }
+
+    /// <summary>A warehouse of 8 icons a page, with a page for equipment and one for props.</summary>
+    static ItemWarehouse NewWarehouse(GameObject parent, string name, ItemIcon.ItemState state)
+    {
+        ItemWarehouse warehouse = NewChild<ItemWarehouse>(parent, name);
+        warehouse.itemIconManager = NewIconManager<ItemIconManager>(warehouse.gameObject, "Icons", state, 8);
+        warehouse.buttonPageMenu = NewChild<ButtonPageMenu>(warehouse.gameObject, "Pages");
+        PageIconManager pages = NewChild<PageIconManager>(warehouse.buttonPageMenu.gameObject, "PageIcons");
+        pages.iconParent = pages.gameObject;
+        NewButton<PageIcon>(pages.gameObject, "EquipPage").itemTypeInPage = ItemTable.ItemType.Equip;
+        NewButton<PageIcon>(pages.gameObject, "PropsPage").itemTypeInPage = ItemTable.ItemType.Props;
+        warehouse.buttonPageMenu.pageIconManager = pages;
+        return warehouse;
+    }
+
+    static T NewIconManager<T>(GameObject parent, string name, ItemIcon.ItemState state, int count) where T : ItemIconManager
+    {
+        T manager = NewChild<T>(parent, name);
+        manager.state = state;
+        manager.iconParent = manager.gameObject;
+        for (int i = 0; i < count; i++)
+            NewItemIcon(manager.gameObject, name + i);
+        return manager;
+    }
+
+    /// <summary>An item icon: its sprite, its property sprites and its drag controller, whose button takes the icon's input.</summary>
+    static ItemIcon NewItemIcon(GameObject parent, string name)
+    {
+        ItemIcon icon = NewChild<ItemIcon>(parent, name);
+        icon.superIconSprite = NewIconSprite(icon.gameObject, "Icon");
+        icon.properties = NewChild<IconPropertyManager>(icon.gameObject, "Properties");
+        icon.properties.properyPrefabs = new PropertySprite[0];
+        DragIconController drag = NewChild<DragIconController>(icon.gameObject, "Drag");
+        drag.dragButton = drag.gameObject.AddComponent<DragButton>();
+        drag.gameObject.AddComponent<MeshRenderer>();
+        NewIconSprite(drag.gameObject, "DragSprite").gameObject.AddComponent<DragSprite>();
+        icon.dragController = drag;
+        icon.inputDetectButton = drag.GetComponent<UIButton>();
+        return icon;
+    }
+
+    static SuperIconSprite NewIconSprite(GameObject parent, string name)
+    {
+        SuperIconSprite sprite = NewChild<SuperIconSprite>(parent, name);
+        sprite.elementPrefabs = new SuperIconElement[0];
+        return sprite;
+    }
+
+    static ItemIconDropBoard NewDropBoard(GameObject parent, string name, params ItemIcon.ItemState[] states)
+    {
+        ItemIconDropBoard board = NewChild<ItemIconDropBoard>(parent, name);
+        board.allowedTypes = new[] { DraggableIconButton.IconType.Equip, DraggableIconButton.IconType.Props };
+        board.processStates = states;
+        return board;
+    }
+
+    static SelectingInfoBoard NewInfoBoard(GameObject parent)
+    {
+        SelectingInfoBoard board = NewChild<SelectingInfoBoard>(parent, "InfoBoard");
+        board.nameText = NewChild<SpriteText>(board.gameObject, "Name");
+        board.moneyText = NewChild<SpriteText>(board.gameObject, "Money");
+        board.plusMoneyText = NewChild<SpriteText>(board.gameObject, "PlusMoney");
+        return board;
+    }
+
+    static BigItemBag NewBag(GameObject parent, string name, params ItemTable.ItemType[] types)
+    {
+        BigItemBag bag = NewChild<BigItemBag>(parent, name);
+        bag.smallBag = new SmallItemBag[types.Length];
+        for (int i = 0; i < types.Length; i++)
+        {
+            bag.smallBag[i] = NewChild<SmallItemBag>(bag.gameObject, types[i].ToString());
+            bag.smallBag[i].allowedType = types[i];
+        }
+        return bag;
+    }
+
+    /// <summary>A button of the kind given, with its EZ GUI button to take input.</summary>
+    static T NewButton<T>(GameObject parent, string name) where T : BaseButton
+    {
+        T button = NewChild<T>(parent, name);
+        button.inputDetectButton = button.gameObject.AddComponent<UIButton>();
+        return button;
+    }
+
+    static T NewChild<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return typeof(T) == typeof(Transform) ? child.GetComponent<T>() : child.AddComponent<T>();
+    }
+}
