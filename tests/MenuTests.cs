@@ -135,8 +135,10 @@ public class MenuTests : GameTest, IDisposable
     [Fact]
     public void EquipmentMenuEquipsSwapsAndUnequipsFromTheBag()
     {
-        EquipScene scene = OpenEquipMenu(1010, 301000);
+        // Six pieces: the last two are on the bag's second equipment page.
+        EquipScene scene = OpenEquipMenu(PlayerData.defaultMoney, 2000, 3000, 4000, 102000, 1010, 301000);
         ChangeEquipMenuManager menu = scene.equip;
+        ItemIcon[] worn = menu.heroInfoUIController.equipIconManager.Icons;
         CharacterDataAdapter knight = menu.curCharacter;
         Assert.Equal(0, knight.characterData.chaId);
         int attack = knight.AttackValue;
@@ -145,32 +147,244 @@ public class MenuTests : GameTest, IDisposable
         // Equip: the decoration goes from the bag onto the empty slot.
         Drag(BagIcon(menu.bag, 301000), menu.wearEquipBoard);
         Assert.Equal(301000, knight.playerCharacter.EquipID[3]);
-        Assert.Equal(301000, menu.heroInfoUIController.equipIconManager.Icons[3].ItemData.ItemID);
+        Assert.Equal(301000, worn[3].ItemData.ItemID);
         Assert.Null(BagIcon(menu.bag, 301000));
 
         // Swap: the bag's weapon is worn, the worn one takes its place in the bag.
         Drag(BagIcon(menu.bag, 1010), menu.wearEquipBoard);
         Assert.Equal(1010, knight.playerCharacter.EquipID[0]);
-        Assert.NotNull(BagIcon(menu.bag, 1000));
-        Assert.Null(BagIcon(menu.bag, 1010));
         Assert.Equal((attack - 10 + 25).ToString(), menu.heroInfoUIController.attackValueText.Text);
 
-        // Unequip: the armour goes back to the bag.
-        Drag(menu.heroInfoUIController.equipIconManager.Icons[1], menu.addToBagBoard);
+        // Unequip while the props page is shown: the armour goes back to the bag, on the page now shown.
+        Press(menu.bag.buttonPageMenu.Pages[2]);
+        Drag(worn[1], menu.addToBagBoard);
         Assert.Equal(-1, knight.playerCharacter.EquipID[1]);
-        Assert.True(menu.heroInfoUIController.equipIconManager.Icons[1].IsEmpty);
-        Assert.NotNull(BagIcon(menu.bag, 101000));
+        Assert.True(worn[1].IsEmpty);
+        Assert.Equal(1, menu.bag.buttonPageMenu.SelectingPageID);
+        Assert.Equal(101000, menu.bag.ItemIcons[1].ItemData.ItemID);
+        Assert.Equal(new[] { 2000, 3000, 4000, 102000, 1000, 101000, 900000 }, MenuDataCenter.instance.PlayerBag.GetTotalItemID());
 
         // Leaving the menu writes the bag and the heroes to the save.
         Assert.Equal(LevelLoader.mainMenuSceneName, LoadBy(BackButton()));
         PlayerData.ResetData();
         PlayerData.ReadFileSaveString(1);
         Assert.Equal(new[] { 1010, -1, 201000, 301000 }, PlayerData.PCList[0].EquipID);
-        Assert.Equal(new[] { 1000, 101000, 900000 }, Sorted(PlayerData.itemBag.ToArray()));
+        Assert.Equal(new[] { 2000, 3000, 4000, 102000, 1000, 101000, 900000 }, PlayerData.itemBag.ToArray());
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void PropsGoIntoSlotsSwapWithTheBagAndComeBack()
+    {
+        EquipScene scene = OpenEquipMenu(PlayerData.defaultMoney, 910000);
+        ChangeEquipMenuManager menu = scene.equip;
+        ItemIcon[] slots = menu.propsSlotManager.Icons;
+        MenuDataCenter center = MenuDataCenter.instance;
+
+        Drag(BagIcon(menu.bag, 900000), slots[0].GetComponentInChildren<ItemSlotDropBoard>());
+        Assert.Equal(900000, slots[0].ItemData.ItemID);
+        Assert.Equal(900000, center.PropsSlot[0].ItemID);
+        Assert.Null(BagIcon(menu.bag, 900000));
+
+        // A prop dropped on a full slot changes places with the one there.
+        Drag(BagIcon(menu.bag, 910000), slots[0].GetComponentInChildren<ItemSlotDropBoard>());
+        Assert.Equal(910000, slots[0].ItemData.ItemID);
+        Assert.Equal(910000, center.PropsSlot[0].ItemID);
+        Assert.NotNull(BagIcon(menu.bag, 900000));
+        Assert.Null(BagIcon(menu.bag, 910000));
+
+        // Moved to the empty slot 2, then back to the bag from there.
+        Drag(slots[0], slots[2].GetComponentInChildren<ItemSlotDropBoard>());
+        Assert.Null(center.PropsSlot[0]);
+        Assert.Equal(910000, center.PropsSlot[2].ItemID);
+        Drag(BagIcon(menu.bag, 900000), slots[1].GetComponentInChildren<ItemSlotDropBoard>());
+        Drag(slots[2], menu.addToBagBoard);
+        Assert.Null(center.PropsSlot[2]);
+        Assert.True(slots[2].IsEmpty);
+        Assert.NotNull(BagIcon(menu.bag, 910000));
+
+        Assert.Equal(LevelLoader.mainMenuSceneName, LoadBy(BackButton()));
+        Assert.Equal(new[] { -1, 900000, -1 }, PlayerData.props);
+        Assert.Equal(new[] { 910000 }, PlayerData.itemBag.ToArray());
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void PlusSpendsGoldAndTurnsTheItemIntoItsPlusItem()
+    {
+        EquipScene scene = OpenEquipMenu(1200, 1000);
+        ChangeEquipMenuManager menu = scene.equip;
+        int price = EquipmentTable.get_Equip(1000).PlusPrice;
+        Assert.Equal(500, price);
+
+        // The worn weapon.
+        Press(menu.heroInfoUIController.equipIconManager.Icons[0]);
+        Assert.True(menu.plusButton.PlusState);
+        Assert.Equal(TextTable.get_UITextByID(48) + price, menu.selectingInfoBoard.plusMoneyText.Text);
+        Press(menu.plusButton);
+        Assert.Contains(price.ToString(), Message());
+        Answer(true);
+        Assert.Equal(1200 - price, PlayerData.money);
+        Assert.Equal(1001, menu.curCharacter.playerCharacter.EquipID[0]);
+        Assert.Equal(1001, menu.heroInfoUIController.equipIconManager.Icons[0].ItemData.ItemID);
+        Assert.False(menu.plusButton.PlusState);
+
+        // The weapon in the bag.
+        Press(BagIcon(menu.bag, 1000));
+        Press(menu.plusButton);
+        Answer(true);
+        Assert.Equal(1200 - 2 * price, PlayerData.money);
+        Assert.Null(BagIcon(menu.bag, 1000));
+        Assert.NotNull(BagIcon(menu.bag, 1001));
+
+        Assert.Equal(LevelLoader.mainMenuSceneName, LoadBy(BackButton()));
+        PlayerData.ResetData();
+        PlayerData.ReadFileSaveString(1);
+        Assert.Equal(1200 - 2 * price, PlayerData.money);
+        Assert.Equal(1001, PlayerData.PCList[0].EquipID[0]);
+        Assert.Contains(1001, PlayerData.itemBag);
+        Assert.DoesNotContain(1000, PlayerData.itemBag);
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void PlusWithTooLittleGoldOffersTheMoneyStoreAndChangesNothing()
+    {
+        EquipScene scene = OpenEquipMenu(300);
+        ChangeEquipMenuManager menu = scene.equip;
+        Press(menu.heroInfoUIController.equipIconManager.Icons[0]);
+
+        Press(menu.plusButton);
+        Assert.Equal(TextTable.get_UITextByID(25), Message());
+        Answer(false);
+        Press(menu.plusButton);
+        Answer(true);
+        UnityHost.Frame();
+
+        Assert.Equal("MoneyStore", scene.panels.CurrentPanel.name);
+        Assert.True(scene.subMenus.subMenuIcons[2].IsSelecting());
+        Assert.False(scene.subMenus.subMenuIcons[0].IsSelecting());
+        Assert.Equal(300, PlayerData.money);
+        Assert.Equal(1000, menu.curCharacter.playerCharacter.EquipID[0]);
+        Assert.False(MessageBox.Instance.IsShowing);
+        AssertNoErrors();
+    }
+
+    // ---------------------------------------------------------------- equipment shop
+
+    [Fact]
+    public void ShopBuysSellsAndRestocks()
+    {
+        EquipScene scene = OpenEquipMenu(5000);
+        EquipStoreMenuManager shop = OpenShop(scene);
+        IItemBag stock = MenuDataCenter.instance.StoreBag;
+        int stockCount = stock.num_ItemFromBag();
+        Assert.Equal(Sorted(stock.GetTotalItemID()), SavedStock());
+
+        // Buy: a shop item dropped on the bag.
+        ItemIcon wanted = shop.store.ItemIcons[0];
+        IItemData item = wanted.ItemData;
+        Press(wanted);
+        Assert.Equal(TextTable.get_UITextByID(54) + item.BuyPrice, shop.selectingInfoBorad.moneyText.Text);
+        Drag(wanted, shop.bagDropboard);
+        Assert.Equal(TextTable.get_UITextByID(20), Message());
+        Answer(true);
+        Assert.Equal(5000 - item.BuyPrice, PlayerData.money);
+        Assert.NotNull(BagIcon(shop.bag, item.ItemID));
+        Assert.Equal(stockCount - 1, stock.num_ItemFromBag());
+        Assert.Equal(Sorted(stock.GetTotalItemID()), SavedStock());
+
+        // Sell: a bag item and the sell button (the buy button stays off for it).
+        Press(BagIcon(shop.bag, 900000));
+        Press(shop.buyButton);
+        Assert.False(MessageBox.Instance.IsShowing);
+        Press(shop.sellButton);
+        Assert.Equal(TextTable.get_UITextByID(21), Message());
+        Answer(true);
+        int gold = 5000 - item.BuyPrice + EquipmentTable.get_Equip(900000).SellPrice;
+        Assert.Equal(gold, PlayerData.money);
+        Assert.Null(BagIcon(shop.bag, 900000));
+
+        // Restock for 100 gold: new stock, shown and saved.
+        Press(shop.resetStoreButton);
+        Answer(true);
+        Assert.Equal(gold - 100, PlayerData.money);
+        Assert.Equal(Sorted(stock.GetTotalItemID()), SavedStock());
+        Assert.Equal(stock.get_ItemFromBag(0), shop.store.ItemIcons[0].ItemData);
+        Assert.True(stock.num_ItemFromBag() > 0);
+        Run(1.1f);
+        Assert.Equal((gold - 100).ToString(), scene.gold.Text);
+
+        Assert.Equal(LevelLoader.mainMenuSceneName, LoadBy(BackButton()));
+        PlayerData.ResetData();
+        PlayerData.ReadFileSaveString(1);
+        Assert.Equal(gold - 100, PlayerData.money);
+        Assert.Equal(new[] { item.ItemID }, PlayerData.itemBag.ToArray());
+        AssertNoErrors();
+    }
+
+    [Fact]
+    public void FullBagAndTooLittleGoldAreRefusedWithTheirMessages()
+    {
+        int[] fullBag = new int[60];
+        for (int i = 0; i < fullBag.Length; i++) fullBag[i] = 2000;
+        EquipScene scene = OpenEquipMenu(2500, fullBag);
+        MenuDataCenter center = MenuDataCenter.instance;
+
+        // The bag is full: worn armour stays on.
+        Drag(scene.equip.heroInfoUIController.equipIconManager.Icons[1], scene.equip.addToBagBoard);
+        Assert.Equal(TextTable.get_UITextByID(24), Message());
+        Answer(true);
+        Assert.Equal(101000, scene.equip.curCharacter.playerCharacter.EquipID[1]);
+        Assert.Equal(101000, scene.equip.heroInfoUIController.equipIconManager.Icons[1].ItemData.ItemID);
+
+        // The bag is full: nothing is bought, no gold spent.
+        EquipStoreMenuManager shop = OpenShop(scene);
+        int[] stock = center.StoreBag.GetTotalItemID();
+        ItemIcon wanted = shop.store.ItemIcons[0];
+        Drag(wanted, shop.bagDropboard);
+        Answer(true);
+        Assert.Equal(TextTable.get_UITextByID(24), Message());
+        Answer(true);
+        Assert.Equal(2500, PlayerData.money);
+        Assert.Equal(stock, center.StoreBag.GetTotalItemID());
+        Assert.Equal(60, Array.FindAll(center.PlayerBag.GetTotalItemID(), id => id == 2000).Length);
+
+        // Too little gold to buy or restock: the money store is offered instead.
+        center.Money = 50;
+        Drag(wanted, shop.bagDropboard);
+        Assert.Equal(TextTable.get_UITextByID(25), Message());
+        Answer(true);
+        Assert.Equal("MoneyStore", scene.panels.CurrentPanel.name);
+        OpenShop(scene);
+        Press(shop.resetStoreButton);
+        Answer(true);
+        Assert.Equal(TextTable.get_UITextByID(25), Message());
+        Answer(false);
+        Assert.False(MessageBox.Instance.IsShowing);
+        Assert.Equal("EquipStore", scene.panels.CurrentPanel.name);
+        Assert.Equal(50, PlayerData.money);
+        Assert.Equal(stock, center.StoreBag.GetTotalItemID());
         AssertNoErrors();
     }
 
     // ---------------------------------------------------------------- helpers
+
+    /// <summary>Taps the shop's sub-menu icon and waits a frame.</summary>
+    static EquipStoreMenuManager OpenShop(EquipScene scene)
+    {
+        Tap(scene.subMenus.subMenuIcons[1]);
+        UnityHost.Frame();
+        Assert.Equal("EquipStore", scene.panels.CurrentPanel.name);
+        return scene.store;
+    }
+
+    /// <summary>The shop's stock as saved (slot 1).</summary>
+    static int[] SavedStock()
+    {
+        string saved = EncryptAES.decrypt(PlayerPrefs.GetString("equipStore1"), "equipStore1");
+        return Sorted(Array.ConvertAll(saved.Split(','), int.Parse));
+    }
 
     class EquipScene
     {
@@ -178,16 +392,18 @@ public class MenuTests : GameTest, IDisposable
         public EquipStoreMenuManager store;
         public SubMenuIconManager subMenus;
         public UIPanelManager panels;
+        public SpriteText gold;
     }
 
     /// <summary>
-    /// Opens the menus on a new game in slot 1 (tutorials done, these items added to the bag) and
+    /// Opens the menus on a new game in slot 1 (tutorials done, this gold, these items added to the bag) and
     /// goes to the equipment scene through the main menu's button, until its sub-menus are ready.
     /// </summary>
-    EquipScene OpenEquipMenu(params int[] bagItems)
+    EquipScene OpenEquipMenu(int money, params int[] bagItems)
     {
         Boot();
         PlayerData.ReadFileSaveString(1);
+        PlayerData.money = money;
         PlayerData.tutorialCompleteState[0] = 1;
         PlayerData.tutorialCompleteState[1] = 1;
         PlayerData.itemBag.AddRange(bagItems);
@@ -233,6 +449,21 @@ public class MenuTests : GameTest, IDisposable
         POINTER_INFO release = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.RELEASE);
         button.OnInput(ref release);
         UnityHost.Frame();
+    }
+
+    /// <summary>The text of the message shown (waiting for the message box to show it).</summary>
+    static string Message()
+    {
+        Assert.True(UnityHost.RunUntil(() => MessageBox.Instance.IsShowing, 30), "no message shown");
+        return MessageBox.Instance.GetMessage(0).firstString;
+    }
+
+    /// <summary>Answers the message shown with its OK (yes) or No button.</summary>
+    static void Answer(bool yes)
+    {
+        Message();
+        if (yes) MessageBox.Instance.Set_OK();
+        else MessageBox.Instance.Set_No();
     }
 
     static void Press(BaseButton button)
@@ -335,7 +566,7 @@ public class MenuTests : GameTest, IDisposable
 
     /// <summary>
     /// Scene 02_Menu_equip: the sub-menu icons (equipment, shop, money store) with their panels,
-    /// the equipment menu and the shop, and the menu facade.
+    /// the equipment menu and the shop, the gold shown and the menu facade.
     /// </summary>
     static EquipScene BuildEquipScene()
     {
@@ -360,6 +591,8 @@ public class MenuTests : GameTest, IDisposable
         scene.store = BuildEquipStoreMenu(root);
         scene.store.menuChangeButton = scene.subMenus.subMenuIcons[1];
         scene.subMenus.subMenus = new MenuManager[] { scene.equip, scene.store };
+        MoneyUpdater gold = NewChild<MoneyUpdater>(root, "Gold");
+        scene.gold = gold.moneyText = NewChild<SpriteText>(gold.gameObject, "Text");
         MenuFacade facade = NewChild<MenuFacade>(root, "MenuFacade");
         facade.gameObject.tag = "MenuFacade";
         facade.subMenuIconManager = scene.subMenus;
@@ -428,15 +661,16 @@ public class MenuTests : GameTest, IDisposable
         return menu;
     }
 
-    /// <summary>A warehouse of 8 icons a page, with a page for equipment and one for props.</summary>
+    /// <summary>A warehouse of 4 icons a page, with two pages for equipment and one for props.</summary>
     static ItemWarehouse NewWarehouse(GameObject parent, string name, ItemIcon.ItemState state)
     {
         ItemWarehouse warehouse = NewChild<ItemWarehouse>(parent, name);
-        warehouse.itemIconManager = NewIconManager<ItemIconManager>(warehouse.gameObject, "Icons", state, 8);
+        warehouse.itemIconManager = NewIconManager<ItemIconManager>(warehouse.gameObject, "Icons", state, 4);
         warehouse.buttonPageMenu = NewChild<ButtonPageMenu>(warehouse.gameObject, "Pages");
         PageIconManager pages = NewChild<PageIconManager>(warehouse.buttonPageMenu.gameObject, "PageIcons");
         pages.iconParent = pages.gameObject;
-        NewButton<PageIcon>(pages.gameObject, "EquipPage").itemTypeInPage = ItemTable.ItemType.Equip;
+        NewButton<PageIcon>(pages.gameObject, "EquipPage1").itemTypeInPage = ItemTable.ItemType.Equip;
+        NewButton<PageIcon>(pages.gameObject, "EquipPage2").itemTypeInPage = ItemTable.ItemType.Equip;
         NewButton<PageIcon>(pages.gameObject, "PropsPage").itemTypeInPage = ItemTable.ItemType.Props;
         warehouse.buttonPageMenu.pageIconManager = pages;
         return warehouse;
