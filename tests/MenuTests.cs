@@ -109,6 +109,18 @@ public class MenuTests : GameTest, IDisposable
             Tuple.Create(GoToSubMenuButton.SubMenuList.System, LevelLoader.systemOptionSceneName),
             Tuple.Create(GoToSubMenuButton.SubMenuList.Money, LevelLoader.equipMenuSceneName),
         };
+        // A press that slides off the button loads nothing.
+        levels.Clear();
+        GoToSubMenuButton equip = mainMenu[GoToSubMenuButton.SubMenuList.Equip];
+        Press(equip);
+        POINTER_INFO off = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.RELEASE_OFF);
+        equip.inputDetectButton.OnInput(ref off);
+        Assert.False(equip.IsSelecting());
+        POINTER_INFO tap = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP);
+        equip.inputDetectButton.OnInput(ref tap);
+        UnityHost.RunFrames(5);
+        Assert.Empty(levels);
+
         foreach (var pair in expected)
         {
             Assert.Equal(pair.Item2, LoadBy(mainMenu[pair.Item1]));
@@ -118,7 +130,17 @@ public class MenuTests : GameTest, IDisposable
                 Assert.Equal(1, LevelLoader.instance.smallMapID);
             if (pair.Item1 == GoToSubMenuButton.SubMenuList.Money)
                 Assert.Equal(2, LevelLoader.instance.defaultSubMenuID);
-            Assert.Equal(LevelLoader.mainMenuSceneName, LoadBy(back));
+            if (pair.Item1 == GoToSubMenuButton.SubMenuList.Hero)
+            {
+                // The back key leaves a sub-menu too.
+                levels.Clear();
+                UnityHost.PressKey(KeyCode.Escape);
+                Assert.True(UnityHost.RunUntil(() => levels.Count > 0, 30));
+                Assert.Equal(LevelLoader.mainMenuSceneName, levels[0]);
+                UnityHost.Frame();
+            }
+            else
+                Assert.Equal(LevelLoader.mainMenuSceneName, LoadBy(back));
         }
 
         // The save-slot button saves and goes back to the save slots.
@@ -143,6 +165,12 @@ public class MenuTests : GameTest, IDisposable
         Assert.Equal(0, knight.characterData.chaId);
         int attack = knight.AttackValue;
         Assert.Equal(attack.ToString(), menu.heroInfoUIController.attackValueText.Text);
+        // The bag marks what the knight can't use (the thief's dagger) and what beats his gear (the better sword).
+        Assert.False(BagIcon(menu.bag, 2000).properties.Get_Property(PropertySprite.IconProperty.unused).IsHidden());
+        Assert.True(BagIcon(menu.bag, 1010).properties.Get_Property(PropertySprite.IconProperty.unused).IsHidden());
+        PropertySprite better = BagIcon(menu.bag, 1010).properties.Get_Property(PropertySprite.IconProperty.compareResult);
+        Assert.False(better.IsHidden());
+        Assert.Equal((int)ItemCompare.ComparedValue.high, better.GetComponent<PackedSprite>().curFrame);
 
         // Equip: the decoration goes from the bag onto the empty slot.
         Drag(BagIcon(menu.bag, 301000), menu.wearEquipBoard);
@@ -491,8 +519,10 @@ public class MenuTests : GameTest, IDisposable
         button.inputDetectButton.OnInput(ref tap);
     }
 
+    /// <summary>The game runs on for half a second, and nothing logged an error or threw.</summary>
     static void AssertNoErrors()
     {
+        Run(0.5f);
         Assert.True(UnityHost.Errors.Count == 0, string.Join("\n", UnityHost.Errors));
     }
 
@@ -623,6 +653,7 @@ public class MenuTests : GameTest, IDisposable
         }
         menu.itemCompare = NewChild<ItemCompare>(go, "Compare");
         menu.itemCompare.itemIconParents = menu.bag.itemIconManager.transform;
+        menu.itemCompare.enableItemType = ItemTable.ItemType.Equip;
         menu.selectingInfoBoard = NewInfoBoard(go);
         menu.plusButton = NewButton<PlusButton>(go, "Plus");
         menu.plusButton.plusSprite = NewChild<PackedSprite>(menu.plusButton.gameObject, "Sprite");
@@ -645,6 +676,7 @@ public class MenuTests : GameTest, IDisposable
         menu.resetStoreButton = NewButton<EventButton>(go, "Restock");
         menu.itemCompare = NewChild<ItemCompare>(go, "Compare");
         menu.itemCompare.itemIconParents = menu.store.itemIconManager.transform;
+        menu.itemCompare.enableItemType = ItemTable.ItemType.Equip;
         menu.selectingInfoBorad = NewInfoBoard(go);
         return menu;
     }
@@ -692,7 +724,7 @@ public class MenuTests : GameTest, IDisposable
         ItemIcon icon = NewChild<ItemIcon>(parent, name);
         icon.superIconSprite = NewIconSprite(icon.gameObject, "Icon");
         icon.properties = NewChild<IconPropertyManager>(icon.gameObject, "Properties");
-        icon.properties.properyPrefabs = new PropertySprite[0];
+        icon.properties.properyPrefabs = new[] { PropertyPrefab(PropertySprite.IconProperty.unused), PropertyPrefab(PropertySprite.IconProperty.compareResult) };
         DragIconController drag = NewChild<DragIconController>(icon.gameObject, "Drag");
         drag.dragButton = drag.gameObject.AddComponent<DragButton>();
         drag.gameObject.AddComponent<MeshRenderer>();
@@ -700,6 +732,14 @@ public class MenuTests : GameTest, IDisposable
         icon.dragController = drag;
         icon.inputDetectButton = drag.GetComponent<UIButton>();
         return icon;
+    }
+
+    /// <summary>A property sprite prefab (the marks the comparison shows on an item icon).</summary>
+    static PropertySprite PropertyPrefab(PropertySprite.IconProperty property)
+    {
+        PropertySprite sprite = UnityHost.NewPrefab(property.ToString()).AddComponent<PropertySprite>();
+        sprite.property = property;
+        return sprite;
     }
 
     static SuperIconSprite NewIconSprite(GameObject parent, string name)
