@@ -82,6 +82,32 @@ public class MenuTests : GameTest, IDisposable
         AssertNoErrors();
     }
 
+    [Fact]
+    public void NewGameGivesTheKnightsWeaponToTheBagForTheTutorialAndStartedTutorialsEnd()
+    {
+        // Equipment tutorial not started: the knight's weapon waits in the bag for it.
+        Boot();
+        PlayerData.ReadFileSaveString(1);
+        MenuDataCenter center = OpenMenus();
+        Assert.Equal(TutorialChecker.TutorialCompletState.NotFinish, center.EquipTutorialState);
+        Assert.Null(center.CharacterInfo[center.teamInfoIndex[0]].Get_WearingEquip(0));
+        Assert.Equal(-1, PlayerData.PCList[0].EquipID[0]);
+        Assert.Equal(new[] { 1000, 900000 }, Sorted(center.PlayerBag.GetTotalItemID()));
+
+        // Tutorials left while working are done once the menus open; the weapon stays on.
+        Restart();
+        Boot();
+        PlayerData.ReadFileSaveString(2);
+        PlayerData.tutorialCompleteState[0] = 0;
+        PlayerData.tutorialCompleteState[1] = 0;
+        center = OpenMenus();
+        Assert.Equal(new[] { 1, 1 }, PlayerData.tutorialCompleteState);
+        Assert.Equal(TutorialChecker.TutorialCompletState.Finished, center.SkillTutorialState);
+        Assert.Equal(1000, center.CharacterInfo[center.teamInfoIndex[0]].Get_WearingEquip(0).ItemID);
+        Assert.Equal(new[] { 900000 }, center.PlayerBag.GetTotalItemID());
+        AssertNoErrors();
+    }
+
     // ---------------------------------------------------------------- main menu
 
     [Fact]
@@ -352,6 +378,33 @@ public class MenuTests : GameTest, IDisposable
     }
 
     [Fact]
+    public void RestockOffersOnlyWhatTheTeamsLevelAllows()
+    {
+        // A level 1 team: the sword for level 5 teams is never stocked, nor the level 30 gear.
+        EquipStoreMenuManager shop = OpenShop(OpenEquipMenu(1000));
+        Press(shop.resetStoreButton);
+        Answer(true);
+        int[] stock = MenuDataCenter.instance.StoreBag.GetTotalItemID();
+        Assert.Contains(101010, stock);
+        Assert.Contains(201010, stock);
+        Assert.DoesNotContain(1010, stock);
+        Assert.DoesNotContain(stock, id => EquipmentTable.get_Equip(id).ObjectWorth == 4);
+        AssertNoErrors();
+
+        // The knight reaches level 30: both come in.
+        Restart();
+        NewGame(1000);
+        PlayerData.PCList[0].Level = 30;
+        shop = OpenShop(GoToEquipMenu());
+        Press(shop.resetStoreButton);
+        Answer(true);
+        stock = MenuDataCenter.instance.StoreBag.GetTotalItemID();
+        Assert.Contains(1010, stock);
+        Assert.Contains(stock, id => EquipmentTable.get_Equip(id).ObjectWorth == 4);
+        AssertNoErrors();
+    }
+
+    [Fact]
     public void FullBagAndTooLittleGoldAreRefusedWithTheirMessages()
     {
         int[] fullBag = new int[60];
@@ -429,12 +482,22 @@ public class MenuTests : GameTest, IDisposable
     /// </summary>
     EquipScene OpenEquipMenu(int money, params int[] bagItems)
     {
+        NewGame(money, bagItems);
+        return GoToEquipMenu();
+    }
+
+    static void NewGame(int money, params int[] bagItems)
+    {
         Boot();
         PlayerData.ReadFileSaveString(1);
         PlayerData.money = money;
         PlayerData.tutorialCompleteState[0] = 1;
         PlayerData.tutorialCompleteState[1] = 1;
         PlayerData.itemBag.AddRange(bagItems);
+    }
+
+    EquipScene GoToEquipMenu()
+    {
         Dictionary<GoToSubMenuButton.SubMenuList, GoToSubMenuButton> mainMenu = null;
         EquipScene scene = null;
         scenes[LevelLoader.mainMenuSceneName] = () => mainMenu = BuildMainMenuScene();
