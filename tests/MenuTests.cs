@@ -338,7 +338,10 @@ public class MenuTests : GameTest, IDisposable
         // Buy: a shop item dropped on the bag.
         ItemIcon wanted = shop.store.ItemIcons[0];
         IItemData item = wanted.ItemData;
+        Press(shop.store.ItemIcons[1]);
         Press(wanted);
+        Assert.False(shop.store.ItemIcons[1].IsSelecting());
+        Assert.Equal(TextTable.get_EquipTextByID(item.NameID), shop.selectingInfoBorad.nameText.Text);
         Assert.Equal(TextTable.get_UITextByID(54) + item.BuyPrice, shop.selectingInfoBorad.moneyText.Text);
         Drag(wanted, shop.bagDropboard);
         Assert.Equal(TextTable.get_UITextByID(20), Message());
@@ -358,6 +361,7 @@ public class MenuTests : GameTest, IDisposable
         int gold = 5000 - item.BuyPrice + EquipmentTable.get_Equip(900000).SellPrice;
         Assert.Equal(gold, PlayerData.money);
         Assert.Null(BagIcon(shop.bag, 900000));
+        Assert.True(shop.selectingInfoBorad.moneyText.IsHidden());
 
         // Restock for 100 gold: new stock, shown and saved.
         Press(shop.resetStoreButton);
