@@ -123,7 +123,7 @@ public class MenuTests : GameTest, IDisposable
         Dictionary<GoToSubMenuButton.SubMenuList, GoToSubMenuButton> mainMenu = null;
         scenes[LevelLoader.mainMenuSceneName] = () => mainMenu = BuildMainMenuScene();
         MenuDataCenter center = OpenMenus();
-        GoToSubMenuButton back = center.transform.parent.Find("BackToMainController").GetComponentInChildren<GoToSubMenuButton>();
+        GoToSubMenuButton back = BackButton();
 
         var expected = new[]
         {
@@ -453,6 +453,48 @@ public class MenuTests : GameTest, IDisposable
         AssertNoErrors();
     }
 
+    [Fact]
+    public void MenuFacadesStopAndGiveBackTheMenusInput()
+    {
+        EquipScene scene = OpenEquipMenu(PlayerData.defaultMoney);
+        SubMenuFacade equipMenu = scene.facade.GetMenu(MenuFacade.MenuType.equip);
+        ItemIcon bagIcon = scene.equip.bag.ItemIcons[0];
+        ItemIcon weapon = (ItemIcon)scene.facade.GetMenuButton(equipMenu, MenuFacade.MenuButtonType.WearingEquips, 0);
+        PageIcon propsPage = (PageIcon)scene.facade.GetMenuButton(equipMenu, MenuFacade.MenuButtonType.BagPages, 2);
+
+        // Stopped (a tutorial step waits on one button): presses select nothing, the back button leaves nothing.
+        equipMenu.StopAllInput();
+        Press(propsPage);
+        Press(weapon);
+        Assert.False(weapon.IsSelecting());
+        Assert.Equal(0, scene.equip.bag.buttonPageMenu.SelectingPageID);
+        levels.Clear();
+        Tap(BackButton());
+        UnityHost.RunFrames(5);
+        Assert.Empty(levels);
+
+        equipMenu.EnableAllInput();
+        Press(propsPage);
+        Press(weapon);
+        Assert.True(weapon.IsSelecting());
+        Assert.Equal(2, scene.equip.bag.buttonPageMenu.SelectingPageID);
+        Assert.Equal(900000, bagIcon.ItemData.ItemID);
+
+        // The shop's: its restock button too.
+        EquipStoreMenuManager shop = OpenShop(scene);
+        SubMenuFacade shopMenu = scene.facade.GetMenu(MenuFacade.MenuType.equipStore);
+        shopMenu.StopAllInput();
+        Press((BaseButton)scene.facade.GetMenuButton(shopMenu, MenuFacade.MenuButtonType.ResetStoreButton, 0));
+        UnityHost.RunFrames(10);
+        Assert.False(MessageBox.Instance.IsShowing);
+        shopMenu.EnableAllInput();
+        Press(shop.resetStoreButton);
+        Assert.Equal(TextTable.get_UITextByID(27) + "(" + TextTable.get_UITextByID(54) + "100)", Message());
+        Answer(false);
+        Assert.Equal(LevelLoader.mainMenuSceneName, LoadBy(BackButton()));
+        AssertNoErrors();
+    }
+
     // ---------------------------------------------------------------- helpers
 
     /// <summary>Taps the shop's sub-menu icon and waits a frame.</summary>
@@ -478,6 +520,7 @@ public class MenuTests : GameTest, IDisposable
         public SubMenuIconManager subMenus;
         public UIPanelManager panels;
         public SpriteText gold;
+        public MenuFacade facade;
     }
 
     /// <summary>
@@ -663,7 +706,7 @@ public class MenuTests : GameTest, IDisposable
 
     /// <summary>
     /// Scene 02_Menu_equip: the sub-menu icons (equipment, shop, money store) with their panels,
-    /// the equipment menu and the shop, the gold shown and the menu facade.
+    /// the equipment menu and the shop, the gold shown and the menu facade (the tutorials' handle on them).
     /// </summary>
     static EquipScene BuildEquipScene()
     {
@@ -690,9 +733,13 @@ public class MenuTests : GameTest, IDisposable
         scene.subMenus.subMenus = new MenuManager[] { scene.equip, scene.store };
         MoneyUpdater gold = NewChild<MoneyUpdater>(root, "Gold");
         scene.gold = gold.moneyText = NewChild<SpriteText>(gold.gameObject, "Text");
-        MenuFacade facade = NewChild<MenuFacade>(root, "MenuFacade");
+        MenuFacade facade = scene.facade = NewChild<MenuFacade>(root, "MenuFacade");
         facade.gameObject.tag = "MenuFacade";
         facade.subMenuIconManager = scene.subMenus;
+        facade.equipMenu = NewChild<EquipMenuFacade>(facade.gameObject, "Equip");
+        facade.equipMenu.changeEquipMenuManager = scene.equip;
+        facade.equipStoreMenu = NewChild<EquipStoreMenuFacade>(facade.gameObject, "EquipStore");
+        facade.equipStoreMenu.equipStoreMenuManager = scene.store;
         root.SetActive(true);
         return scene;
     }
