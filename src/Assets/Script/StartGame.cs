@@ -154,6 +154,8 @@ public class StartGame : MonoBehaviour
 		}
 		control.SetSkill();
 
+		//AIPC.SetAI依戰鬥中的攻擊力(GAME_Atk)決定敵人，先以戰鬥數值重設角色
+		control.ResetChara(false);
 		AIPC ai = copy.AddComponent<AIPC>();
 		ai.SetAI(goodGuy.autoAIRadius, -1);
 		return control;
