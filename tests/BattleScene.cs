@@ -57,6 +57,8 @@ public static class BattleScene
         public string name = "Level0101";
         public Type[] rootRules = { typeof(LosebyAllPCDead) };
         public Area[] areas;
+        /// <summary>Called with each skill prefab of the SkillList (named by its effect id: SkillData, its receiver, SkillManager) once built.</summary>
+        public Action<GameObject> skill;
 
         public Stage(params Area[] areas) { this.areas = areas; }
     }
@@ -90,13 +92,20 @@ public static class BattleScene
     /// <summary>Loads the battle of this stage as the game does and runs until its first area has started.</summary>
     public static void Start(Stage stage)
     {
+        Prepare(stage);
+        LevelLoader.instance.Load_Game(stage.name);
+        Assert.True(UnityHost.RunUntil(() => StateControl.isPlaying, 300), "the first area did not start");
+    }
+
+    /// <summary>From now on in this run of the game, "03_Game" and this stage are built whenever the
+    /// game loads them (Start, a retry, a battle the small map opens: name the stage as it does).</summary>
+    public static void Prepare(Stage stage)
+    {
         Current = stage;
         loader = LevelLoader.instance;
         BuildAssets();
         UnityHost.LevelLoaded -= OnLevelLoaded;
         UnityHost.LevelLoaded += OnLevelLoaded;
-        LevelLoader.instance.Load_Game(stage.name);
-        Assert.True(UnityHost.RunUntil(() => StateControl.isPlaying, 300), "the first area did not start");
     }
 
     static void OnLevelLoaded(string level)
@@ -176,8 +185,8 @@ public static class BattleScene
 
     /// <summary>
     /// Gives a window's object fields (its buttons, texts, renderers, parts) an object each under it;
-    /// their own fields point back at the window or at the window's part of that type, and a
-    /// part's text or sprite is on the part itself.
+    /// the parts' own fields point back at the window or at its part of that type, and a part's
+    /// text or renderer (an engine or EZ GUI component) is on the part itself.
     /// </summary>
     static void FillWindow(GUIDefault window)
     {
@@ -204,7 +213,7 @@ public static class BattleScene
             {
                 if (!typeof(Component).IsAssignableFrom(f.FieldType) || f.GetValue(part) as UnityEngine.Object != null) continue;
                 Component found = f.FieldType.IsInstanceOfType(window) ? window : parts.Find(f.FieldType.IsInstanceOfType);
-                if (found == null && !typeof(Transform).IsAssignableFrom(f.FieldType) && f.FieldType.IsSubclassOf(typeof(Component)))
+                if (found == null && !typeof(Transform).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != typeof(StartGame).Assembly)
                     found = part.gameObject.AddComponent(f.FieldType == typeof(Renderer) ? typeof(MeshRenderer) : f.FieldType);
                 f.SetValue(part, found);
             }
@@ -216,10 +225,10 @@ public static class BattleScene
     static object NewPart(Type type, string name, Transform parent, List<Component> parts)
     {
         GameObject go = Child(name, parent);
+        if (!typeof(Renderer).IsAssignableFrom(type)) go.AddComponent<MeshRenderer>(); // a GUI part is drawn
         if (type == typeof(GameObject)) return go;
         if (type == typeof(Transform)) return go.transform;
         Component c = go.AddComponent(type == typeof(Renderer) ? typeof(MeshRenderer) : type);
-        if (c is MonoBehaviour && go.GetComponent<Renderer>() == null) go.AddComponent<MeshRenderer>();
         parts.Add(c);
         return c;
     }
@@ -325,6 +334,8 @@ public static class BattleScene
             if (receiver != null)
                 prefab.AddComponent(receiver);
             prefab.AddComponent<SkillManager>();
+            if (Current.skill != null)
+                Current.skill(prefab);
             skillPrefabs.Add(prefab);
         }
         skills = skillPrefabs.ToArray();
