@@ -130,6 +130,11 @@ public class StartGame : MonoBehaviour
 		control.PCID = pcIndex;
 		control.ChaID = chaIndex;
 		control.level = pc.Level;
+		//升級時轉職的等級與模型(GUIGameClear)
+		control.ClassChangeLV[0] = goodGuy.secondClassLevel;
+		control.ClassChangeLV[1] = goodGuy.thirdClassLevel;
+		control.ClassChangeModel[0] = goodGuy.secondClassModelID;
+		control.ClassChangeModel[1] = goodGuy.thirdClassModelID;
 		control.PCIcon = GetIcon.GetPCIcon(goodGuy.iconID);
 		control.SetChara(goodGuy, model, false, links);
 		SetBattleStatus(control, pc, goodGuy);
