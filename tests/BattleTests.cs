@@ -125,6 +125,50 @@ public class BattleTests : GameTest
     }
 
     [Fact]
+    public void AHeroCritIsAComboOfThreeCritBlowsAndAPriestsBlowsHealTheHeroItIsSetOn()
+    {
+        Boot();
+        BattleScene.Party(0, 9);
+        BattleScene.Start(new BattleScene.Area(new BattleScene.Spawn(1001, 1, 0.4f) { bornCD = -1f }));
+        PCControl knight = ChaData.charaControls[0], priest = ChaData.charaControls[1];
+        EnemyControl monster = BattleScene.Monsters()[0];
+        monster.GAME_DR = 0.75f;
+        monster.GAME_Atk = 0f;
+        knight.GAME_Crit = 1f;      // every blow a crit
+
+        List<float> hits = new List<float>(), times = new List<float>();
+        float hp = monster.GAME_Hp;
+        UnityHost.RunUntil(() =>
+        {
+            if (monster.GAME_Hp < hp) { hits.Add(hp - monster.GAME_Hp); times.Add(Time.time); }
+            hp = monster.GAME_Hp;
+            return hits.Count == 4 || monster.isDead;
+        }, 150);
+        // (43 - 2) x 2 (crit damage) x (1 - 0.75): three blows a third of the attack time apart, then the next combo.
+        float blow = FuncData.GetCritDamage((int)knight.GAME_Atk, (int)monster.GAME_Def, knight.GAME_CritD) * 0.25f;
+        Assert.Equal(20.5f, blow);
+        Assert.Equal(new[] { blow, blow, blow, 80f - 3 * blow }, hits.ToArray());
+        Assert.InRange(times[1] - times[0], knight.GAME_ASpd / 3f - 0.001f, knight.GAME_ASpd / 3f + UnityHost.FrameTime);
+        Assert.InRange(times[2] - times[1], knight.GAME_ASpd / 3f - 0.001f, knight.GAME_ASpd / 3f + UnityHost.FrameTime);
+        Assert.True(times[3] - times[0] >= knight.GAME_ASpd - 0.001f);
+
+        // The priest's blows on the hurt knight give back HP: its attack (-18 - 3 + 7) is negative, crits doubled, up to full HP.
+        knight.GAME_Reg = 0f;
+        knight.GAME_Hp = 100f;
+        priest.ActionAttack(knight);
+        Assert.Equal(0, ChaData.HealChasTarget[0]);
+        float before = knight.GAME_Hp;
+        Assert.True(UnityHost.RunUntil(() => knight.GAME_Hp > before, 60));
+        Assert.Equal(-14f, priest.GAME_Atk);
+        Assert.Equal(before - priest.GAME_Atk * priest.GAME_CritD, knight.GAME_Hp);
+        knight.GAME_Hp = knight.GAME_MaxHp - 1f;
+        Run(2f);
+        Assert.Equal(knight.GAME_MaxHp, knight.GAME_Hp);
+        Assert.False(knight.isDead);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
     public void HeroAIAttacksTheNearestMonsterInReachAndAnswersAHitFromAfar()
     {
         Boot();
@@ -205,7 +249,7 @@ public class BattleTests : GameTest
         BattleScene.Party(0);
         BattleScene.Start(new BattleScene.Area(
             new BattleScene.Spawn(1001, 2, 8f) { rebornCD = 1f },
-            new BattleScene.Spawn(1003, 1, 8f) { wave = 2, afterWave = 1 }));
+            new BattleScene.Spawn(1003, 1, 8f) { wave = 2, afterWave = 1, bornEffect = true }));
         Assert.True(UnityHost.RunUntil(() => BattleScene.Monsters().Count == 1, 5));
         EnemyControl first = BattleScene.Monsters()[0];
         Assert.Equal(1001, first.ID);
@@ -220,12 +264,19 @@ public class BattleTests : GameTest
         Assert.NotSame(first, second);
         Assert.True(second.AI.isActive);
 
-        // The first wave is over: the second (started by wave 1) sends its monster; the area isn't clear.
+        // The first wave is over: the second (started by wave 1) sends its monster, growing out of its
+        // birth effect before it goes; the area isn't clear.
         Kill(second);
         Assert.True(UnityHost.RunUntil(() => BattleScene.Monsters().Count == 1, 60));
-        Assert.Equal(1003, BattleScene.Monsters()[0].ID);
+        EnemyControl third = BattleScene.Monsters()[0];
+        Assert.Equal(1003, third.ID);
         Assert.Null(MapData.Areas[0].Find("Wave Group/Wave01"));
-        Run(1.5f);
+        Assert.Equal(Vector3.zero, third.trans.localScale);
+        Assert.Null(third.AI);
+        Run(1.1f);
+        Assert.Equal(Vector3.one, third.trans.localScale);
+        Assert.True(third.AI.isActive);
+        Run(0.5f);
         Assert.True(StateControl.isPlaying);
         Assert.False(BattleScene.Shows(GUICamera.STATE_GameClear));
         Assert.Equal(2 * BadGuyTable.get_BadGuy(1001).exp, StateControl.ClearEXP);
@@ -331,6 +382,8 @@ public class BattleTests : GameTest
             Assert.Equal(2 - fallen, ChaData.charaControls.Length);
             Run(1f);
             Assert.Equal(fallen == 2, BattleScene.Shows(GUICamera.STATE_GameOver));
+            // The stage's rule (on its RootArea) has ended it, and is spent.
+            Assert.Equal(fallen == 2, GameObject.FindWithTag("RootArea").GetComponent<LosebyAllPCDead>() == null);
         }
         Assert.False(BattleScene.Shows(GUICamera.STATE_Gui));
         Assert.Equal(-1f, AchievementManager.passedStageTime);
