@@ -133,7 +133,6 @@ public class BattleTests : GameTest
         PCControl knight = ChaData.charaControls[0], priest = ChaData.charaControls[1];
         EnemyControl monster = BattleScene.Monsters()[0];
         monster.GAME_DR = 0.75f;
-        monster.GAME_Atk = 0f;
         knight.GAME_Crit = 1f;      // every blow a crit
 
         List<float> hits = new List<float>(), times = new List<float>();
