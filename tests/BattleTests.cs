@@ -133,7 +133,7 @@ public class BattleTests : GameTest
         PCControl knight = ChaData.charaControls[0], priest = ChaData.charaControls[1];
         EnemyControl monster = BattleScene.Monsters()[0];
         monster.GAME_DR = 0.75f;
-        knight.GAME_Crit = 1f;      // every blow a crit
+        knight.GAME_Crit = priest.GAME_Crit = 1f;      // every blow a crit
 
         List<float> hits = new List<float>(), times = new List<float>();
         float hp = monster.GAME_Hp;
