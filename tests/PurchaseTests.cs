@@ -232,6 +232,7 @@ public class PurchaseTests : GameTest, IDisposable
             UnityHost.Frame();
             Assert.False(MoneyStore.Instance.Opened);
             Assert.False(MessageBox.Instance.IsShowing);
+            Assert.False(BaseButton.StopAllInput);
         }
 
         // Billing answers, the player cancels at the market: the store says the purchase failed.
