@@ -125,6 +125,9 @@ public class GameStart : MonoBehaviour
 		loading.rightCollector = NewChild<PackedSpriteCollector>("RightCorner", loadingTrans);
 		loading.rightCollector.packedSprites = new PackedSprite[] { NewSprite<PackedSprite>("Corner", loading.rightCollector.transform) };
 		loading.otherMesh = new MeshRenderer[0];
+		//儲值版(TurboChargingPoints)讀取時的提示文字
+		CPMessageControl cpMessage = NewChild<CPMessageControl>("CPMessage", loadingTrans);
+		cpMessage.Message = NewSprite<SpriteText>("Message", cpMessage.transform);
 
 		LevelLoader levelLoader = loaderObject.AddComponent<LevelLoader>();
 		levelLoader.loading = loading;
