@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -8,10 +9,19 @@ public class BattlePurchaseTests : GameTest
     [Fact]
     public void AnUnpaidReviveLeavesTheHeroDeadAndSaysThePurchaseFailed()
     {
-        StartBattle(0, 9);
+        Boot();
+        PlayerData.ReadFileSaveString(1);
+        BattleScene.Party(0, 9);
+        PlayerData.team[0] = 1;     // the priest leads, the knight second
+        PlayerData.team[1] = 0;
+        BattleScene.Start(new BattleScene.Area(new BattleScene.Spawn(1001, 1, 12f) { bornCD = -1f }));
         int money = PlayerData.money;
-        PCControl knight = ChaData.charaControls[0];
+        PCControl knight = ChaData.charaControls[1];
+        Assert.Equal(ChaData.Job.Knight, knight.job);
         GUIHeroRevive window = Fall(knight);
+        string name = TextTable.get_CharacterTextByID(GoodGuyTable.get_GoodGuy(0).nameID);
+        Assert.Equal(TextTable.get_UITextByID(221).Replace("****", name), window.HeroReviveString[2].Text);
+        Assert.Equal(TextTable.get_UITextByID(222).Replace("****", name), window.HeroReviveString[4].Text);
 
         window.buttonUserevive.OnButtonRelease();
         Assert.True(window.buttonReviveFailure.gameObject.activeSelf);
@@ -36,8 +46,9 @@ public class BattlePurchaseTests : GameTest
     [Fact]
     public void APaidReviveBringsTheHeroBackWithFullHp()
     {
-        StartBattle(0, 9);
+        StartBattle(0);
         PCControl knight = ChaData.charaControls[0];
+        knight.Skills[0].ReloadTimeNow = 10f;
         GUIHeroRevive window = Fall(knight);
 
         Paid(window.buttonUserevive.OnButtonRelease);
@@ -50,16 +61,20 @@ public class BattlePurchaseTests : GameTest
         Assert.False(BattleScene.Shows(GUICamera.STATE_HeroRevive));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(knight.isDead);
-        Assert.Equal(knight.GAME_MaxHp, knight.GAME_Hp);
         Assert.Equal(knight.STA_MaxHp, knight.GAME_Hp);
+        Assert.Equal(knight.GAME_MaxHp, knight.GAME_Hp);
+        Assert.Equal(-1f, knight.Skills[0].ReloadTimeNow);      // its skills ready again
+        Assert.Equal(1f, knight.transform.Find("Effect" + EffectManager.Effect_HpBar + "(Clone)/GreenBar").localScale.x);
         Assert.True(knight.isInvincible && !knight.isControlable);
         Run(2.1f);
         Assert.True(!knight.isInvincible && knight.isControlable && knight.AI.isActive);
-        Assert.Equal(2, ChaData.charaControls.Length);
+        // The last hero back: the stage goes on.
+        Assert.Same(knight, Assert.Single(ChaData.charaControls));
         Assert.False(CharaControl.isWaitForRevive);
+        Assert.True(StateControl.isPlaying);
+        Assert.False(BattleScene.Shows(GUICamera.STATE_GameOver));
         Assert.Empty(UnityHost.Errors);
     }
-
 
     [Fact]
     public void UnpaidOffersOfThePauseWindowGrantNothingAndSayThePurchaseFailed()
@@ -224,7 +239,6 @@ public class BattlePurchaseTests : GameTest
         Assert.Empty(UnityHost.Errors);
     }
 
-
     [Fact]
     public void TheTordaVexHalfCooldownSpends2500GoldAndIsRefusedWhenTheGoldIsShort()
     {
@@ -236,6 +250,7 @@ public class BattlePurchaseTests : GameTest
         GUIColdTimeHalf cd = (GUIColdTimeHalf)BattleScene.Window(GUICamera.STATE_ColdTimeHalf);
         pause.button.OnButtonRelease();
         UnityHost.Frame();
+        Assert.False(pause.gold.gameObject.activeSelf || pause.doubleGold.gameObject.activeSelf || pause.god.gameObject.activeSelf); // not the TurboChargingPoints version
 
         // 2499 gold: refused.
         PlayerData.money = 2499;
@@ -281,6 +296,8 @@ public class BattlePurchaseTests : GameTest
         Assert.Equal("14", retry.RetryString[2].Text);
         Assert.Equal(TextTable.get_UITextByID(206), retry.RetryString[3].Text);
         Assert.False(retry.RetryButton[0].gameObject.activeSelf);
+        retry.RetryButton[1].GetComponent<ButtonRetryCancel>().OnButtonRelease();
+        Assert.False(retry.RetryMenu.activeSelf);
         Assert.Equal(13, PlayerData.money);
 
         // Enough gold, in a stage lost in its second area with exp earned in the first.
@@ -312,7 +329,6 @@ public class BattlePurchaseTests : GameTest
         Assert.Equal(86, PlayerData.money);
         Assert.Empty(UnityHost.Errors);
     }
-
 
     [Fact]
     public void TheReviveWindowsExtraOfferFailsUnpaidAndGrantsWhenPaidAndTheHeroStaysDead()
@@ -406,6 +422,182 @@ public class BattlePurchaseTests : GameTest
         Assert.True(priest.isDead);
         Assert.Same(archer, Assert.Single(ChaData.charaControls));
         Assert.Equal(100, PlayerData.money);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void HeroesFallingTogetherAreOfferedTheirRevivesInTurnAndTheWinWaitsForTheAnswers()
+    {
+        StartBattle(0, 9, 2);
+        PCControl knight = ChaData.charaControls[0], priest = ChaData.charaControls[1], archer = ChaData.charaControls[2];
+        EnemyControl monster = BattleScene.Monsters()[0];
+        knight.Hit(monster, 99999f, 0f, Vector3.zero, false, 2f);
+        priest.Hit(monster, 99999f, 0f, Vector3.zero, false, 2f);
+        monster.Hit(archer, 99999f, 0f, Vector3.zero, false, 2f);  // the area is won meanwhile
+
+        Assert.True(UnityHost.RunUntil(() => BattleScene.Shows(GUICamera.STATE_HeroRevive), 90));
+        GUIHeroRevive window = (GUIHeroRevive)BattleScene.Window(GUICamera.STATE_HeroRevive);
+        Assert.Same(knight, GUIHeroRevive.control);
+        Paid(window.buttonUserevive.OnButtonRelease);
+        window.buttonRevived.OnButtonRelease();
+        Assert.False(knight.isDead);
+
+        // The priest's offer comes next, with the window reset.
+        Assert.True(UnityHost.RunUntil(() => BattleScene.Shows(GUICamera.STATE_HeroRevive), 10));
+        Assert.Same(priest, GUIHeroRevive.control);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(window.buttonUserevive.gameObject.activeSelf && window.buttonCancel.gameObject.activeSelf);
+        Assert.False(window.buttonRevived.gameObject.activeSelf);
+        Assert.Equal(TextTable.get_UITextByID(221).Replace("****", TextTable.get_CharacterTextByID(GoodGuyTable.get_GoodGuy(9).nameID)), window.HeroReviveString[2].Text);
+        Assert.False(BattleScene.Shows(GUICamera.STATE_GameClear));
+        window.buttonUserevive.OnButtonRelease();
+        window.buttonReviveFailure.OnButtonRelease();
+
+        Assert.True(UnityHost.RunUntil(() => BattleScene.Shows(GUICamera.STATE_GameClear), 200));
+        Assert.Equal(new[] { knight, archer }, ChaData.charaControls);
+        Assert.Equal(knight.STA_MaxHp, knight.GAME_Hp);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void ACancelledPurchaseInBattleGrantsNothing()
+    {
+        VersionControl.TurboChargingPoints = true;
+        StartBattle(0, 9);
+        PauseWindow pause = BuildPauseWindow();
+        int money = PlayerData.money;
+        pause.button.OnButtonRelease();
+        UnityHost.Frame();
+
+        // Half cooldown: its failure.
+        pause.halfCD.OnButtonRelease();
+        GUIColdTimeHalf cd = (GUIColdTimeHalf)BattleScene.Window(GUICamera.STATE_ColdTimeHalf);
+        Answer(IABAnswer.Cancelled, cd.buttonApply.OnButtonRelease);
+        Assert.True(cd.buttonFailure.gameObject.activeSelf && cd.ColdTimeString[7].gameObject.activeSelf);
+        Assert.False(StateControl.UseColdTimeHalf);
+        cd.buttonFailure.OnButtonRelease();
+
+        // The pause window's offers: closed at once.
+        pause.gold.OnButtonRelease();
+        Answer(IABAnswer.Cancelled, ((GUIExtraPauseCPBuyGold)BattleScene.Window(GUICamera.STATE_PauseExtraCP_BuyGold)).buttonexusebuygold.OnButtonRelease);
+        Assert.False(BattleScene.Shows(GUICamera.STATE_PauseExtraCP_BuyGold));
+        pause.doubleGold.OnButtonRelease();
+        Answer(IABAnswer.Cancelled, ((GUIExtraPauseCPDoubleGold)BattleScene.Window(GUICamera.STATE_PauseExtraCP_DoubleGold)).buttonexusedoublegold.OnButtonRelease);
+        Assert.False(BattleScene.Shows(GUICamera.STATE_PauseExtraCP_DoubleGold));
+        pause.god.OnButtonRelease();
+        Answer(IABAnswer.Cancelled, ((GUIExtraPauseCPUnLockGod)BattleScene.Window(GUICamera.STATE_PauseExtraCP_UnLockGod)).buttonexuseunlockgod.OnButtonRelease);
+        Assert.False(BattleScene.Shows(GUICamera.STATE_PauseExtraCP_UnLockGod));
+        Assert.True(BattleScene.Shows(GUICamera.STATE_Pause));
+        Assert.Equal(money, PlayerData.money);
+        Assert.False(PlayerData.GoldDoubleFlag || PlayerData.UnLockGodModeFlag);
+        pause.button.OnButtonRelease();
+
+        // The revive: its failure, the hero stays dead.
+        PCControl knight = ChaData.charaControls[0];
+        GUIHeroRevive window = Fall(knight);
+        Answer(IABAnswer.Cancelled, window.buttonUserevive.OnButtonRelease);
+        Assert.True(window.buttonReviveFailure.gameObject.activeSelf && window.HeroReviveString[(int)ChaData.StringType.LackCoupon].gameObject.activeSelf);
+        window.buttonReviveFailure.OnButtonRelease();
+        Assert.True(knight.isDead);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Single(ChaData.charaControls);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void InTheMunerisVersionEachGoldPackBoughtInBattleIsTheNextLargerOne()
+    {
+        VersionControl.TurboChargingPoints = VersionControl.UseMuneris = true;
+        StartBattle(0);
+        PauseWindow pause = BuildPauseWindow();
+        GUIExtraPauseCPBuyGold gold = (GUIExtraPauseCPBuyGold)BattleScene.Window(GUICamera.STATE_PauseExtraCP_BuyGold);
+        List<string> products = new List<string>();
+        Action<string> bought = products.Add;
+        IABBindingFactory.BindingClass.purchaseSucceededEvent += bought;
+        try
+        {
+            PlayerData.money = 1000;
+            pause.button.OnButtonRelease();
+            UnityHost.Frame();
+            int[] levels = { 0, 1, 4 }, after = { 1, 2, 4 }, golds = { 216000, 1040000, 24000000 }, texts = { 264, 265, 268 };
+            int total = 0;
+            for (int i = 0; i < levels.Length; i++)
+            {
+                PlayerData.MoneyPackageLevel = levels[i];
+                pause.gold.OnButtonRelease();
+                Paid(gold.buttonexusebuygold.OnButtonRelease);
+                total += golds[i];
+                Assert.Equal(1000 + total, PlayerData.money);
+                Assert.Equal(total, PlayerData.ForPackageMoney);
+                Assert.Equal(after[i], PlayerData.MoneyPackageLevel);
+                Assert.Equal(TextTable.get_UITextByID(texts[i]), gold.ExCPBuyGoldString[5].Text);
+                gold.buttonexconfirmbuygold.OnButtonRelease();
+            }
+            Assert.Equal(new[] { "MoneyPoint0", "MoneyPoint7", "MoneyPoint10" }, products);
+        }
+        finally { IABBindingFactory.BindingClass.purchaseSucceededEvent -= bought; }
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void InThePictureVersionTheReviveWindowsPictureButtonsBuyTheReviveAndTheGoldPack()
+    {
+        VersionControl.UsePictureVer = VersionControl.TurboChargingPoints = true;
+        StartBattle(0, 9);
+        PCControl knight = ChaData.charaControls[0], priest = ChaData.charaControls[1];
+        int money = PlayerData.money;
+
+        // The knight: the picture revive button, paid.
+        GUIHeroRevive window = Fall(knight);
+        Assert.True(window.ChargingPointsPicture.activeSelf && window.buttonUserevivepicture.gameObject.activeSelf && window.buttonNewClose.gameObject.activeSelf);
+        Assert.False(window.buttonUserevive.gameObject.activeSelf || window.buttonCancel.gameObject.activeSelf);
+        Paid(window.buttonUserevivepicture.OnButtonRelease);
+        Assert.False(window.ChargingPointsPicture.activeSelf);
+        Assert.True(window.buttonRevived.gameObject.activeSelf);
+        window.buttonRevived.OnButtonRelease();
+        Assert.False(knight.isDead);
+        Assert.Equal(1f, Time.timeScale);
+
+        // The priest: closed, an offer instead, the gold pack (one of three with two heroes); paid.
+        Run(0.5f);
+        window = Fall(priest);
+        NextRandom(3, 2);
+        window.buttonNewClose.OnButtonRelease();
+        Assert.Equal(ExtraCPAbility.BuyGold, GUIHeroRevive.useCPNum);
+        Assert.True(window.ChargingPointsPicture.activeSelf && window.buttonECPusePicture.gameObject.activeSelf && window.buttonECPcancelPicture.gameObject.activeSelf);
+        Assert.Equal(TextTable.get_UITextByID(260), window.HeroReviveString[9].Text);
+        Paid(window.buttonECPusePicture.OnButtonRelease);
+        Assert.True(window.buttonExtraCPConfirm.gameObject.activeSelf);
+        Assert.Equal(money + 3000, PlayerData.money);
+        Assert.Equal(TextTable.get_UITextByID(250), window.HeroReviveString[8].Text);
+        window.buttonExtraCPConfirm.OnButtonRelease();
+        Assert.True(priest.isDead);
+        Assert.Same(knight, Assert.Single(ChaData.charaControls));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void VersionSwitchesDecideWhichPurchasesTheBattleOffers()
+    {
+        VersionControl.Ver_HeroRevive = VersionControl.Ver_ColdTimeHalf = VersionControl.Ver_DoubleGold = false;
+        VersionControl.TurboChargingPoints = true;
+        StartBattle(0, 9);
+        PauseWindow pause = BuildPauseWindow();
+        pause.button.OnButtonRelease();
+        UnityHost.Frame();
+        Assert.False(pause.halfCD.gameObject.activeSelf || pause.doubleGold.gameObject.activeSelf);
+        Assert.True(pause.gold.gameObject.activeSelf && pause.god.gameObject.activeSelf);
+        pause.button.OnButtonRelease();
+
+        // No revive: the hero is gone at once.
+        PCControl knight = ChaData.charaControls[0];
+        knight.Hit(BattleScene.Monsters()[0], 99999f, 0f, Vector3.zero, false, 2f);
+        Assert.Single(ChaData.charaControls);
+        Run(3f);
+        Assert.False(BattleScene.Shows(GUICamera.STATE_HeroRevive));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(StateControl.isPlaying);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -506,11 +698,17 @@ public class BattlePurchaseTests : GameTest
         UnityEngine.Random.seed = seed;
     }
 
+    /// <summary>The player answers this purchase so (the billing stand-in answers that, then unpaid again).</summary>
+    static void Answer(IABAnswer answer, Action purchase)
+    {
+        IABBinding.answerForTest = answer;
+        try { purchase(); }
+        finally { IABBinding.answerForTest = IABAnswer.Unpaid; }
+    }
+
     /// <summary>The player pays for what this does (the billing stand-in answers paid, then unpaid again).</summary>
     static void Paid(Action purchase)
     {
-        IABBinding.answerForTest = IABAnswer.Paid;
-        try { purchase(); }
-        finally { IABBinding.answerForTest = IABAnswer.Unpaid; }
+        Answer(IABAnswer.Paid, purchase);
     }
 }
