@@ -155,13 +155,28 @@ namespace UnityEngine
                 foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (req != null && GetComponent(req) == null) AddComponent(req);
             }
-            Component c = (Component)Activator.CreateInstance(type, true);
+            Component c = NewComponent(type);
             c.Attach(this);
             components.Add(c);
             UnityHost.ComponentAdded(c);
             return c;
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        /// <summary>A new component as Unity makes one: through its parameterless constructor, or,
+        /// when the script declares none (only constructors with parameters), without a constructor.</summary>
+        internal static Component NewComponent(Type type)
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            if (type.GetConstructor(any, null, Type.EmptyTypes, null) != null)
+                return (Component)Activator.CreateInstance(type, true);
+            // The engine's own part of the object is set up; the script's fields keep their defaults.
+            Type engine = type.BaseType;
+            while (engine.GetConstructor(any, null, Type.EmptyTypes, null) == null) engine = engine.BaseType;
+            object c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            engine.GetConstructor(any, null, Type.EmptyTypes, null).Invoke(c, null);
+            return (Component)c;
+        }
         public Component AddComponent(string className)
         {
             Type t = UnityHost.FindType(className);
@@ -511,7 +526,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+                Component cc = GameObject.NewComponent(c.GetType());
                 cc.Attach(copy);
                 copy.components.Add(cc);
                 map[c] = cc;
