@@ -50,7 +50,7 @@ public class ButtonUseItem : MonoBehaviour {
 					if (ButtonTest.CheckisBoss (damageCC[i]))
 						damageCC[i].SendMessage("Hit",damageCC[i].STA_MaxHp/10+damageCC[i].GAME_Def, SendMessageOptions.DontRequireReceiver);
 					else
-						damageCC[i].SendMessage("Hit",999999, SendMessageOptions.DontRequireReceiver);
+						damageCC[i].SendMessage("Hit",999999f, SendMessageOptions.DontRequireReceiver);
 			}
 			GUINormalIcons.SetItemUsed(ItemNum);
 			PlayerData.RemoveProps(ItemNum);
