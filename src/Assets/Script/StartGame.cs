@@ -59,6 +59,9 @@ public class StartGame : MonoBehaviour
 			yield return StartCoroutine(MonsterCreator.creator.CreatePreModels());
 		}
 
+		//過關金幣的加成：購買雙倍金幣時加倍(GUIGameClear乘以ClearCashBoost + 1，重玩已過的關卡時PlayerData.SetPassedMap減半)
+		StateControl.ClearCashBoost = PlayerData.GoldDoubleFlag ? 1.0f : 0.0f;
+
 		bool isRetry = RetryStart >= 0;
 		StateControl.setStart(isRetry ? RetryStart : 0, isRetry ? RetryExp : 0, isRetry);
 		for (int i = 0; i < ChaData.charaControls.Length; i++)
