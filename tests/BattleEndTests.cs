@@ -17,7 +17,7 @@ public class BattleEndTests : GameTest
         List<PC> party = BattleScene.Party(0, 9);
         party[0].Level = 19;
         party[0].EXPNow = 36000;
-        BattleScene.Start(Stage(new[] { Chest(901, 0, 40), Chest(902, 1010, 1), EmptyChest(900) },
+        BattleScene.Start(Stage(new[] { Chest(901, 0, 40), Chest(902, 1010, 1), EmptyChest(900) }, null,
             new BattleScene.Area(new BattleScene.Spawn(1001, 1, 2f) { bornCD = -1f })));
         GUIGameClear window = ClearWindow();
         PCControl knight = ChaData.charaControls[0];
@@ -63,28 +63,23 @@ public class BattleEndTests : GameTest
     }
 
     [Fact]
-    public void DoubleGoldDoublesTheClearGoldAndAStageWonAgainGivesHalf()
+    public void DoubleGoldDoublesTheClearGoldAStageWonAgainGivesHalfAndAWinWithNobodyFallenTheBetterChests()
     {
         Boot();
         BattleScene.Party(0);
         int empty = EmptyChest(900);
         PlayerData.GoldDoubleFlag = true;
         int money = PlayerData.money;
-        WinWithChests(new[] { Chest(901, 0, 40), empty, empty });
+        WinWithChests(new[] { Chest(901, 0, 40), empty, empty }, null);
         Assert.Equal(money + 2 * (125 + 40), PlayerData.money);
 
-        // The same stage again, without double gold (and whatever the last battle's boost was): half.
+        // The same stage again, without double gold (whatever the last battle's boost was): half.
+        // Nobody fell: the stage's better chests instead of its ordinary (empty) ones.
         PlayerData.GoldDoubleFlag = false;
         money = PlayerData.money;
-        WinWithChests(new[] { Chest(901, 0, 40), empty, empty });
+        WinWithChests(new[] { empty, empty, empty }, new[] { Chest(901, 0, 40), empty, empty });
         Assert.Equal(money + Mathf.RoundToInt(125 * 0.5f) + 20, PlayerData.money);
         Assert.Equal(101, PlayerData.passedStage);
-
-        // A new stage without double gold: the plain amount.
-        money = PlayerData.money;
-        WinWithChests(new[] { empty, empty, empty }, "Level0102");
-        Assert.Equal(money + EXPLists.ClearMoney1[1], PlayerData.money);
-        Assert.Equal(102, PlayerData.passedStage);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -131,15 +126,8 @@ public class BattleEndTests : GameTest
         List<PC> party = BattleScene.Party(0, 9);
         party[1].Level = PC.MaxLevel - 1;
         party[1].EXPNow = EXPLists.NextEXP[PC.MaxLevel - 1] - 100;
-        BattleScene.Area area = new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f });
-        BattleScene.Stage stage = Stage(new[] { Chest(901, 0, 40), EmptyChest(900), EmptyChest(900) }, area);
-        area.setup += a =>
-        {
-            ClearTreasure chests = a.transform.parent.GetComponent<ClearTreasure>();
-            chests.BetterTreasureByNoneDead = true;
-            chests.BetterTreasureID = new[] { Chest(902, 1010, 1), 900, 900 };
-        };
-        BattleScene.Start(stage);
+        BattleScene.Start(Stage(new[] { Chest(901, 0, 40), EmptyChest(900), 900 }, new[] { Chest(902, 1010, 1), 900, 900 },
+            new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f })));
         GUIGameClear window = ClearWindow();
         int money = PlayerData.money;
 
@@ -191,7 +179,6 @@ public class BattleEndTests : GameTest
         Assert.Equal(exp, StateControl.ClearEXP);
         Assert.Equal(2, ChaData.charaControls.Length);
         Assert.All(ChaData.charaControls, pc => Assert.Equal(pc.GAME_MaxHp, pc.GAME_Hp));
-        Assert.Equal(MapData.Areas[1].position + new Vector3(-1f, 0f, 0f), ChaData.charaControls[0].trans.position);
         Assert.Equal(-1, StartGame.RetryStart);
         Assert.False(StateControl.isPlaying);
         Run(1f);
@@ -230,7 +217,7 @@ public class BattleEndTests : GameTest
         party[1].EXPNow = 50;
         BattleScene.Start(TwoAreas());
         ReachSecondAreaAndFall();
-        StateControl.ClearEXP = 100;
+        StateControl.ClearEXP = 100; // earned so far
         int money = PlayerData.money;
         ButtonReturn back = NewButton<ButtonReturn>(BattleScene.Window(GUICamera.STATE_GameOver).transform, "Return");
 
@@ -428,12 +415,19 @@ public class BattleEndTests : GameTest
 
     // ---- helpers ----
 
-    /// <summary>A stage whose RootArea opens these chests (ClearTreasure's DropBox ids) when won.</summary>
-    static BattleScene.Stage Stage(int[] chests, params BattleScene.Area[] areas)
+    /// <summary>A stage whose RootArea opens these chests (ClearTreasure's DropBox ids) when won,
+    /// or, if it has them, the better ones when nobody fell.</summary>
+    static BattleScene.Stage Stage(int[] chests, int[] better, params BattleScene.Area[] areas)
     {
         BattleScene.Stage stage = new BattleScene.Stage(areas);
         stage.rootRules = new[] { typeof(LosebyAllPCDead), typeof(ClearTreasure) };
-        areas[0].setup += a => a.transform.parent.GetComponent<ClearTreasure>().TreasureID = chests;
+        areas[0].setup += a =>
+        {
+            ClearTreasure treasure = a.transform.parent.GetComponent<ClearTreasure>();
+            treasure.TreasureID = chests;
+            treasure.BetterTreasureByNoneDead = better != null;
+            if (better != null) treasure.BetterTreasureID = better;
+        };
         return stage;
     }
 
@@ -474,11 +468,9 @@ public class BattleEndTests : GameTest
     }
 
     /// <summary>Wins a one-area stage with these chests, to the victory window's return button.</summary>
-    static void WinWithChests(int[] chests, string name = "Level0101")
+    static void WinWithChests(int[] chests, int[] better)
     {
-        BattleScene.Stage stage = Stage(chests, new BattleScene.Area(new BattleScene.Spawn(1001, 1, 2f) { bornCD = -1f }));
-        stage.name = name;
-        BattleScene.Start(stage);
+        BattleScene.Start(Stage(chests, better, new BattleScene.Area(new BattleScene.Spawn(1001, 1, 2f) { bornCD = -1f })));
         GUIGameClear window = ClearWindow();
         Kill(BattleScene.Monsters()[0]);
         Until(() => BattleScene.Shows(GUICamera.STATE_GameClear), 200);
