@@ -457,9 +457,7 @@ public class BattleEndTests : GameTest
         GUIGameClear window = (GUIGameClear)BattleScene.Window(GUICamera.STATE_GameClear);
         window.CountTimeperBar = 0.5f;
         foreach (ClearEXPBar bar in window.Bars)
-            bar.Bar = new[] { new GameObject("Back").transform, new GameObject("Fill").transform };
-        foreach (ClearEXPBar bar in window.Bars)
-            foreach (Transform part in bar.Bar) part.parent = bar.transform;
+            bar.Bar = new[] { Part<Transform>(bar.transform, "Back"), Part<Transform>(bar.transform, "Fill") };
         window.MoneyTotal.gameObject.AddComponent<AudioSource>();
         window.recordAnimation.gameObject.AddComponent<AudioSource>();
         window.ReturnButton.AddComponent<ButtonTrigger>();
@@ -498,16 +496,14 @@ public class BattleEndTests : GameTest
     static ButtonReTryMoney RetryButtons(GUIGameOver over)
     {
         ButtonReTryMoney ask = NewButton<ButtonReTryMoney>(over.transform, "Retry");
-        ask.RetryMenu = new GameObject("RetryMenu");
-        ask.RetryMenu.transform.parent = over.transform;
+        ask.RetryMenu = Part<Transform>(over.transform, "RetryMenu").gameObject;
         ask.RetryMenu.SetActive(false);
-        ask.GrayBack = new GameObject("GrayBack").transform;
-        ask.GrayBack.parent = ask.RetryMenu.transform;
+        ask.GrayBack = Part<Transform>(ask.RetryMenu.transform, "GrayBack");
         ask.RetryButton[0] = NewButton<ButtonReTry>(ask.RetryMenu.transform, "Yes").transform;
         ask.RetryButton[1] = NewButton<ButtonTrigger>(ask.RetryMenu.transform, "No").transform;
         ask.RetryButton[1].localPosition = new Vector3(3f, 0f, 0f);
         for (int i = 0; i < ask.RetryString.Length; i++)
-            ask.RetryString[i] = NewButton<SpriteText>(ask.RetryMenu.transform, "Text" + i);
+            ask.RetryString[i] = Part<SpriteText>(ask.RetryMenu.transform, "Text" + i);
         return ask;
     }
 
@@ -530,13 +526,19 @@ public class BattleEndTests : GameTest
         return page;
     }
 
-    /// <summary>A battle GUI button: touched (FingerControl → ButtonTrigger), it sends OnButtonRelease to its script.</summary>
-    static T NewButton<T>(Transform parent, string name) where T : Component
+    /// <summary>A part of a window: an object under it with this component.</summary>
+    static T Part<T>(Transform parent, string name) where T : Component
     {
         GameObject go = new GameObject(name);
         go.transform.parent = parent;
-        go.AddComponent<ButtonTrigger>();
         return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    /// <summary>A battle GUI button: touched (FingerControl → ButtonTrigger), it sends OnButtonRelease to its script.</summary>
+    static T NewButton<T>(Transform parent, string name) where T : Component
+    {
+        ButtonTrigger trigger = Part<ButtonTrigger>(parent, name);
+        return trigger.GetComponent<T>() ?? trigger.gameObject.AddComponent<T>();
     }
 
     static void Tap(Component button)
