@@ -12,7 +12,7 @@ using Xunit;
 /// Base of the tests: each test runs on a cleared engine stand-in, with the project's Resources/
 /// and a data folder of its own (PlayerPrefs), and can boot the game through its own start.
 /// </summary>
-public abstract class GameTest : IDisposable
+public abstract partial class GameTest : IDisposable
 {
     readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
@@ -107,5 +107,13 @@ public abstract class GameTest : IDisposable
     protected static T NewObject<T>(string name) where T : Component
     {
         return new GameObject(name).AddComponent<T>();
+    }
+
+    /// <summary>A new object under the parent, with its component of the kind given (the one it already has, as Transform).</summary>
+    protected static T NewChild<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        return child.GetComponent<T>() ?? child.AddComponent<T>();
     }
 }

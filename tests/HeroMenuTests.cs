@@ -599,30 +599,30 @@ public class HeroMenuTests : GameTest
         root.tag = "BaseMenuSetting";
         root.AddComponent<SetDontDestoryThis>();
 
-        MenuDataCenter center = Child<MenuDataCenter>(root, "MenuDataCenter");
+        MenuDataCenter center = NewChild<MenuDataCenter>(root, "MenuDataCenter");
         GameObject cda = UnityHost.NewPrefab("CharacterDataAdapter");
         CharacterDataAdapter adapter = cda.AddComponent<CharacterDataAdapter>();
         adapter.SkillBag = NewBag(cda, "SkillBag", ItemTable.ItemType.ActiveSkill, ItemTable.ItemType.PassiveSkill);
         center.CDAPrefab = adapter;
-        center.characterBuilder = Child<CharacterBuilder>(center.gameObject, "CharacterBuilder");
+        center.characterBuilder = NewChild<CharacterBuilder>(center.gameObject, "CharacterBuilder");
         center.characterBuilder.bigModelID = new int[0];
-        center.equipStore = Child<EquipStore>(center.gameObject, "EquipStore");
+        center.equipStore = NewChild<EquipStore>(center.gameObject, "EquipStore");
         center.equipStore.storeItemBag = NewBag(center.equipStore.gameObject, "StoreBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
         center.playerItemBag = NewBag(center.gameObject, "PlayerBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
 
-        GameObject back = Child<Transform>(root, "BackToMainController").gameObject;
+        GameObject back = NewChild<Transform>(root, "BackToMainController").gameObject;
         NewIconButton<GoToSubMenuButton>(back, "GoToMain").subMenu = GoToSubMenuButton.SubMenuList.Main;
 
         // The achievement window, with its close ("next") button.
-        GUIAchievement window = Child<GUIAchievement>(root, "GUIAchievement");
+        GUIAchievement window = NewChild<GUIAchievement>(root, "GUIAchievement");
         window.achString = NewText(window.gameObject, "Name");
         window.rewardString = NewText(window.gameObject, "Reward");
         window.achContentString = NewText(window.gameObject, "Content");
         window.shareString = NewText(window.gameObject, "Share");
-        window.achIcon = Child<PackedSprite>(window.gameObject, "Icon");
-        window.facebookCheck = Child<PackedSprite>(window.gameObject, "FacebookCheck");
-        window.twitterCheck = Child<PackedSprite>(window.gameObject, "TwitterCheck");
-        UIButton cancel = Child<UIButton>(window.gameObject, "Cancel");
+        window.achIcon = NewChild<PackedSprite>(window.gameObject, "Icon");
+        window.facebookCheck = NewChild<PackedSprite>(window.gameObject, "FacebookCheck");
+        window.twitterCheck = NewChild<PackedSprite>(window.gameObject, "TwitterCheck");
+        UIButton cancel = NewChild<UIButton>(window.gameObject, "Cancel");
         cancel.scriptWithMethodToInvoke = cancel.gameObject.AddComponent<ButtonCancel>();
         cancel.methodToInvoke = "OnButtonRelease";
         root.SetActive(true);
@@ -630,17 +630,17 @@ public class HeroMenuTests : GameTest
 
     static SpriteText NewText(GameObject parent, string name)
     {
-        SpriteText text = Child<SpriteText>(parent, name);
+        SpriteText text = NewChild<SpriteText>(parent, name);
         text.gameObject.AddComponent<LanguageChanger>();
         return text;
     }
 
     static BigItemBag NewBag(GameObject parent, string name, params ItemTable.ItemType[] types)
     {
-        BigItemBag bag = Child<BigItemBag>(parent, name);
+        BigItemBag bag = NewChild<BigItemBag>(parent, name);
         bag.smallBag = Array.ConvertAll(types, t =>
         {
-            SmallItemBag small = Child<SmallItemBag>(bag.gameObject, t.ToString());
+            SmallItemBag small = NewChild<SmallItemBag>(bag.gameObject, t.ToString());
             small.allowedType = t;
             return small;
         });
@@ -663,57 +663,57 @@ public class HeroMenuTests : GameTest
         root.SetActive(false);
         HeroScene s = new HeroScene();
 
-        s.store = Child<HeroStoreMenuManager>(root, "HeroStore");
+        s.store = NewChild<HeroStoreMenuManager>(root, "HeroStore");
         s.store.characterMenu = NewCharacterMenu(s.store.gameObject);
         s.store.heroInfoUIController = NewHeroInfo(s.store.gameObject);
         s.store.buyButton = NewIconButton<EventTwoStateButton>(s.store.gameObject, "BuyButton");
         s.store.selectingInfoBoard = NewInfoBoard(s.store.gameObject);
 
-        s.team = Child<TeamSetMenuManager>(root, "TeamSet");
+        s.team = NewChild<TeamSetMenuManager>(root, "TeamSet");
         s.team.characterMenu = NewCharacterMenu(s.team.gameObject);
         s.team.dropTargets = new TeamDropTarget[4];
         s.team.leaveTeamButtons = new LeaveTeamButton[4];
         for (int i = 0; i < 4; i++)
         {
-            TeamDropTarget target = Child<TeamDropTarget>(s.team.gameObject, "Team" + i);
+            TeamDropTarget target = NewChild<TeamDropTarget>(s.team.gameObject, "Team" + i);
             target.teamOrder = i;
-            target.heroStage = Child<HeroStage>(target.gameObject, "HeroStage");
-            target.lvText = Child<SpriteText>(target.gameObject, "Lv");
+            target.heroStage = NewChild<HeroStage>(target.gameObject, "HeroStage");
+            target.lvText = NewChild<SpriteText>(target.gameObject, "Lv");
             target.characterIcon = NewIconButton<CharacterIcon>(target.gameObject, "Icon");
             LeaveTeamButton leave = NewButton<LeaveTeamButton>(target.gameObject, "Leave");
-            leave.inOutText = Child<SpriteText>(leave.gameObject, "Text");
+            leave.inOutText = NewChild<SpriteText>(leave.gameObject, "Text");
             target.teamButton = s.team.leaveTeamButtons[i] = leave;
             s.team.dropTargets[i] = target;
         }
 
-        s.skill = Child<HeroSkillMenuManager>(root, "HeroSkill");
+        s.skill = NewChild<HeroSkillMenuManager>(root, "HeroSkill");
         GameObject skillGo = s.skill.gameObject;
         s.skill.characterMenu = NewCharacterMenu(skillGo);
         s.skill.heroInfoUIController = NewHeroInfo(skillGo);
         s.skill.selectingInfoBoard = NewInfoBoard(skillGo);
         s.skill.plusButton = NewButton<PlusButton>(skillGo, "PlusButton");
-        s.skill.plusButton.plusSprite = Child<PackedSprite>(s.skill.plusButton.gameObject, "Sprite");
+        s.skill.plusButton.plusSprite = NewChild<PackedSprite>(s.skill.plusButton.gameObject, "Sprite");
         s.skill.slotManager = NewIconManager<SkillSlotManager>(skillGo, "SkillSlots", 3, ItemIcon.ItemState.inSlot, true);
         foreach (Transform icon in s.skill.slotManager.iconParent.transform)
         {
-            ItemSlotDropBoard board = Child<ItemSlotDropBoard>(icon.gameObject, "DropBoard");
+            ItemSlotDropBoard board = NewChild<ItemSlotDropBoard>(icon.gameObject, "DropBoard");
             board.slotIcon = icon.GetComponent<ItemIcon>();
             board.allowedTypes = new[] { DraggableIconButton.IconType.Skill };
         }
-        s.skill.skillDropBoard = Child<ItemIconDropBoard>(skillGo, "SkillDropBoard");
+        s.skill.skillDropBoard = NewChild<ItemIconDropBoard>(skillGo, "SkillDropBoard");
         s.skill.skillDropBoard.allowedTypes = new[] { DraggableIconButton.IconType.Skill };
         s.skill.skillDropBoard.processStates = new[] { ItemIcon.ItemState.inSlot };
-        ItemWarehouse warehouse = s.skill.skillWarehouseUI = Child<ItemWarehouse>(skillGo, "SkillWarehouse");
+        ItemWarehouse warehouse = s.skill.skillWarehouseUI = NewChild<ItemWarehouse>(skillGo, "SkillWarehouse");
         warehouse.itemIconManager = NewIconManager<ItemIconManager>(warehouse.gameObject, "Icons", 6, ItemIcon.ItemState.inBag, true);
-        warehouse.buttonPageMenu = Child<ButtonPageMenu>(warehouse.gameObject, "Pages");
-        PageIconManager pages = warehouse.buttonPageMenu.pageIconManager = Child<PageIconManager>(warehouse.buttonPageMenu.gameObject, "PageIcons");
+        warehouse.buttonPageMenu = NewChild<ButtonPageMenu>(warehouse.gameObject, "Pages");
+        PageIconManager pages = warehouse.buttonPageMenu.pageIconManager = NewChild<PageIconManager>(warehouse.buttonPageMenu.gameObject, "PageIcons");
         pages.iconParent = pages.gameObject;
         NewIconButton<PageIcon>(pages.gameObject, "Active").itemTypeInPage = ItemTable.ItemType.ActiveSkill;
         NewIconButton<PageIcon>(pages.gameObject, "Passive").itemTypeInPage = ItemTable.ItemType.PassiveSkill;
 
-        s.subMenus = Child<SubMenuIconManager>(root, "SubMenus");
+        s.subMenus = NewChild<SubMenuIconManager>(root, "SubMenus");
         s.subMenus.subMenus = new MenuManager[] { s.store, s.team, s.skill };
-        UIPanelManager panels = Child<UIPanelManager>(s.subMenus.gameObject, "Panels");
+        UIPanelManager panels = NewChild<UIPanelManager>(s.subMenus.gameObject, "Panels");
         s.subMenus.subMenuIcons = Array.ConvertAll(s.subMenus.subMenus, menu =>
         {
             SubMenuIcon icon = NewIconButton<SubMenuIcon>(s.subMenus.gameObject, menu.name + "Icon");
@@ -724,19 +724,19 @@ public class HeroMenuTests : GameTest
             return icon;
         });
 
-        TutorialChecker checker = Child<TutorialChecker>(root, "SkillTutorialChecker");
+        TutorialChecker checker = NewChild<TutorialChecker>(root, "SkillTutorialChecker");
         checker.type = TutorialChecker.TutorialType.skill;
         checker.prefabName = "SkillTutorial";
         checker.triggerButton = s.subMenus.subMenuIcons[2];
 
-        s.facade = Child<MenuFacade>(root, "MenuFacade");
+        s.facade = NewChild<MenuFacade>(root, "MenuFacade");
         s.facade.tag = "MenuFacade";
         s.facade.subMenuIconManager = s.subMenus;
-        s.facade.heroStoreMenu = Child<HeroStoreMenuFacade>(s.facade.gameObject, "HeroStore");
+        s.facade.heroStoreMenu = NewChild<HeroStoreMenuFacade>(s.facade.gameObject, "HeroStore");
         s.facade.heroStoreMenu.heroStoreMenuManager = s.store;
-        s.facade.teamMenu = Child<TeamMenuFacade>(s.facade.gameObject, "Team");
+        s.facade.teamMenu = NewChild<TeamMenuFacade>(s.facade.gameObject, "Team");
         s.facade.teamMenu.teamSetMenuManager = s.team;
-        s.facade.skillMenu = Child<SkillMenuFacade>(s.facade.gameObject, "Skill");
+        s.facade.skillMenu = NewChild<SkillMenuFacade>(s.facade.gameObject, "Skill");
         s.facade.skillMenu.heroSkillMenu = s.skill;
 
         root.SetActive(true);
@@ -752,17 +752,17 @@ public class HeroMenuTests : GameTest
             GameObject root = new GameObject("AchievementMenu");
             root.SetActive(false);
             menu = root.AddComponent<AchievementMenu>();
-            menu.achievementList = Child<UIScrollList>(root, "List");
-            menu.selectionController = Child<SingleSelectionController>(root, "Selection");
+            menu.achievementList = NewChild<UIScrollList>(root, "List");
+            menu.selectionController = NewChild<SingleSelectionController>(root, "Selection");
             menu.selectingInfoBoard = NewInfoBoard(root);
             GameObject prefab = UnityHost.NewPrefab("AchievementButton");
             prefab.AddComponent<UIListItemContainer>();
             AchievementButton button = DressIconButton(prefab.AddComponent<AchievementButton>());
             button.superIconSprite.elementPrefabs = new[] { NewIconElement() };
-            button.achieveText = Child<SpriteText>(prefab, "Text");
+            button.achieveText = NewChild<SpriteText>(prefab, "Text");
             button.achieveText.gameObject.AddComponent<LanguageChanger>();
             button.achieveText.Color = Color.gray;
-            button.shareText = Child<SpriteText>(prefab, "ShareText");
+            button.shareText = NewChild<SpriteText>(prefab, "ShareText");
             button.shareButton = NewButton<EventButton>(prefab, "Share");
             menu.buttonPrefab = button;
             root.SetActive(true);
@@ -806,14 +806,14 @@ public class HeroMenuTests : GameTest
             GameObject root = new GameObject("SystemMenu");
             root.SetActive(false);
             menu = root.AddComponent<SystemMenuManager>();
-            menu.LanguageSelector = Child<SelectableTwoStateManager>(root, "Language").gameObject;
+            menu.LanguageSelector = NewChild<SelectableTwoStateManager>(root, "Language").gameObject;
             menu.chineseButton = NewIconButton<SelectableTwoStateButton>(menu.LanguageSelector, "Chinese");
             menu.chinaButton = NewIconButton<SelectableTwoStateButton>(menu.LanguageSelector, "China");
             menu.englishButton = NewIconButton<SelectableTwoStateButton>(menu.LanguageSelector, "English");
-            menu.MusicSelector = Child<SelectableTwoStateManager>(root, "Music").gameObject;
+            menu.MusicSelector = NewChild<SelectableTwoStateManager>(root, "Music").gameObject;
             menu.openMusicButton = NewIconButton<SelectableTwoStateButton>(menu.MusicSelector, "Open");
             menu.closeMusicButton = NewIconButton<SelectableTwoStateButton>(menu.MusicSelector, "Close");
-            menu.VolumnSelector = Child<SelectableTwoStateManager>(root, "Volumn").gameObject;
+            menu.VolumnSelector = NewChild<SelectableTwoStateManager>(root, "Volumn").gameObject;
             menu.openVolumnButton = NewIconButton<SelectableTwoStateButton>(menu.VolumnSelector, "Open");
             menu.closeVolumnButton = NewIconButton<SelectableTwoStateButton>(menu.VolumnSelector, "Close");
             root.SetActive(true);
@@ -827,7 +827,7 @@ public class HeroMenuTests : GameTest
     static GameObject NewSkillTutorialPrefab()
     {
         TutorialStepController controller = NewTutorialPrefab("SkillTutorial");
-        TouchScreenStep touch = Child<TouchScreenStep>(controller.gameObject, "00_Touch");
+        TouchScreenStep touch = NewChild<TouchScreenStep>(controller.gameObject, "00_Touch");
         touch.menuType = MenuFacade.MenuType.skill;
         touch.textID = 60;
         touch.blockButton = controller.transform.Find("BlockButton").GetComponent<UIButton>();
@@ -847,13 +847,13 @@ public class HeroMenuTests : GameTest
         GameObject root = UnityHost.NewPrefab(name);
         TutorialStepController controller = root.AddComponent<TutorialStepController>();
         controller.type = TutorialStepController.StepType.MenuStep;
-        controller.finger = Child<TutorialFinger>(root, "Finger");
-        controller.finger.tinyFinger = Child<PackedSprite>(controller.finger.gameObject, "TinyFinger");
+        controller.finger = NewChild<TutorialFinger>(root, "Finger");
+        controller.finger.tinyFinger = NewChild<PackedSprite>(controller.finger.gameObject, "TinyFinger");
         controller.finger.tinyFinger.gameObject.AddComponent<Animation>();
-        controller.mask = Child<TutorialMask>(root, "Mask");
-        controller.mask.holeTrans = Child<Transform>(controller.mask.gameObject, "Hole");
+        controller.mask = NewChild<TutorialMask>(root, "Mask");
+        controller.mask.holeTrans = NewChild<Transform>(controller.mask.gameObject, "Hole");
         controller.mask.fingerTrans = controller.finger.transform;
-        Child<UIButton>(root, "BlockButton").gameObject.AddComponent<MeshRenderer>();
+        NewChild<UIButton>(root, "BlockButton").gameObject.AddComponent<MeshRenderer>();
         return controller;
     }
 
@@ -861,7 +861,7 @@ public class HeroMenuTests : GameTest
     static MenuTutorialStep NewMenuStep(TutorialStepController controller, string name, MenuTutorialStep.CompleteType complete,
         MenuFacade.MenuButtonType goal, int goalIndex, int textID, MenuFacade.MenuButtonType start = MenuFacade.MenuButtonType.none, int startIndex = 0)
     {
-        MenuTutorialStep step = Child<MenuTutorialStep>(controller.gameObject, name);
+        MenuTutorialStep step = NewChild<MenuTutorialStep>(controller.gameObject, name);
         step.menuType = MenuFacade.MenuType.skill;
         step.fingerType = start == MenuFacade.MenuButtonType.none ? TutorialStep.FingerType.point : TutorialStep.FingerType.drag;
         step.startButtonType = start;
@@ -875,7 +875,7 @@ public class HeroMenuTests : GameTest
 
     static MenuEndStep NewEndStep(TutorialStepController controller)
     {
-        MenuEndStep end = Child<MenuEndStep>(controller.gameObject, "99_End");
+        MenuEndStep end = NewChild<MenuEndStep>(controller.gameObject, "99_End");
         end.menuType = MenuFacade.MenuType.skill;
         end.completeType = TutorialChecker.TutorialType.skill;
         return end;
@@ -895,9 +895,9 @@ public class HeroMenuTests : GameTest
 
     static CharacterMenu NewCharacterMenu(GameObject parent)
     {
-        CharacterMenu menu = Child<CharacterMenu>(parent, "CharacterMenu");
-        menu.uiScrollList = Child<UIScrollList>(menu.gameObject, "List");
-        menu.selectionController = Child<SingleSelectionController>(menu.gameObject, "Selection");
+        CharacterMenu menu = NewChild<CharacterMenu>(parent, "CharacterMenu");
+        menu.uiScrollList = NewChild<UIScrollList>(menu.gameObject, "List");
+        menu.selectionController = NewChild<SingleSelectionController>(menu.gameObject, "Selection");
         GameObject prefab = UnityHost.NewPrefab("CharacterIcon");
         menu.iconPrefab = DressIconButton(prefab.AddComponent<CharacterIcon>());
         return menu;
@@ -905,28 +905,28 @@ public class HeroMenuTests : GameTest
 
     static HeroInfoUIController NewHeroInfo(GameObject parent)
     {
-        HeroInfoUIController info = Child<HeroInfoUIController>(parent, "HeroInfo");
+        HeroInfoUIController info = NewChild<HeroInfoUIController>(parent, "HeroInfo");
         info.equipIconManager = NewIconManager<ItemIconManager>(info.gameObject, "Equips", 4, ItemIcon.ItemState.wearing, false);
-        info.lvText = Child<SpriteText>(info.gameObject, "Lv");
-        info.attackValueText = Child<SpriteText>(info.gameObject, "Atk");
-        info.protectValueText = Child<SpriteText>(info.gameObject, "Def");
-        info.heroStage = Child<HeroStage>(info.gameObject, "HeroStage");
+        info.lvText = NewChild<SpriteText>(info.gameObject, "Lv");
+        info.attackValueText = NewChild<SpriteText>(info.gameObject, "Atk");
+        info.protectValueText = NewChild<SpriteText>(info.gameObject, "Def");
+        info.heroStage = NewChild<HeroStage>(info.gameObject, "HeroStage");
         return info;
     }
 
     static SelectingInfoBoard NewInfoBoard(GameObject parent)
     {
-        SelectingInfoBoard board = Child<SelectingInfoBoard>(parent, "InfoBoard");
-        board.nameText = Child<SpriteText>(board.gameObject, "Name");
-        board.discripText = Child<SpriteText>(board.gameObject, "Discrip");
-        board.atkText = Child<SpriteText>(board.gameObject, "Atk");
-        board.defText = Child<SpriteText>(board.gameObject, "Def");
-        board.moneyText = Child<SpriteText>(board.gameObject, "Money");
-        board.plusMoneyText = Child<SpriteText>(board.gameObject, "PlusMoney");
-        board.tutorialText = Child<SpriteText>(board.gameObject, "Tutorial");
+        SelectingInfoBoard board = NewChild<SelectingInfoBoard>(parent, "InfoBoard");
+        board.nameText = NewChild<SpriteText>(board.gameObject, "Name");
+        board.discripText = NewChild<SpriteText>(board.gameObject, "Discrip");
+        board.atkText = NewChild<SpriteText>(board.gameObject, "Atk");
+        board.defText = NewChild<SpriteText>(board.gameObject, "Def");
+        board.moneyText = NewChild<SpriteText>(board.gameObject, "Money");
+        board.plusMoneyText = NewChild<SpriteText>(board.gameObject, "PlusMoney");
+        board.tutorialText = NewChild<SpriteText>(board.gameObject, "Tutorial");
         board.propertyTexts = new SpriteText[4];
         for (int i = 0; i < board.propertyTexts.Length; i++)
-            board.propertyTexts[i] = Child<SpriteText>(board.gameObject, "Property" + i);
+            board.propertyTexts[i] = NewChild<SpriteText>(board.gameObject, "Property" + i);
         board.pageButton = NewButton<EventButton>(board.gameObject, "NextPage");
         return board;
     }
@@ -934,17 +934,17 @@ public class HeroMenuTests : GameTest
     /// <summary>An item icon manager with its icons; draggable icons carry a drag controller.</summary>
     static T NewIconManager<T>(GameObject parent, string name, int count, ItemIcon.ItemState state, bool draggable) where T : ItemIconManager
     {
-        T manager = Child<T>(parent, name);
+        T manager = NewChild<T>(parent, name);
         manager.state = state;
         manager.iconParent = manager.gameObject;
         for (int i = 0; i < count; i++)
         {
             ItemIcon icon = NewIconButton<ItemIcon>(manager.gameObject, name + i);
             if (!draggable) continue;
-            DragIconController drag = Child<DragIconController>(icon.gameObject, "Drag");
+            DragIconController drag = NewChild<DragIconController>(icon.gameObject, "Drag");
             drag.gameObject.AddComponent<MeshRenderer>();
             drag.dragButton = drag.gameObject.AddComponent<DragButton>();
-            drag.dragButton.dragSprite = Child<DragSprite>(drag.gameObject, "DragSprite");
+            drag.dragButton.dragSprite = NewChild<DragSprite>(drag.gameObject, "DragSprite");
             drag.dragButton.dragSprite.GetComponent<SuperIconSprite>().elementPrefabs = new SuperIconElement[0];
             icon.dragController = drag;
         }
@@ -963,26 +963,19 @@ public class HeroMenuTests : GameTest
             button.gameObject.AddComponent<MeshRenderer>();
             button.inputDetectButton = button.gameObject.AddComponent<UIButton>();
         }
-        button.superIconSprite = Child<SuperIconSprite>(button.gameObject, "Icon");
+        button.superIconSprite = NewChild<SuperIconSprite>(button.gameObject, "Icon");
         button.superIconSprite.elementPrefabs = new SuperIconElement[0];
-        button.properties = Child<IconPropertyManager>(button.gameObject, "Properties");
+        button.properties = NewChild<IconPropertyManager>(button.gameObject, "Properties");
         button.properties.properyPrefabs = new PropertySprite[0];
         return button;
     }
 
     static T NewButton<T>(GameObject parent, string name) where T : BaseButton
     {
-        T button = Child<T>(parent, name);
+        T button = NewChild<T>(parent, name);
         button.gameObject.AddComponent<MeshRenderer>();
         button.inputDetectButton = button.gameObject.AddComponent<UIButton>();
         return button;
-    }
-
-    static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child.GetComponent<T>() ?? child.AddComponent<T>();
     }
 
     static ItemIcon WarehouseIcon(HeroSkillMenuManager skill, int skillId)

@@ -505,11 +505,4 @@ public class MapTests : GameTest, IDisposable
         button.inputDetectButton.OnInput(ref ptr);
         UnityHost.Frame();
     }
-
-    static T NewChild<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child.GetComponent<T>() ?? child.AddComponent<T>();
-    }
 }

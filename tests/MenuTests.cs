@@ -899,11 +899,4 @@ public class MenuTests : GameTest, IDisposable
         button.inputDetectButton = button.gameObject.AddComponent<UIButton>();
         return button;
     }
-
-    static T NewChild<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return typeof(T) == typeof(Transform) ? child.GetComponent<T>() : child.AddComponent<T>();
-    }
 }

@@ -693,11 +693,4 @@ public class PurchaseTests : GameTest, IDisposable
         button.methodToInvoke = method;
         return script;
     }
-
-    static T NewChild<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child.GetComponent<T>() ?? child.AddComponent<T>();
-    }
 }

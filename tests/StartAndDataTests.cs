@@ -146,11 +146,4 @@ public class StartAndDataTests : GameTest
         go.SetActive(true);
         return button;
     }
-
-    static T NewChild<T>(GameObject parent, string name) where T : Component
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        return child.AddComponent<T>();
-    }
 }
