@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameTest.MenuScene;
 
 /// <summary>The big and small maps, the map paths and the GM console.</summary>
 public class MapTests : GameTest, IDisposable
@@ -27,21 +28,21 @@ public class MapTests : GameTest, IDisposable
     public void BigMapOpenedChapterLeadsToItsSmallMapLockedOneDoesNot()
     {
         EnterMenus(105);
-        BigMapMenuManager bigMap = LoadBigMap();
+        BigMapMenuManager bigMap = LoadBigMap(scenes);
         BigMapButton chapter2 = bigMap.mapButtons[1], chapter3 = bigMap.mapButtons[2];
         Assert.True(LevelLoader.instance.loading.IsHidden());
         Assert.False(chapter2.IsLocked);
         Assert.True(chapter3.IsLocked);
 
-        Press(chapter3);
-        Press(chapter3);
+        PressThenFrame(chapter3);
+        PressThenFrame(chapter3);
         Run(1f);
         Assert.Same(chapter3, bigMap.CurMapButton);
         Assert.Equal(LevelLoader.bigMapSceneName, Application.loadedLevelName);
 
-        Press(chapter2);
+        PressThenFrame(chapter2);
         Assert.Same(chapter2, bigMap.CurMapButton);
-        Press(chapter2);
+        PressThenFrame(chapter2);
         Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.smallMapSceneName, 30));
         Assert.Equal(1, LevelLoader.instance.smallMapID);
         Assert.Equal(1, BigMapMenuManager.curSmallMapID);
@@ -52,13 +53,13 @@ public class MapTests : GameTest, IDisposable
     public void MoverWalksThePathNodeByNodeAlongTheNextHopTable()
     {
         EnterMenus(105);
-        BigMapMenuManager bigMap = LoadBigMap();
+        BigMapMenuManager bigMap = LoadBigMap(scenes);
         MapMover mover = bigMap.mapMover;
         MapPathNode[] nodes = mover.mapPath.mapPathNodes;
         Assert.Equal(nodes[0].Position, mover.transform.position);
 
         // From chapter 1 (node 0) to chapter 2 (node 3): through 1 and 2, not the long way by 4.
-        Press(bigMap.mapButtons[1]);
+        PressThenFrame(bigMap.mapButtons[1]);
         Assert.Equal(new[] { nodes[1], nodes[2], nodes[3] }, Walk(mover));
         Assert.Equal(nodes[3].Position, mover.transform.position);
         UnityHost.Frame();
@@ -68,10 +69,10 @@ public class MapTests : GameTest, IDisposable
 
         // Back towards chapter 1 (3, 2, 1, 0); on the way, chapter 3 (node 2) is chosen instead:
         // the mover ends its leg to node 1, then takes the next hop from there.
-        Press(bigMap.mapButtons[0]);
+        PressThenFrame(bigMap.mapButtons[0]);
         Run(1.5f);
         Assert.Same(nodes[1], mover.targetNode);
-        Press(bigMap.mapButtons[2]);
+        PressThenFrame(bigMap.mapButtons[2]);
         Assert.Equal(new[] { nodes[1], nodes[2] }, Walk(mover));
         Assert.Equal(nodes[2].Position, mover.transform.position);
         Assert.Empty(UnityHost.Errors);
@@ -81,7 +82,7 @@ public class MapTests : GameTest, IDisposable
     public void SmallMapOpenStageIsSelectedThenSentToBattleLockedStageDoesNotStart()
     {
         EnterMenus(102);
-        SmallMapMenuManager smallMap = LoadSmallMap(0);
+        SmallMapMenuManager smallMap = LoadSmallMap(scenes, 0);
         SmallMapButton[] stages = Stages(smallMap, 0);
         Assert.True(LevelLoader.instance.loading.IsHidden());
         Assert.Same(stages[2], smallMap.CurMapButton);
@@ -89,19 +90,19 @@ public class MapTests : GameTest, IDisposable
         Assert.False(stages[0].properties.IsHidden(PropertySprite.IconProperty.checkedState));
         Assert.True(stages[3].IsLocked);
 
-        Press(stages[3]);
-        Press(stages[3]);
+        PressThenFrame(stages[3]);
+        PressThenFrame(stages[3]);
         Run(2f);
         Assert.Equal(LevelLoader.smallMapSceneName, Application.loadedLevelName);
 
-        Press(stages[0]);
+        PressThenFrame(stages[0]);
         Assert.Same(stages[0], smallMap.CurMapButton);
         Assert.True(stages[2].properties.IsHidden(PropertySprite.IconProperty.selected));
         Assert.Equal(LevelLoader.smallMapSceneName, Application.loadedLevelName);
 
         SmallMapMover hero = smallMap.smallMaps[0].GetComponentInChildren<SmallMapMoverManager>().mover[0];
         Vector3 start = hero.transform.position;
-        Press(stages[0]);
+        PressThenFrame(stages[0]);
         UnityHost.Frame();
         Assert.Equal(LevelLoader.smallMapSceneName, Application.loadedLevelName);
         Assert.True(Vector3.Distance(hero.transform.position, stages[0].transform.position) < Vector3.Distance(start, stages[0].transform.position));
@@ -114,13 +115,13 @@ public class MapTests : GameTest, IDisposable
     public void HiddenStagePassIsRecordedShownOnTheMapAndSurvivesASave()
     {
         EnterMenus(205);
-        SmallMapButton treasure = Stages(LoadSmallMap(1), 1)[5];
+        SmallMapButton treasure = Stages(LoadSmallMap(scenes, 1), 1)[5];
         Assert.False(treasure.IsLocked);
         Assert.False(treasure.properties.IsHidden(PropertySprite.IconProperty.treasureMap));
         Assert.True(treasure.properties.IsHidden(PropertySprite.IconProperty.checkedState));
 
-        Press(treasure);
-        Press(treasure);
+        PressThenFrame(treasure);
+        PressThenFrame(treasure);
         WinTheBattle("Level0206");
         Assert.True(SmallMapMenuManager.IsPassedHiddenStage(206));
         Assert.False(SmallMapMenuManager.IsPassedHiddenStage(408));
@@ -130,7 +131,7 @@ public class MapTests : GameTest, IDisposable
         Restart();
         EnterMenus(205);
         Assert.True(SmallMapMenuManager.IsPassedHiddenStage(206));
-        treasure = Stages(LoadSmallMap(1), 1)[5];
+        treasure = Stages(LoadSmallMap(scenes, 1), 1)[5];
         Assert.False(treasure.properties.IsHidden(PropertySprite.IconProperty.checkedState));
         Assert.Empty(UnityHost.Errors);
     }
@@ -182,22 +183,22 @@ public class MapTests : GameTest, IDisposable
     {
         // A new game starts its maps on the big map; the current chapter is chosen, one tap opens it.
         EnterMenus(103);
-        BigMapMenuManager bigMap = LoadBigMap(LevelLoader.instance.Load_MapMenu);
+        BigMapMenuManager bigMap = LoadBigMap(scenes, LevelLoader.instance.Load_MapMenu);
         Assert.Same(bigMap.mapButtons[0], bigMap.CurMapButton);
-        SmallMapButton[] stages = Stages(LoadSmallMap(0, () => Press(bigMap.mapButtons[0])), 0);
+        SmallMapButton[] stages = Stages(LoadSmallMap(scenes, 0, () => PressThenFrame(bigMap.mapButtons[0])), 0);
         Assert.True(stages[3].IsSelecting());
-        Press(stages[3]);
+        PressThenFrame(stages[3]);
         WinTheBattle("Level0104");
         Assert.Equal(104, PlayerData.passedStage);
 
-        stages = Stages(LoadSmallMap(0, LevelLoader.instance.Load_MapMenu), 0);
+        stages = Stages(LoadSmallMap(scenes, 0, LevelLoader.instance.Load_MapMenu), 0);
         Assert.True(stages[4].IsSelecting());
         Assert.False(stages[4].properties.IsHidden(PropertySprite.IconProperty.bossMap));
-        Press(stages[4]);
+        PressThenFrame(stages[4]);
         WinTheBattle("Level0105");
         Assert.Equal(105, PlayerData.passedStage);
 
-        bigMap = LoadBigMap(LevelLoader.instance.Load_MapMenu);
+        bigMap = LoadBigMap(scenes, LevelLoader.instance.Load_MapMenu);
         Assert.Same(bigMap.mapButtons[1], bigMap.CurMapButton);
         Assert.False(bigMap.mapButtons[0].properties.IsHidden(PropertySprite.IconProperty.checkedState));
         Assert.True(bigMap.mapButtons[1].properties.IsHidden(PropertySprite.IconProperty.checkedState));
@@ -226,7 +227,7 @@ public class MapTests : GameTest, IDisposable
         Assert.Contains(GUI.controls, c => c.text == "Level0205");
 
         UnityHost.ClickButton("Go SmallMap 2");
-        SmallMapButton[] stages = Stages(LoadSmallMap(1, () => { }), 1);
+        SmallMapButton[] stages = Stages(LoadSmallMap(scenes, 1, () => { }), 1);
         Assert.True(stages[4].IsSelecting());
         Assert.True(stages[5].IsLocked);
 
@@ -308,7 +309,7 @@ public class MapTests : GameTest, IDisposable
         Boot();
         PlayerData.ReadFileSaveString(1);
         PlayerData.passedStage = passedStage;
-        scenes[LevelLoader.buildMenuDataSceneName] = BuildBaseMenu;
+        scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuData();
         ReturnToMenus();
     }
 
@@ -318,51 +319,6 @@ public class MapTests : GameTest, IDisposable
         LevelLoader.instance.Load_Menu();
         Assert.True(UnityHost.RunUntil(() => MenuDataCenter.instance != null && MenuDataCenter.instance.LoadDataCompelet
             && LevelLoader.instance.CurrentLevel == LevelLoader.mainMenuSceneName, 60));
-    }
-
-    /// <summary>
-    /// Loads the small map of a chapter from the menus. Its scene: the maps of chapters 1 (stages 101-105)
-    /// and 2 (201-206), each with its stage icons and four hero movers.
-    /// </summary>
-    SmallMapMenuManager LoadSmallMap(int smallMapID, Action load = null)
-    {
-        SmallMapMenuManager smallMap = null;
-        scenes[LevelLoader.smallMapSceneName] = () =>
-        {
-            GameObject root = new GameObject("SmallMap");
-            root.SetActive(false);
-            smallMap = NewChild<SmallMapMenuManager>(root, "SmallMapMenuManager");
-            smallMap.smallMaps = new GameObject[2];
-            for (int chapter = 1; chapter <= 2; chapter++)
-            {
-                GameObject map = NewChild<Transform>(root, "SmallMap" + chapter).gameObject;
-                GameObject buttons = NewChild<SmallMapButtonManager>(map, "Stages").gameObject;
-                for (int i = 1; i <= 4 + chapter; i++)
-                {
-                    SmallMapButton stage = NewIconButton<SmallMapButton>(buttons, "Stage" + i, new Vector3(i * 50, 0, 100));
-                    stage.dataID = chapter * 100 + i;
-                    stage.mapName = "Level0" + stage.dataID;
-                }
-                SmallMapMoverManager movers = NewChild<SmallMapMoverManager>(map, "Movers");
-                movers.mover = new SmallMapMover[4];
-                for (int i = 0; i < 4; i++)
-                {
-                    movers.mover[i] = NewChild<SmallMapMover>(movers.gameObject, "Mover" + i);
-                    movers.mover[i].transform.position = new Vector3(i * 10, 0, 0);
-                }
-                smallMap.smallMaps[chapter - 1] = map;
-            }
-            root.SetActive(true);
-        };
-        (load ?? (() => LevelLoader.instance.Load_SmallmapMenu(smallMapID)))();
-        Assert.True(UnityHost.RunUntil(() => smallMap != null && Application.loadedLevelName == LevelLoader.smallMapSceneName, 30));
-        UnityHost.RunFrames(2);
-        return smallMap;
-    }
-
-    static SmallMapButton[] Stages(SmallMapMenuManager smallMap, int smallMapID)
-    {
-        return smallMap.smallMaps[smallMapID].GetComponentInChildren<SmallMapButtonManager>().mapButtons;
     }
 
     /// <summary>Runs the frames until the mover stops; the nodes it headed for, in turn.</summary>
@@ -390,119 +346,6 @@ public class MapTests : GameTest, IDisposable
     static void Clicks(string button)
     {
         UnityHost.ClickButton(button);
-        UnityHost.Frame();
-    }
-
-    static void BuildBaseMenu()
-    {
-        GameObject root = new GameObject("BaseMenu");
-        root.SetActive(false);
-        root.AddComponent<SetDontDestoryThis>();
-        MenuDataCenter dataCenter = NewChild<MenuDataCenter>(root, "MenuDataCenter");
-        dataCenter.tag = "MenuDataCenter";
-        GameObject cda = UnityHost.NewPrefab("CharacterDataAdapter");
-        dataCenter.CDAPrefab = cda.AddComponent<CharacterDataAdapter>();
-        dataCenter.CDAPrefab.SkillBag = NewBag(cda, ItemTable.ItemType.ActiveSkill, ItemTable.ItemType.PassiveSkill);
-        dataCenter.characterBuilder = NewChild<CharacterBuilder>(root, "CharacterBuilder");
-        dataCenter.characterBuilder.bigModelID = new int[0];
-        dataCenter.equipStore = NewChild<EquipStore>(root, "EquipStore");
-        dataCenter.equipStore.storeItemBag = NewBag(dataCenter.equipStore.gameObject, ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
-        dataCenter.playerItemBag = NewBag(NewChild<Transform>(root, "PlayerItemBag").gameObject, ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
-        GMCommand gm = NewChild<GMCommand>(root, "GMCommand");
-        NewChild<Transform>(gm.gameObject, "BG");
-        gm.stageGMCommand = gm.gameObject.AddComponent<StageSelectGMInfo>();
-        gm.equipCollectionInfo = gm.gameObject.AddComponent<GMEquipCollectionInfo>();
-        root.SetActive(true);
-    }
-
-    static BigItemBag NewBag(GameObject go, params ItemTable.ItemType[] types)
-    {
-        BigItemBag bag = go.AddComponent<BigItemBag>();
-        bag.smallBag = Array.ConvertAll(types, type =>
-        {
-            SmallItemBag small = go.AddComponent<SmallItemBag>();
-            small.allowedType = type;
-            return small;
-        });
-        return bag;
-    }
-
-    /// <summary>
-    /// Loads the big map from the menus. Its scene: chapters 1-3 (needing 0, 105, 205) at nodes 0, 3 and 2
-    /// of a map path 0-1-2-3 with a long detour 0-4-3; the leader (a mover and the character that follows it).
-    /// </summary>
-    BigMapMenuManager LoadBigMap(Action load = null)
-    {
-        BigMapMenuManager bigMap = null;
-        scenes[LevelLoader.bigMapSceneName] = () =>
-        {
-            GameObject root = new GameObject("BigMap");
-            root.SetActive(false);
-            MapPathNode[] nodes = NewMapPath(root);
-            bigMap = NewChild<BigMapMenuManager>(root, "BigMapMenuManager");
-            NewBigMapButton(bigMap, 0, 0, nodes[0]);
-            NewBigMapButton(bigMap, 1, 105, nodes[3]);
-            NewBigMapButton(bigMap, 2, 205, nodes[2]);
-            bigMap.mapMover = NewChild<MapMover>(root, "MapMover");
-            bigMap.mapMover.mapPath = nodes[0].transform.parent.GetComponent<MapPath>();
-            bigMap.charController = NewChild<BigMapCharController>(root, "Leader");
-            bigMap.charController.mapMover = bigMap.mapMover;
-            bigMap.charController.shadowTrans = NewChild<Transform>(bigMap.charController.gameObject, "Shadow");
-            root.SetActive(true);
-        };
-        (load ?? LevelLoader.instance.Load_BigmapMenu)();
-        Assert.True(UnityHost.RunUntil(() => bigMap != null && bigMap.CurMapButton != null, 30));
-        UnityHost.Frame();
-        return bigMap;
-    }
-
-    static MapPathNode[] NewMapPath(GameObject parent)
-    {
-        MapPath path = NewChild<MapPath>(parent, "MapPath");
-        Vector3[] points = { new Vector3(0, 0, 0), new Vector3(0, 0, 100), new Vector3(100, 0, 100), new Vector3(100, 0, 0), new Vector3(-200, 0, 0) };
-        MapPathNode[] nodes = Array.ConvertAll(points, p =>
-        {
-            MapPathNode node = NewChild<MapPathNode>(path.gameObject, "Point_0");
-            node.transform.position = p;
-            return node;
-        });
-        int[][] links = { new[] { 1, 4 }, new[] { 0, 2 }, new[] { 1, 3 }, new[] { 2, 4 }, new[] { 0, 3 } };
-        for (int i = 0; i < nodes.Length; i++)
-            nodes[i].nearbyNodes = Array.ConvertAll(links[i], j => nodes[j]);
-        return nodes;
-    }
-
-    static void NewBigMapButton(BigMapMenuManager bigMap, int smallMapID, int neededMapID, MapPathNode node)
-    {
-        BigMapButton button = NewIconButton<BigMapButton>(bigMap.gameObject, "Chapter" + (smallMapID + 1), node.Position);
-        button.smallMapID = smallMapID;
-        button.neededMapID = neededMapID;
-        button.targetNode = node;
-    }
-
-    /// <summary>A map icon: its input button and its property icons (selected, checked, locked, boss, treasure).</summary>
-    static T NewIconButton<T>(GameObject parent, string name, Vector3 position) where T : MapIconButton
-    {
-        T button = NewChild<T>(parent, name);
-        button.transform.position = position;
-        button.inputDetectButton = button.gameObject.AddComponent<UIButton>();
-        button.properties = NewChild<IconPropertyManager>(button.gameObject, "Properties");
-        PropertySprite.IconProperty[] kinds = { PropertySprite.IconProperty.selected, PropertySprite.IconProperty.checkedState,
-            PropertySprite.IconProperty.lockedState, PropertySprite.IconProperty.bossMap, PropertySprite.IconProperty.treasureMap };
-        button.properties.properyPrefabs = Array.ConvertAll(kinds, kind =>
-        {
-            PropertySprite sprite = UnityHost.NewPrefab(kind.ToString()).AddComponent<PropertySprite>();
-            sprite.property = kind;
-            return sprite;
-        });
-        return button;
-    }
-
-    /// <summary>A finger pressing a map icon, as EZ GUI delivers it.</summary>
-    static void Press(BaseButton button)
-    {
-        POINTER_INFO ptr = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.PRESS);
-        button.inputDetectButton.OnInput(ref ptr);
         UnityHost.Frame();
     }
 }

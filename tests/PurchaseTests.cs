@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameTest.MenuScene;
 
 /// <summary>
 /// Purchases and outside services outside battle: the paid features of the menus (double gold, god
@@ -138,26 +139,26 @@ public class PurchaseTests : GameTest, IDisposable
         VersionControl.Ver_OpenSmallMap = VersionControl.Ver_OpenBigMap = true;
         EnterMenus(104);
 
-        SmallMapButton stage = Stages(LoadSmallMap(1))[1];
+        SmallMapButton stage = Stages(LoadSmallMap(1), 1)[1];
         Assert.True(stage.IsLocked);
-        Press(stage);
-        Press(stage);
+        PressThenFrame(stage);
+        PressThenFrame(stage);
         Assert.Equal(UIText(223), Shown());
         AnswerYesExpectingFailure();
         Assert.True(stage.IsLocked);
 
-        BigMapMenuManager bigMap = LoadBigMap();
+        BigMapMenuManager bigMap = LoadBigMap(scenes, leader: false);
         BigMapButton chapter2 = bigMap.mapButtons[1], chapter3 = bigMap.mapButtons[2];
         // The big map opens at the chapter of the small map left: chapter 2, chosen; one more tap offers it.
         Assert.Same(chapter2, bigMap.CurMapButton);
-        Press(chapter2);
+        PressThenFrame(chapter2);
         Assert.Equal(UIText(226), Shown());
         AnswerYesExpectingFailure();
         Assert.True(chapter2.IsLocked);
 
         // Two chapters ahead: not for sale.
-        Press(chapter3);
-        Press(chapter3);
+        PressThenFrame(chapter3);
+        PressThenFrame(chapter3);
         MessageBox.Instance.Set_OK();
         UnityHost.Frame();
         ExpectShownThenClose(225);
@@ -172,10 +173,10 @@ public class PurchaseTests : GameTest, IDisposable
     {
         VersionControl.Ver_OpenSmallMap = VersionControl.Ver_OpenBigMap = true;
         EnterMenus(102);
-        SmallMapButton[] stages = Stages(LoadSmallMap(0));
+        SmallMapButton[] stages = Stages(LoadSmallMap(0), 0);
         Assert.True(stages[3].IsLocked && stages[4].IsLocked);
-        Press(stages[3]);
-        Press(stages[3]);
+        PressThenFrame(stages[3]);
+        PressThenFrame(stages[3]);
         IABBinding.answerForTest = IABAnswer.Paid;
         try
         {
@@ -187,15 +188,15 @@ public class PurchaseTests : GameTest, IDisposable
         Run(0.3f);
         Assert.Equal(UIText(224), Shown());
         // OK reloads the small map: every stage of the chapter but its boss is passed, the boss is open.
-        stages = Stages(LoadSmallMap(0, MessageBox.Instance.Set_OK));
+        stages = Stages(LoadSmallMap(0, MessageBox.Instance.Set_OK), 0);
         Assert.DoesNotContain(stages, s => s.IsLocked);
         Assert.True(stages[4].IsSelecting());
 
-        BigMapMenuManager bigMap = LoadBigMap();
+        BigMapMenuManager bigMap = LoadBigMap(scenes, leader: false);
         BigMapButton chapter2 = bigMap.mapButtons[1];
         Assert.True(chapter2.IsLocked);
-        Press(chapter2);
-        Press(chapter2);
+        PressThenFrame(chapter2);
+        PressThenFrame(chapter2);
         IABBinding.answerForTest = IABAnswer.Paid;
         try
         {
@@ -208,7 +209,7 @@ public class PurchaseTests : GameTest, IDisposable
         Assert.False(chapter2.IsLocked);
         Assert.True(chapter2.properties.IsHidden(PropertySprite.IconProperty.lockedState));
         // The chapter is open: the next tap enters its small map.
-        Press(chapter2);
+        PressThenFrame(chapter2);
         Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.smallMapSceneName, 30));
         Assert.Equal(1, LevelLoader.instance.smallMapID);
         Assert.Empty(UnityHost.Errors);
@@ -311,11 +312,11 @@ public class PurchaseTests : GameTest, IDisposable
         UnityHost.Frame();
         log.Clear();
         VersionControl.UseMuneris = true;
-        Press(webSite);
+        PressThenFrame(webSite);
         Assert.Single(log, m => m == "Muneris Facebook: login is not available");
         Assert.Empty(Application.openedURLs);
         VersionControl.UseMuneris = false;
-        Press(webSite);
+        PressThenFrame(webSite);
         Assert.Equal(new[] { webSite.webHttp }, Application.openedURLs.ToArray());
         Assert.Empty(UnityHost.Errors);
     }
@@ -461,20 +462,10 @@ public class PurchaseTests : GameTest, IDisposable
         return news;
     }
 
-    /// <summary>The window of a completed achievement, with its texts, its shared marks and its Facebook button.</summary>
+    /// <summary>The window of a completed achievement (with its shared marks and its Facebook button), started.</summary>
     static GUIAchievement BuildAchievementWindow()
     {
-        GameObject root = new GameObject("GUICamera");
-        GUIAchievement window = NewChild<GUIAchievement>(root, "GUIAchievement");
-        window.shareString = NewChild<SpriteText>(window.gameObject, "Share");
-        window.achString = NewChild<LanguageChanger>(window.gameObject, "Title").gameObject.AddComponent<SpriteText>();
-        window.rewardString = NewChild<LanguageChanger>(window.gameObject, "Reward").gameObject.AddComponent<SpriteText>();
-        window.achContentString = NewChild<LanguageChanger>(window.gameObject, "Content").gameObject.AddComponent<SpriteText>();
-        window.shareString.gameObject.AddComponent<LanguageChanger>();
-        window.achIcon = NewChild<PackedSprite>(window.gameObject, "Icon");
-        window.facebookCheck = NewChild<PackedSprite>(window.gameObject, "FacebookCheck");
-        window.twitterCheck = NewChild<PackedSprite>(window.gameObject, "TwitterCheck");
-        window.facebookIcon = NewButton<ButtonFacebook>(window.gameObject, "Facebook", "OnButtonRelease").gameObject;
+        GUIAchievement window = NewAchievementWindow(new GameObject("GUICamera"));
         UnityHost.Frame();
         return window;
     }
@@ -489,7 +480,7 @@ public class PurchaseTests : GameTest, IDisposable
         PlayerData.ReadFileSaveString(slot);
         PlayerData.passedStage = passedStage;
         PlayerData.tutorialCompleteState[0] = PlayerData.tutorialCompleteState[1] = 1;
-        scenes[LevelLoader.buildMenuDataSceneName] = BuildBaseMenu;
+        scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuData();
         scenes[LevelLoader.mainMenuSceneName] = BuildMainMenu;
         LevelLoader.instance.Load_Menu();
         Assert.True(UnityHost.RunUntil(() => MenuDataCenter.instance != null && MenuDataCenter.instance.LoadDataCompelet
@@ -530,6 +521,14 @@ public class PurchaseTests : GameTest, IDisposable
         Run(0.5f);
     }
 
+    /// <summary>The small map of a chapter (from the menus, or by the given call), without hero movers; the game is at that chapter.</summary>
+    SmallMapMenuManager LoadSmallMap(int smallMapID, Action load = null)
+    {
+        SmallMapMenuManager smallMap = MenuScene.LoadSmallMap(scenes, smallMapID, load, movers: false);
+        Assert.Equal(smallMapID, LevelLoader.instance.smallMapID);
+        return smallMap;
+    }
+
     /// <summary>
     /// Opens the money page of the store menu (from the menus); its scene: the money store menu and its staff,
     /// which lists the market's products on its scroll list. Gives back the product on sale.
@@ -559,138 +558,5 @@ public class PurchaseTests : GameTest, IDisposable
         UnityHost.Frame();
         Assert.Equal(1, menu.staff.uiScrollList.Count);
         return menu.staff.uiScrollList.GetItem(0).gameObject.GetComponentInChildren<SellingProduct>();
-    }
-
-    /// <summary>
-    /// Loads the small map of a chapter (from the menus, or by the given call). Its scene: the maps of
-    /// chapters 1 (stages 101-105) and 2 (201-206), each with its stage icons.
-    /// </summary>
-    SmallMapMenuManager LoadSmallMap(int smallMapID, Action load = null)
-    {
-        SmallMapMenuManager smallMap = null;
-        scenes[LevelLoader.smallMapSceneName] = () =>
-        {
-            GameObject root = new GameObject("SmallMap");
-            root.SetActive(false);
-            smallMap = NewChild<SmallMapMenuManager>(root, "SmallMapMenuManager");
-            smallMap.smallMaps = new GameObject[2];
-            for (int chapter = 1; chapter <= 2; chapter++)
-            {
-                GameObject map = NewChild<Transform>(root, "SmallMap" + chapter).gameObject;
-                GameObject buttons = NewChild<SmallMapButtonManager>(map, "Stages").gameObject;
-                for (int i = 1; i <= 4 + chapter; i++)
-                {
-                    SmallMapButton stage = NewIconButton<SmallMapButton>(buttons, "Stage" + i);
-                    stage.dataID = chapter * 100 + i;
-                    stage.mapName = "Level0" + stage.dataID;
-                }
-                smallMap.smallMaps[chapter - 1] = map;
-            }
-            root.SetActive(true);
-        };
-        (load ?? (() => LevelLoader.instance.Load_SmallmapMenu(smallMapID)))();
-        Assert.True(UnityHost.RunUntil(() => smallMap != null && Application.loadedLevelName == LevelLoader.smallMapSceneName, 30));
-        UnityHost.RunFrames(2);
-        Assert.Equal(smallMapID, LevelLoader.instance.smallMapID);
-        return smallMap;
-    }
-
-    static SmallMapButton[] Stages(SmallMapMenuManager smallMap)
-    {
-        return smallMap.smallMaps[LevelLoader.instance.smallMapID].GetComponentInChildren<SmallMapButtonManager>().mapButtons;
-    }
-
-    /// <summary>Loads the big map from the menus. Its scene: chapters 1-3, needing stages 0, 105 and 205.</summary>
-    BigMapMenuManager LoadBigMap()
-    {
-        BigMapMenuManager bigMap = null;
-        scenes[LevelLoader.bigMapSceneName] = () =>
-        {
-            GameObject root = new GameObject("BigMap");
-            root.SetActive(false);
-            bigMap = NewChild<BigMapMenuManager>(root, "BigMapMenuManager");
-            int[] needed = { 0, 105, 205 };
-            for (int i = 0; i < needed.Length; i++)
-            {
-                BigMapButton button = NewIconButton<BigMapButton>(bigMap.gameObject, "Chapter" + (i + 1));
-                button.smallMapID = i;
-                button.neededMapID = needed[i];
-            }
-            root.SetActive(true);
-        };
-        LevelLoader.instance.Load_BigmapMenu();
-        Assert.True(UnityHost.RunUntil(() => bigMap != null && bigMap.CurMapButton != null, 30));
-        UnityHost.Frame();
-        return bigMap;
-    }
-
-    /// <summary>A map icon: its input button and its property icons (selected, checked, locked, boss, treasure).</summary>
-    static T NewIconButton<T>(GameObject parent, string name) where T : MapIconButton
-    {
-        T button = NewChild<T>(parent, name);
-        button.inputDetectButton = button.gameObject.AddComponent<UIButton>();
-        button.properties = NewChild<IconPropertyManager>(button.gameObject, "Properties");
-        PropertySprite.IconProperty[] kinds = { PropertySprite.IconProperty.selected, PropertySprite.IconProperty.checkedState,
-            PropertySprite.IconProperty.lockedState, PropertySprite.IconProperty.bossMap, PropertySprite.IconProperty.treasureMap };
-        button.properties.properyPrefabs = Array.ConvertAll(kinds, kind =>
-        {
-            PropertySprite sprite = UnityHost.NewPrefab(kind.ToString()).AddComponent<PropertySprite>();
-            sprite.property = kind;
-            return sprite;
-        });
-        return button;
-    }
-
-    /// <summary>A finger pressing a map icon, as EZ GUI delivers it.</summary>
-    static void Press(BaseButton button)
-    {
-        POINTER_INFO ptr = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.PRESS);
-        button.inputDetectButton.OnInput(ref ptr);
-        UnityHost.Frame();
-    }
-
-    static void BuildBaseMenu()
-    {
-        GameObject root = new GameObject("BaseMenu");
-        root.SetActive(false);
-        root.AddComponent<SetDontDestoryThis>();
-        MoneyStore store = NewChild<MoneyStore>(root, "MoneyStore");
-        store.tag = "MoneyStore";
-        store.iapProductsParent = NewChild<Transform>(store.gameObject, "Products").gameObject;
-        IAPProductList products = NewChild<IAPProductList>(store.iapProductsParent, "Default");
-        products.products = new[] { new MoneyProduct { strProductID = "gold_10000", strTitle = "10000 Gold", strPrice = "0.99", intMoney = 10000 } };
-        MenuDataCenter dataCenter = NewChild<MenuDataCenter>(root, "MenuDataCenter");
-        dataCenter.tag = "MenuDataCenter";
-        GameObject cda = UnityHost.NewPrefab("CharacterDataAdapter");
-        dataCenter.CDAPrefab = cda.AddComponent<CharacterDataAdapter>();
-        dataCenter.CDAPrefab.SkillBag = NewBag(cda, ItemTable.ItemType.ActiveSkill, ItemTable.ItemType.PassiveSkill);
-        dataCenter.characterBuilder = NewChild<CharacterBuilder>(root, "CharacterBuilder");
-        dataCenter.characterBuilder.bigModelID = new int[0];
-        dataCenter.equipStore = NewChild<EquipStore>(root, "EquipStore");
-        dataCenter.equipStore.storeItemBag = NewBag(dataCenter.equipStore.gameObject, ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
-        dataCenter.playerItemBag = NewBag(NewChild<Transform>(root, "PlayerItemBag").gameObject, ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
-        root.SetActive(true);
-    }
-
-    static BigItemBag NewBag(GameObject go, params ItemTable.ItemType[] types)
-    {
-        BigItemBag bag = go.AddComponent<BigItemBag>();
-        bag.smallBag = Array.ConvertAll(types, type =>
-        {
-            SmallItemBag small = go.AddComponent<SmallItemBag>();
-            small.allowedType = type;
-            return small;
-        });
-        return bag;
-    }
-
-    /// <summary>A menu object with the EZ GUI button that calls it when tapped.</summary>
-    static T NewButton<T>(GameObject parent, string name, string method) where T : MonoBehaviour
-    {
-        T script = NewChild<T>(parent, name);
-        UIButton button = script.gameObject.AddComponent<UIButton>();
-        button.scriptWithMethodToInvoke = script;
-        button.methodToInvoke = method;
-        return script;
     }
 }
