@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameTest.MenuScene;
 
 /// <summary>The hero menus (hire, team, skills, hero info), achievements, options and menu tutorials.</summary>
 public class HeroMenuTests : GameTest
@@ -542,7 +543,7 @@ public class HeroMenuTests : GameTest
         Boot();
         PlayerData.ReadFileSaveString(1);
         if (prepare != null) prepare();
-        LoadScene(LevelLoader.buildMenuDataSceneName, LevelLoader.instance.Load_Menu, BuildMenuData);
+        LoadScene(LevelLoader.buildMenuDataSceneName, LevelLoader.instance.Load_Menu, () => BuildMenuData(root => NewAchievementWindow(root)));
         Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.buildMenuDataSceneName
             && MenuDataCenter.instance != null && MenuDataCenter.instance.LoadDataCompelet
             && LevelLoader.instance.CurrentLevel == LevelLoader.mainMenuSceneName, 30));
@@ -589,62 +590,6 @@ public class HeroMenuTests : GameTest
             Assert.True(UnityHost.RunUntil(() => loaded, 30));
         }
         finally { UnityHost.LevelLoaded -= onLoad; }
-    }
-
-    /// <summary>The menu data scene: the kept base menu with MenuDataCenter, its prefab and bags, and the way back to the main menu.</summary>
-    static void BuildMenuData()
-    {
-        GameObject root = new GameObject("BaseMenuSetting");
-        root.SetActive(false);
-        root.tag = "BaseMenuSetting";
-        root.AddComponent<SetDontDestoryThis>();
-
-        MenuDataCenter center = NewChild<MenuDataCenter>(root, "MenuDataCenter");
-        GameObject cda = UnityHost.NewPrefab("CharacterDataAdapter");
-        CharacterDataAdapter adapter = cda.AddComponent<CharacterDataAdapter>();
-        adapter.SkillBag = NewBag(cda, "SkillBag", ItemTable.ItemType.ActiveSkill, ItemTable.ItemType.PassiveSkill);
-        center.CDAPrefab = adapter;
-        center.characterBuilder = NewChild<CharacterBuilder>(center.gameObject, "CharacterBuilder");
-        center.characterBuilder.bigModelID = new int[0];
-        center.equipStore = NewChild<EquipStore>(center.gameObject, "EquipStore");
-        center.equipStore.storeItemBag = NewBag(center.equipStore.gameObject, "StoreBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
-        center.playerItemBag = NewBag(center.gameObject, "PlayerBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
-
-        GameObject back = NewChild<Transform>(root, "BackToMainController").gameObject;
-        NewIconButton<GoToSubMenuButton>(back, "GoToMain").subMenu = GoToSubMenuButton.SubMenuList.Main;
-
-        // The achievement window, with its close ("next") button.
-        GUIAchievement window = NewChild<GUIAchievement>(root, "GUIAchievement");
-        window.achString = NewText(window.gameObject, "Name");
-        window.rewardString = NewText(window.gameObject, "Reward");
-        window.achContentString = NewText(window.gameObject, "Content");
-        window.shareString = NewText(window.gameObject, "Share");
-        window.achIcon = NewChild<PackedSprite>(window.gameObject, "Icon");
-        window.facebookCheck = NewChild<PackedSprite>(window.gameObject, "FacebookCheck");
-        window.twitterCheck = NewChild<PackedSprite>(window.gameObject, "TwitterCheck");
-        UIButton cancel = NewChild<UIButton>(window.gameObject, "Cancel");
-        cancel.scriptWithMethodToInvoke = cancel.gameObject.AddComponent<ButtonCancel>();
-        cancel.methodToInvoke = "OnButtonRelease";
-        root.SetActive(true);
-    }
-
-    static SpriteText NewText(GameObject parent, string name)
-    {
-        SpriteText text = NewChild<SpriteText>(parent, name);
-        text.gameObject.AddComponent<LanguageChanger>();
-        return text;
-    }
-
-    static BigItemBag NewBag(GameObject parent, string name, params ItemTable.ItemType[] types)
-    {
-        BigItemBag bag = NewChild<BigItemBag>(parent, name);
-        bag.smallBag = Array.ConvertAll(types, t =>
-        {
-            SmallItemBag small = NewChild<SmallItemBag>(bag.gameObject, t.ToString());
-            small.allowedType = t;
-            return small;
-        });
-        return bag;
     }
 
     /// <summary>The hero menu scene's objects: hero store, team set and skill menus, their sub-menu buttons and the menu facade.</summary>
@@ -987,16 +932,4 @@ public class HeroMenuTests : GameTest
     {
         return menu.ButtonList.ConvertAll(b => b.CharacterInfo.characterData.chaId).ToArray();
     }
-
-    /// <summary>A pointer event on the button's input control, as EZ GUI gives it.</summary>
-    static void Input(UIButton button, POINTER_INFO.INPUT_EVENT evt)
-    {
-        POINTER_INFO ptr = new POINTER_INFO(evt);
-        button.OnInput(ref ptr);
-    }
-
-    static void Press(UIButton button) { Input(button, POINTER_INFO.INPUT_EVENT.PRESS); }
-    static void Tap(UIButton button) { Input(button, POINTER_INFO.INPUT_EVENT.TAP); }
-    static void Press(BaseButton button) { Press(button.inputDetectButton); }
-    static void Tap(BaseButton button) { Tap(button.inputDetectButton); }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameTest.MenuScene;
 
 /// <summary>
 /// The menus: the kept menu data (MenuDataCenter), the main menu's buttons, the equipment menu
@@ -15,7 +16,7 @@ public class MenuTests : GameTest, IDisposable
     public MenuTests()
     {
         UnityHost.LevelLoaded += OnLevelLoaded;
-        scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuDataScene();
+        scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuData();
     }
 
     public new void Dispose()
@@ -604,12 +605,6 @@ public class MenuTests : GameTest, IDisposable
         else MessageBox.Instance.Set_No();
     }
 
-    static void Press(BaseButton button)
-    {
-        POINTER_INFO press = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.PRESS);
-        button.inputDetectButton.OnInput(ref press);
-    }
-
     /// <summary>Taps the button and runs until a scene is loaded and its objects have started; the scene's name.</summary>
     string LoadBy(BaseButton button)
     {
@@ -623,10 +618,8 @@ public class MenuTests : GameTest, IDisposable
     /// <summary>A tap on a button, as EZ GUI delivers it: a press, then the tap.</summary>
     static void Tap(BaseButton button)
     {
-        POINTER_INFO press = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.PRESS);
-        button.inputDetectButton.OnInput(ref press);
-        POINTER_INFO tap = new POINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP);
-        button.inputDetectButton.OnInput(ref tap);
+        Press(button);
+        MenuScene.Tap(button);
     }
 
     /// <summary>The game runs on for half a second, and nothing logged an error or threw.</summary>
@@ -656,33 +649,6 @@ public class MenuTests : GameTest, IDisposable
         Assert.True(UnityHost.RunUntil(() => levels.Contains(LevelLoader.mainMenuSceneName), 60));
         UnityHost.Frame();
         return MenuDataCenter.instance;
-    }
-
-    /// <summary>
-    /// Scene 01.5_BuildMenuData: the kept menu setting (BaseMenuSetting) with MenuDataCenter, the
-    /// hero data prefab, the hero model builder, the equipment store, the player's bag and the
-    /// button back to the main menu.
-    /// </summary>
-    static void BuildMenuDataScene()
-    {
-        GameObject root = new GameObject("BaseMenuSetting");
-        root.SetActive(false);
-        root.tag = "BaseMenuSetting";
-        root.AddComponent<SetDontDestoryThis>();
-
-        MenuDataCenter center = NewChild<MenuDataCenter>(root, "MenuDataCenter");
-        GameObject heroPrefab = UnityHost.NewPrefab("CharacterDataAdapter");
-        heroPrefab.AddComponent<CharacterDataAdapter>().SkillBag = NewBag(heroPrefab, "SkillBag", ItemTable.ItemType.ActiveSkill, ItemTable.ItemType.PassiveSkill);
-        center.CDAPrefab = heroPrefab.GetComponent<CharacterDataAdapter>();
-        center.characterBuilder = NewChild<CharacterBuilder>(root, "CharacterBuilder");
-        center.characterBuilder.bigModelID = new int[0];
-        center.equipStore = NewChild<EquipStore>(root, "EquipStore");
-        center.equipStore.storeItemBag = NewBag(center.equipStore.gameObject, "StoreBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
-        center.playerItemBag = NewBag(root, "PlayerBag", ItemTable.ItemType.Equip, ItemTable.ItemType.Props);
-
-        GoToSubMenuButton back = NewButton<GoToSubMenuButton>(NewChild<Transform>(root, "BackToMainController").gameObject, "BackToMain");
-        back.subMenu = GoToSubMenuButton.SubMenuList.Main;
-        root.SetActive(true);
     }
 
     /// <summary>Scene 01.6_MainMenu: a button for each sub-menu.</summary>
@@ -878,25 +844,5 @@ public class MenuTests : GameTest, IDisposable
         board.moneyText = NewChild<SpriteText>(board.gameObject, "Money");
         board.plusMoneyText = NewChild<SpriteText>(board.gameObject, "PlusMoney");
         return board;
-    }
-
-    static BigItemBag NewBag(GameObject parent, string name, params ItemTable.ItemType[] types)
-    {
-        BigItemBag bag = NewChild<BigItemBag>(parent, name);
-        bag.smallBag = new SmallItemBag[types.Length];
-        for (int i = 0; i < types.Length; i++)
-        {
-            bag.smallBag[i] = NewChild<SmallItemBag>(bag.gameObject, types[i].ToString());
-            bag.smallBag[i].allowedType = types[i];
-        }
-        return bag;
-    }
-
-    /// <summary>A button of the kind given, with its EZ GUI button to take input.</summary>
-    static T NewButton<T>(GameObject parent, string name) where T : BaseButton
-    {
-        T button = NewChild<T>(parent, name);
-        button.inputDetectButton = button.gameObject.AddComponent<UIButton>();
-        return button;
     }
 }
