@@ -79,9 +79,36 @@ public abstract partial class GameTest : IDisposable
 
     public void Dispose()
     {
+        if (scenes != null)
+            UnityHost.LevelLoaded -= BuildScene;
         UnityHost.Reset();
         if (Directory.Exists(dataPath))
             Directory.Delete(dataPath, true);
+    }
+
+    /// <summary>
+    /// What the scenes this test visits hold, by scene name: built each time the game loads the scene
+    /// (a scene is an engine asset, and loads empty).
+    /// </summary>
+    protected Dictionary<string, Action> Scenes
+    {
+        get
+        {
+            if (scenes == null)
+            {
+                scenes = new Dictionary<string, Action>();
+                UnityHost.LevelLoaded += BuildScene;
+            }
+            return scenes;
+        }
+    }
+
+    Dictionary<string, Action> scenes;
+
+    void BuildScene(string name)
+    {
+        Action build;
+        if (scenes.TryGetValue(name, out build)) build();
     }
 
     /// <summary>Ends this run of the game and starts a fresh one on the same data folder.</summary>

@@ -5,30 +5,13 @@ using Xunit;
 using static GameTest.MenuScene;
 
 /// <summary>The big and small maps, the map paths and the GM console.</summary>
-public class MapTests : GameTest, IDisposable
+public class MapTests : GameTest
 {
-    /// <summary>What each scene holds, built when the game loads it.</summary>
-    readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-
-    public MapTests() { UnityHost.LevelLoaded += OnLevelLoaded; }
-
-    void IDisposable.Dispose()
-    {
-        UnityHost.LevelLoaded -= OnLevelLoaded;
-        Dispose();
-    }
-
-    void OnLevelLoaded(string name)
-    {
-        Action build;
-        if (scenes.TryGetValue(name, out build)) build();
-    }
-
     [Fact]
     public void BigMapOpenedChapterLeadsToItsSmallMapLockedOneDoesNot()
     {
         EnterMenus(105);
-        BigMapMenuManager bigMap = LoadBigMap(scenes);
+        BigMapMenuManager bigMap = LoadBigMap(Scenes);
         BigMapButton chapter2 = bigMap.mapButtons[1], chapter3 = bigMap.mapButtons[2];
         Assert.True(LevelLoader.instance.loading.IsHidden());
         Assert.False(chapter2.IsLocked);
@@ -53,7 +36,7 @@ public class MapTests : GameTest, IDisposable
     public void MoverWalksThePathNodeByNodeAlongTheNextHopTable()
     {
         EnterMenus(105);
-        BigMapMenuManager bigMap = LoadBigMap(scenes);
+        BigMapMenuManager bigMap = LoadBigMap(Scenes);
         MapMover mover = bigMap.mapMover;
         MapPathNode[] nodes = mover.mapPath.mapPathNodes;
         Assert.Equal(nodes[0].Position, mover.transform.position);
@@ -82,7 +65,7 @@ public class MapTests : GameTest, IDisposable
     public void SmallMapOpenStageIsSelectedThenSentToBattleLockedStageDoesNotStart()
     {
         EnterMenus(102);
-        SmallMapMenuManager smallMap = LoadSmallMap(scenes, 0);
+        SmallMapMenuManager smallMap = LoadSmallMap(Scenes, 0);
         SmallMapButton[] stages = Stages(smallMap, 0);
         Assert.True(LevelLoader.instance.loading.IsHidden());
         Assert.Same(stages[2], smallMap.CurMapButton);
@@ -115,7 +98,7 @@ public class MapTests : GameTest, IDisposable
     public void HiddenStagePassIsRecordedShownOnTheMapAndSurvivesASave()
     {
         EnterMenus(205);
-        SmallMapButton treasure = Stages(LoadSmallMap(scenes, 1), 1)[5];
+        SmallMapButton treasure = Stages(LoadSmallMap(Scenes, 1), 1)[5];
         Assert.False(treasure.IsLocked);
         Assert.False(treasure.properties.IsHidden(PropertySprite.IconProperty.treasureMap));
         Assert.True(treasure.properties.IsHidden(PropertySprite.IconProperty.checkedState));
@@ -131,7 +114,7 @@ public class MapTests : GameTest, IDisposable
         Restart();
         EnterMenus(205);
         Assert.True(SmallMapMenuManager.IsPassedHiddenStage(206));
-        treasure = Stages(LoadSmallMap(scenes, 1), 1)[5];
+        treasure = Stages(LoadSmallMap(Scenes, 1), 1)[5];
         Assert.False(treasure.properties.IsHidden(PropertySprite.IconProperty.checkedState));
         Assert.Empty(UnityHost.Errors);
     }
@@ -183,22 +166,22 @@ public class MapTests : GameTest, IDisposable
     {
         // A new game starts its maps on the big map; the current chapter is chosen, one tap opens it.
         EnterMenus(103);
-        BigMapMenuManager bigMap = LoadBigMap(scenes, LevelLoader.instance.Load_MapMenu);
+        BigMapMenuManager bigMap = LoadBigMap(Scenes, LevelLoader.instance.Load_MapMenu);
         Assert.Same(bigMap.mapButtons[0], bigMap.CurMapButton);
-        SmallMapButton[] stages = Stages(LoadSmallMap(scenes, 0, () => PressThenFrame(bigMap.mapButtons[0])), 0);
+        SmallMapButton[] stages = Stages(LoadSmallMap(Scenes, 0, () => PressThenFrame(bigMap.mapButtons[0])), 0);
         Assert.True(stages[3].IsSelecting());
         PressThenFrame(stages[3]);
         WinTheBattle("Level0104");
         Assert.Equal(104, PlayerData.passedStage);
 
-        stages = Stages(LoadSmallMap(scenes, 0, LevelLoader.instance.Load_MapMenu), 0);
+        stages = Stages(LoadSmallMap(Scenes, 0, LevelLoader.instance.Load_MapMenu), 0);
         Assert.True(stages[4].IsSelecting());
         Assert.False(stages[4].properties.IsHidden(PropertySprite.IconProperty.bossMap));
         PressThenFrame(stages[4]);
         WinTheBattle("Level0105");
         Assert.Equal(105, PlayerData.passedStage);
 
-        bigMap = LoadBigMap(scenes, LevelLoader.instance.Load_MapMenu);
+        bigMap = LoadBigMap(Scenes, LevelLoader.instance.Load_MapMenu);
         Assert.Same(bigMap.mapButtons[1], bigMap.CurMapButton);
         Assert.False(bigMap.mapButtons[0].properties.IsHidden(PropertySprite.IconProperty.checkedState));
         Assert.True(bigMap.mapButtons[1].properties.IsHidden(PropertySprite.IconProperty.checkedState));
@@ -227,7 +210,7 @@ public class MapTests : GameTest, IDisposable
         Assert.Contains(GUI.controls, c => c.text == "Level0205");
 
         UnityHost.ClickButton("Go SmallMap 2");
-        SmallMapButton[] stages = Stages(LoadSmallMap(scenes, 1, () => { }), 1);
+        SmallMapButton[] stages = Stages(LoadSmallMap(Scenes, 1, () => { }), 1);
         Assert.True(stages[4].IsSelecting());
         Assert.True(stages[5].IsLocked);
 
@@ -309,7 +292,7 @@ public class MapTests : GameTest, IDisposable
         Boot();
         PlayerData.ReadFileSaveString(1);
         PlayerData.passedStage = passedStage;
-        scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuData();
+        Scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuData();
         ReturnToMenus();
     }
 

@@ -11,12 +11,11 @@ using static GameTest.MenuScene;
 public class MenuTests : GameTest, IDisposable
 {
     readonly List<string> levels = new List<string>();
-    readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
     public MenuTests()
     {
         UnityHost.LevelLoaded += OnLevelLoaded;
-        scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuData();
+        Scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuData();
     }
 
     public new void Dispose()
@@ -25,12 +24,7 @@ public class MenuTests : GameTest, IDisposable
         base.Dispose();
     }
 
-    void OnLevelLoaded(string name)
-    {
-        levels.Add(name);
-        Action build;
-        if (scenes.TryGetValue(name, out build)) build();
-    }
+    void OnLevelLoaded(string name) { levels.Add(name); }
 
     // ---------------------------------------------------------------- menu data
 
@@ -122,7 +116,7 @@ public class MenuTests : GameTest, IDisposable
         PlayerData.SavePlayerData();
         PlayerData.ReadFileSaveString(1);
         Dictionary<GoToSubMenuButton.SubMenuList, GoToSubMenuButton> mainMenu = null;
-        scenes[LevelLoader.mainMenuSceneName] = () => mainMenu = BuildMainMenuScene();
+        Scenes[LevelLoader.mainMenuSceneName] = () => mainMenu = BuildMainMenuScene();
         MenuDataCenter center = OpenMenus();
         GoToSubMenuButton back = BackButton();
 
@@ -548,8 +542,8 @@ public class MenuTests : GameTest, IDisposable
     {
         Dictionary<GoToSubMenuButton.SubMenuList, GoToSubMenuButton> mainMenu = null;
         EquipScene scene = null;
-        scenes[LevelLoader.mainMenuSceneName] = () => mainMenu = BuildMainMenuScene();
-        scenes[LevelLoader.equipMenuSceneName] = () => scene = BuildEquipScene();
+        Scenes[LevelLoader.mainMenuSceneName] = () => mainMenu = BuildMainMenuScene();
+        Scenes[LevelLoader.equipMenuSceneName] = () => scene = BuildEquipScene();
         OpenMenus();
         Assert.Equal(LevelLoader.equipMenuSceneName, LoadBy(mainMenu[GoToSubMenuButton.SubMenuList.Equip]));
         Assert.True(UnityHost.RunUntil(() => !scene.subMenus.enabled, 30));

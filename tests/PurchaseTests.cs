@@ -10,8 +10,6 @@ using static GameTest.MenuScene;
 /// </summary>
 public class PurchaseTests : GameTest, IDisposable
 {
-    /// <summary>What each scene holds, built when the game loads it.</summary>
-    readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
     readonly List<string> log = new List<string>();
     DoubleGoldOpen doubleGold;
     UnLockGodMode godMode;
@@ -19,7 +17,6 @@ public class PurchaseTests : GameTest, IDisposable
 
     public PurchaseTests()
     {
-        UnityHost.LevelLoaded += OnLevelLoaded;
         UnityHost.LogMessage += OnLog;
         Application.openedURLs.Clear();
     }
@@ -27,15 +24,8 @@ public class PurchaseTests : GameTest, IDisposable
     void IDisposable.Dispose()
     {
         IABBinding.answerForTest = IABAnswer.Unpaid;
-        UnityHost.LevelLoaded -= OnLevelLoaded;
         UnityHost.LogMessage -= OnLog;
         Dispose();
-    }
-
-    void OnLevelLoaded(string name)
-    {
-        Action build;
-        if (scenes.TryGetValue(name, out build)) build();
     }
 
     void OnLog(LogType type, string message) { log.Add(message); }
@@ -147,7 +137,7 @@ public class PurchaseTests : GameTest, IDisposable
         AnswerYesExpectingFailure();
         Assert.True(stage.IsLocked);
 
-        BigMapMenuManager bigMap = LoadBigMap(scenes, leader: false);
+        BigMapMenuManager bigMap = LoadBigMap(Scenes, leader: false);
         BigMapButton chapter2 = bigMap.mapButtons[1], chapter3 = bigMap.mapButtons[2];
         // The big map opens at the chapter of the small map left: chapter 2, chosen; one more tap offers it.
         Assert.Same(chapter2, bigMap.CurMapButton);
@@ -192,7 +182,7 @@ public class PurchaseTests : GameTest, IDisposable
         Assert.DoesNotContain(stages, s => s.IsLocked);
         Assert.True(stages[4].IsSelecting());
 
-        BigMapMenuManager bigMap = LoadBigMap(scenes, leader: false);
+        BigMapMenuManager bigMap = LoadBigMap(Scenes, leader: false);
         BigMapButton chapter2 = bigMap.mapButtons[1];
         Assert.True(chapter2.IsLocked);
         PressThenFrame(chapter2);
@@ -480,8 +470,8 @@ public class PurchaseTests : GameTest, IDisposable
         PlayerData.ReadFileSaveString(slot);
         PlayerData.passedStage = passedStage;
         PlayerData.tutorialCompleteState[0] = PlayerData.tutorialCompleteState[1] = 1;
-        scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuData();
-        scenes[LevelLoader.mainMenuSceneName] = BuildMainMenu;
+        Scenes[LevelLoader.buildMenuDataSceneName] = () => BuildMenuData();
+        Scenes[LevelLoader.mainMenuSceneName] = BuildMainMenu;
         LevelLoader.instance.Load_Menu();
         Assert.True(UnityHost.RunUntil(() => MenuDataCenter.instance != null && MenuDataCenter.instance.LoadDataCompelet
             && LevelLoader.instance.CurrentLevel == LevelLoader.mainMenuSceneName && doubleGold != null, 60));
@@ -510,7 +500,7 @@ public class PurchaseTests : GameTest, IDisposable
     void LoadHeroMenu()
     {
         godModeButton = null;
-        scenes[LevelLoader.heroMenuSceneName] = () =>
+        Scenes[LevelLoader.heroMenuSceneName] = () =>
         {
             GameObject root = new GameObject("HeroMenu");
             NewChild<MenuFacade>(root, "MenuFacade").tag = "MenuFacade";
@@ -524,7 +514,7 @@ public class PurchaseTests : GameTest, IDisposable
     /// <summary>The small map of a chapter (from the menus, or by the given call), without hero movers; the game is at that chapter.</summary>
     SmallMapMenuManager LoadSmallMap(int smallMapID, Action load = null)
     {
-        SmallMapMenuManager smallMap = MenuScene.LoadSmallMap(scenes, smallMapID, load, movers: false);
+        SmallMapMenuManager smallMap = MenuScene.LoadSmallMap(Scenes, smallMapID, load, movers: false);
         Assert.Equal(smallMapID, LevelLoader.instance.smallMapID);
         return smallMap;
     }
@@ -536,7 +526,7 @@ public class PurchaseTests : GameTest, IDisposable
     SellingProduct LoadMoneyStore()
     {
         MoneyStoreMenuManager menu = null;
-        scenes[LevelLoader.equipMenuSceneName] = () =>
+        Scenes[LevelLoader.equipMenuSceneName] = () =>
         {
             GameObject root = new GameObject("StoreMenu");
             root.SetActive(false);
