@@ -915,6 +915,7 @@ public class HeroMenuTests : GameTest
         return button;
     }
 
+    /// <summary>A button of the kind given, with its mesh and its EZ GUI button to take input (MenuScene.NewButton has no mesh).</summary>
     static T NewButton<T>(GameObject parent, string name) where T : BaseButton
     {
         T button = NewChild<T>(parent, name);

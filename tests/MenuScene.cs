@@ -252,6 +252,7 @@ public abstract partial class GameTest
             button.OnInput(ref ptr);
         }
 
+        // A press or a tap on a button, the event alone: the game answers in the frames that follow.
         public static void Press(UIButton button) { Pointer(button, POINTER_INFO.INPUT_EVENT.PRESS); }
         public static void Tap(UIButton button) { Pointer(button, POINTER_INFO.INPUT_EVENT.TAP); }
         public static void Press(BaseButton button) { Press(button.inputDetectButton); }
