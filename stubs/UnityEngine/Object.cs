@@ -155,7 +155,7 @@ namespace UnityEngine
                 foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
                     if (req != null && GetComponent(req) == null) AddComponent(req);
             }
-            Component c = (Component)Activator.CreateInstance(type, true);
+            Component c = Cloner.NewComponent(type);
             c.Attach(this);
             components.Add(c);
             UnityHost.ComponentAdded(c);
@@ -479,6 +479,23 @@ namespace UnityEngine
     /// <summary>Instantiate: clones a hierarchy with its components' serialized fields, references inside the clone pointing at the clone.</summary>
     internal static class Cloner
     {
+        /// <summary>
+        /// A new component of this type. As in Unity, a script class with no parameterless constructor
+        /// (only constructors with parameters) is still made, without running any of its constructors:
+        /// its fields start at their defaults (the engine's own base part is set up).
+        /// </summary>
+        internal static Component NewComponent(Type type)
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            if (type.IsAbstract || type.GetConstructor(any, null, Type.EmptyTypes, null) != null)
+                return (Component)Activator.CreateInstance(type, true);
+            object o = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+            Type engine = type;
+            while (engine.Assembly != typeof(Component).Assembly) engine = engine.BaseType;
+            engine.GetConstructor(any, null, Type.EmptyTypes, null).Invoke(o, null);
+            return (Component)o;
+        }
+
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -511,7 +528,7 @@ namespace UnityEngine
             foreach (Component c in source.components)
             {
                 if (c is Transform || c.destroyed) continue;
-                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+                Component cc = NewComponent(c.GetType());
                 cc.Attach(copy);
                 copy.components.Add(cc);
                 map[c] = cc;
