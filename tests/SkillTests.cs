@@ -1,0 +1,651 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Skills (issue 5): casting, the Go/Shot/Hit/End timeline, damage, buffs, heals, god mode and cooldowns.</summary>
+public class SkillTests : GameTest
+{
+    [Fact]
+    public void AHeroCastsASkillFromItsButton_TheCooldownStartsAndTheTimelineRunsGoShotHitEndBackToIdle()
+    {
+        Boot();
+        BattleScene.Party(0)[0].ActiveSkills = new[] { 200, -1, -1 };   // Rage Loud
+        Start(new[] { Monster(1001, 12f, 1f), Monster(1001, 12f, -1f) },
+            Skill("Skill02RageLoud", NoTarget, "01 w0.2 02", "w0.2", "01", "w0.2 01"));
+        PCControl knight = ChaData.charaControls[0];
+        SkillData skill = knight.Skills[0];
+        SkillManager manager = skill.GetComponent<SkillManager>();
+        GUISkill buttons = SelectHero(0);
+
+        Tap(buttons, 0);
+        Assert.Equal(20f, skill.ReloadTimeNow);
+        List<int> phases = new List<int>();
+        bool invincible = false;
+        Assert.True(UnityHost.RunUntil(() =>
+        {
+            if (phases.Count == 0 || phases[phases.Count - 1] != manager.currentType) phases.Add(manager.currentType);
+            invincible |= knight.isInvincible && knight.GetActionNow() == CharaControl.actionSkill;
+            return phases.Count > 1 && manager.currentType < 0;
+        }, 120));
+        Assert.Equal(new[] { -1, 0, 1, 2, 3, -1 }, phases.ToArray());
+        Assert.True(invincible);
+        Assert.Equal(CharaControl.actionIdle, knight.GetActionNow());
+        Assert.False(knight.isInvincible);
+        Assert.Equal(-1, knight.skillReadyNum);
+        // The shout reached each monster and turned it on the knight.
+        foreach (EnemyControl monster in BattleScene.Monsters())
+        {
+            Assert.Equal(monster.GAME_MaxHp - 1f, monster.GAME_Hp);
+            Assert.Same(knight, monster.actionTarget);
+        }
+        // The cooldown runs: the skill's icon and button stay grey.
+        Assert.InRange(skill.ReloadTimeNow, 18f, 20f);
+        Assert.True(skill.gameObject.activeSelf);
+        Assert.True(Normal().SkillIconGray1[0].activeSelf);
+        Assert.True(buttons.ButtonGray[0].gameObject.activeSelf);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void ADamageSkillHitsItsTargetThroughTheReceiverAndAnAreaSkillHitsAndSlowsEachEnemy()
+    {
+        Boot();
+        List<PC> party = BattleScene.Party(0, 3);
+        party[0].ActiveSkills = new[] { 2100, -1, -1 };    // Holy Chop; the magician has Blizzard (1100)
+        Start(new[] { Monster(1004, 0.4f), Monster(1001, 12f, 2f), Monster(1003, 12f, -2f) },
+            Skill("Skill21HolyChop", HitTarget, "01", "01", "", "01"),
+            Skill("Skill11Blizzard", NoTarget, "01 02", "w0.1", "01", "01"));
+        PCControl knight = ChaData.charaControls[0], magician = ChaData.charaControls[1];
+        EnemyControl boss = BattleScene.Monsters().Find(m => m.ID == 1004);
+        GUISkill buttons = SelectHero(0);
+        Assert.Same(boss, knight.actionTarget);
+
+        // The knight's chop: the Hit phase's StepApplyDamage hands the target to the receiver, which hits it
+        // with 2.2 x its attack: (2.2 x 43 - 10) = 84.
+        Tap(buttons, 0);
+        SkillManager chop = knight.Skills[0].GetComponent<SkillManager>();
+        List<string> hits = new List<string>();
+        float hp = boss.GAME_Hp;
+        int phase = chop.currentType;
+        Assert.True(UnityHost.RunUntil(() =>
+        {
+            if (boss.GAME_Hp < hp) hits.Add((StepManager.SRType)phase + " " + (hp - boss.GAME_Hp));
+            hp = boss.GAME_Hp;
+            phase = chop.currentType;
+            return knight.GetActionNow() != CharaControl.actionSkill && knight.isControlable;
+        }, 90));
+        Assert.Equal(new[] { "Hit 84" }, hits.ToArray());
+
+        // The magician's blizzard: every monster hit by 1.5 x 45 (67) and slowed to half for 5 s.
+        Dictionary<EnemyControl, float> before = new Dictionary<EnemyControl, float>();
+        foreach (EnemyControl m in BattleScene.Monsters()) before[m] = m.GAME_Hp;
+        Tap(SelectHero(1), 0);
+        Assert.True(UnityHost.RunUntil(() => BattleScene.Monsters().TrueForAll(m => m.GAME_MSpd < 1f), 60));
+        float cast = Time.time;
+        Assert.Equal(3, before.Count);
+        foreach (EnemyControl m in BattleScene.Monsters())
+        {
+            Assert.Equal(0.5f, m.GAME_MSpd);
+            Assert.Equal(67f - m.GAME_Def, before[m] - m.GAME_Hp);
+        }
+        Assert.True(UnityHost.RunUntil(() => BattleScene.Monsters().TrueForAll(m => m.GAME_MSpd == 1f), 180));
+        Assert.InRange(Time.time - cast, 5f, 5f + 2 * UnityHost.FrameTime);
+        Assert.Empty(boss.GetComponents<ChaStatusModifier>());
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void ABuffRaisesTheCastersStatsForItsTimeThenRestoresThemAndAHealRaisesThePartysHp()
+    {
+        Boot();
+        BattleScene.Party(0, 9)[1].ActiveSkills = new[] { 1300, -1, -1 };   // the knight's Shield (100), the priest's Healing Song
+        Start(new[] { Monster(1001, 12f) },
+            Skill("Skill01Shield", (p, m) => { NoTarget(p, m); m[2].autoChangeStepManager = false; }, "01 02", "", "01", "01"),
+            Skill("Skill13HealingSong", NoTarget, "01 02", "", "01", "01"));
+        PCControl knight = ChaData.charaControls[0], priest = ChaData.charaControls[1];
+        SkillManager shield = knight.Skills[0].GetComponent<SkillManager>();
+        knight.GAME_Reg = 0f;
+
+        // The shield: defence x 1.5 and damage reduction + 0.2 for 8 s; the knight is free again at once,
+        // the skill waits out its time in its Hit phase.
+        Assert.Equal(20f, knight.GAME_Def);
+        Tap(SelectHero(0), 0);
+        Assert.True(UnityHost.RunUntil(() => knight.GAME_Def != 20f, 60));
+        float cast = Time.time;
+        Assert.Equal(30f, knight.GAME_Def);
+        Assert.Equal(0.2f, knight.GAME_DR);
+        Assert.Equal(CharaControl.actionIdle, knight.GetActionNow());
+        Assert.Equal((int)StepManager.SRType.Hit, shield.currentType);
+        Assert.True(UnityHost.RunUntil(() => knight.GAME_Def == 20f, 300));
+        Assert.InRange(Time.time - cast, 8f, 8f + 2 * UnityHost.FrameTime);
+        Assert.Equal(0f, knight.GAME_DR);
+        Assert.Empty(knight.GetComponents<ChaStatusModifier>());
+        Assert.True(UnityHost.RunUntil(() => shield.currentType < 0, 10));
+
+        // The song: each hero hurt gets back 2 x the priest's (negative) attack, 14 x 2.
+        knight.GAME_Hp = 100f;
+        Tap(SelectHero(1), 0);
+        SkillManager song = priest.Skills[0].GetComponent<SkillManager>();
+        List<string> heals = new List<string>();
+        float hp = knight.GAME_Hp;
+        int phase = song.currentType;
+        Assert.True(UnityHost.RunUntil(() =>
+        {
+            if (knight.GAME_Hp != hp) heals.Add((StepManager.SRType)phase + " " + (knight.GAME_Hp - hp));
+            hp = knight.GAME_Hp;
+            phase = song.currentType;
+            return priest.Skills[0].ReloadTimeNow > 0 && priest.GetActionNow() != CharaControl.actionSkill && priest.isControlable;
+        }, 90));
+        Assert.Contains("Hit 28", heals);
+        Assert.Equal(priest.GAME_MaxHp, priest.GAME_Hp);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void AGodModeSkillMakesItsCasterAGodForItsTimeAndThePartySharesItsCooldown()
+    {
+        Boot();
+        GodModeSkill(9000, 8f, 3f);
+        List<PC> party = BattleScene.Party(0, 1);
+        party[0].ActiveSkills = new[] { 9000, -1, -1 };
+        party[1].ActiveSkills = new[] { 9000, -1, -1 };
+        Start(new[] { Monster(1001, 12f) }, Skill("GodChange", GodChange, "01 02", "", "", "01"));
+        PCControl knight = ChaData.charaControls[0], thief = ChaData.charaControls[1];
+
+        // The knight turns god: the one cooldown starts, and the thief's god-mode skill greys out.
+        Tap(SelectHero(0), 0);
+        Assert.Equal(8f, knight.Skills[0].ReloadTimeNow);
+        Assert.True(UnityHost.RunUntil(() => knight.isGodStatus, 60));
+        Assert.InRange(SkillReceiverG.ReloadTimeNow, 7.5f, 8f);
+        Assert.True(Normal().SkillIconGray2[0].activeSelf);
+        GUISkill buttons = SelectHero(1);
+        Assert.True(buttons.ButtonGray[0].gameObject.activeSelf);
+        Tap(buttons, 0);
+        Assert.Equal(-1f, thief.Skills[0].ReloadTimeNow);
+
+        // At the end of its timeline the knight is a god for 3 s: its only skill is the god's, which it casts.
+        Assert.True(UnityHost.RunUntil(() => knight.isGod, 60));
+        float god = Time.time;
+        Assert.False(knight.isGodStatus);
+        SkillData godSkill = SkillReceiverG.GodSkills[2];
+        Assert.Equal("GodSkill(Clone)", godSkill.name);
+        Assert.Same(knight, godSkill.GetComponent<SkillReceiverT>().control);
+        buttons = SelectHero(0);
+        Assert.True(buttons.Button[0].gameObject.activeSelf);
+        Assert.False(buttons.Button[1].gameObject.activeSelf);
+        Tap(buttons, 0);
+        Assert.Equal(godSkill.ReloadTime, godSkill.ReloadTimeNow);
+        Assert.True(Normal().SkillIconGray1[0].activeSelf);
+        Assert.True(UnityHost.RunUntil(() => godSkill.GetComponent<SkillManager>().currentType == 0, 60));
+        Assert.Equal(knight.trans.position, godSkill.transform.position);
+        Assert.True(UnityHost.RunUntil(() => knight.GetActionNow() != CharaControl.actionSkill, 30));
+        UnityHost.Frame();
+        Assert.True(buttons.ButtonGray[0].gameObject.activeSelf);
+        Assert.True(UnityHost.RunUntil(() => !knight.isGod, 120));
+        Assert.InRange(Time.time - god, 3f, 3f + 2 * UnityHost.FrameTime);
+
+        // The cooldown over, the thief's god-mode skill is free again and can be cast.
+        Assert.True(UnityHost.RunUntil(() => !knight.Skills[0].gameObject.activeSelf, 240));
+        Assert.True(SkillReceiverG.ReloadTimeNow <= 0f);
+        Assert.False(Normal().SkillIconGray2[0].activeSelf);
+        buttons = SelectHero(1);
+        Assert.False(buttons.ButtonGray[0].gameObject.activeSelf);
+        Tap(buttons, 0);
+        Assert.Equal(8f, thief.Skills[0].ReloadTimeNow);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void TheCooldownCountsDownOnlyWhileTheStagePlaysAndThenTheSkillCanBeCastAgain()
+    {
+        Boot();
+        ActiveSkillTable.get_ActiveSkill(200).reloadTime = 4f;
+        BattleScene.Party(0)[0].ActiveSkills = new[] { 200, -1, -1 };
+        Start(new[] { new BattleScene.Area(Monster(1001, 12f)), new BattleScene.Area(Monster(1001, 12f)) },
+            Skill("Skill02RageLoud", NoTarget, "01", "", "01", "01"));
+        PCControl knight = ChaData.charaControls[0];
+        SkillData skill = knight.Skills[0];
+        GUISkill buttons = SelectHero(0);
+        Tap(buttons, 0);
+        Assert.True(UnityHost.RunUntil(() => skill.ReloadTimeNow < 4f, 60));
+        Run(0.5f);
+        Assert.True(buttons.ButtonGray[0].gameObject.activeSelf);
+        Tap(buttons, 0);                                  // greyed: nothing happens
+        Assert.InRange(skill.ReloadTimeNow, 3f, 3.5f);
+
+        // The area cleared, the party goes on to the next: the cooldown waits meanwhile.
+        EnemyControl monster = BattleScene.Monsters()[0];
+        monster.Hit(knight, 99999f, 0f, Vector3.zero, false, 2f);
+        Assert.True(UnityHost.RunUntil(() => !StateControl.isPlaying, 60));
+        float left = skill.ReloadTimeNow;
+        Assert.True(UnityHost.RunUntil(() => StateControl.isPlaying, 150));
+        Assert.Equal(1, StateControl.AreaNow);
+        Assert.Equal(left, skill.ReloadTimeNow);
+
+        // It runs out in the next area: the skill is free again, and cast again.
+        Assert.True(UnityHost.RunUntil(() => !skill.gameObject.activeSelf, 150));
+        Assert.True(skill.ReloadTimeNow <= 0f);
+        Assert.False(Normal().SkillIconGray1[0].activeSelf);
+        buttons = SelectHero(0);
+        Assert.False(buttons.ButtonGray[0].gameObject.activeSelf);
+        Tap(buttons, 0);
+        Assert.Equal(4f, skill.ReloadTimeNow);
+        Assert.True(UnityHost.RunUntil(() => skill.GetComponent<SkillManager>().currentType == 0, 60));
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void ACasterWhoFallsMidSkillLosesItsBuffAndItsTimelineStopsWithItsLooseEffectBackInPlace()
+    {
+        Boot();
+        BattleScene.Party(0, 9);
+        Start(new[] { Monster(1001, 12f) }, Skill("Skill01Shield", (p, m) =>
+        {
+            NoTarget(p, m);
+            m[2].autoChangeStepManager = false;
+            Part("Aura", p.transform).AddComponent<DeparentOnStart>().transform.localPosition = Vector3.up;
+        }, "01 02", "", "01", "01"));
+        PCControl knight = ChaData.charaControls[0];
+        SkillData skill = knight.Skills[0];
+        SkillManager shield = skill.GetComponent<SkillManager>();
+        Transform aura = skill.transform.Find("Aura");
+
+        // Cast: the aura leaves the skill (it stays where it was put while the knight moves).
+        Tap(SelectHero(0), 0);
+        Assert.True(UnityHost.RunUntil(() => knight.GAME_Def == 30f, 60));
+        Assert.Null(aura.parent);
+        knight.trans.position += Vector3.right;
+        Assert.Equal(new Vector3(-1f, 1f, 0f), aura.position);
+
+        // The knight falls: its buff ends at once, its skill stops and takes its aura back.
+        knight.Hit(BattleScene.Monsters()[0], 99999f, 0f, Vector3.zero, false, 2f);
+        Assert.True(knight.isDead);
+        Assert.Equal(20f, knight.GAME_Def);
+        Assert.Equal(0f, knight.GAME_DR);
+        Run(0.5f);
+        Assert.Empty(knight.GetComponents<ChaStatusModifier>());
+        Assert.Equal(-1, shield.currentType);
+        Assert.False(skill.gameObject.activeSelf);
+        Assert.Same(skill.transform, aura.parent);
+        Assert.Equal(Vector3.up, aura.localPosition);
+        Assert.Equal(new Vector3(0f, 1f, 0f), aura.position);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void WhenTheGodModeCasterFallsAnotherHerosGodModeSkillCarriesOnTheSharedCooldown()
+    {
+        Boot();
+        GodModeSkill(9000, 6f, 1f);
+        List<PC> party = BattleScene.Party(0, 1);
+        party[0].ActiveSkills = new[] { 9000, -1, -1 };
+        party[1].ActiveSkills = new[] { 9000, -1, -1 };
+        Start(new[] { Monster(1001, 12f) }, Skill("GodChange", GodChange, "01", "", "", "01"));
+        PCControl knight = ChaData.charaControls[0], thief = ChaData.charaControls[1];
+        SkillData thiefs = thief.Skills[0];
+        Tap(SelectHero(0), 0);
+        Assert.True(UnityHost.RunUntil(() => knight.isGod, 60));
+
+        // The knight falls and the player lets it go: the thief's skill takes over the cooldown where it was.
+        knight.Hit(BattleScene.Monsters()[0], 99999f, 0f, Vector3.zero, false, 2f);
+        Assert.True(UnityHost.RunUntil(() => BattleScene.Shows(GUICamera.STATE_HeroRevive), 90));
+        float left = SkillReceiverG.ReloadTimeNow;
+        Assert.InRange(left, 5f, 6f);      // held since the fallen knight's skill was put away
+        ((GUIHeroRevive)BattleScene.Window(GUICamera.STATE_HeroRevive)).buttonCancel.OnButtonRelease();
+        Assert.Same(thief, Assert.Single(ChaData.charaControls));
+        Assert.True(thiefs.gameObject.activeSelf);
+        Assert.Equal(left, thiefs.ReloadTimeNow);
+        GUISkill buttons = SelectHero(0);
+        Assert.True(buttons.ButtonGray[0].gameObject.activeSelf);
+        Assert.InRange(SkillReceiverG.ReloadTimeNow, left - 2 * UnityHost.FrameTime, left);
+
+        // It runs out on the thief's skill: the god-mode skill is free again, and the thief casts it.
+        Assert.True(UnityHost.RunUntil(() => !thiefs.gameObject.activeSelf, 180));
+        Assert.True(SkillReceiverG.ReloadTimeNow <= 0f);
+        Assert.False(Normal().SkillIconGray1[0].activeSelf);
+        UnityHost.Frame();
+        Assert.False(buttons.ButtonGray[0].gameObject.activeSelf);
+        Tap(buttons, 0);
+        Assert.True(UnityHost.RunUntil(() => thief.isGod, 60));
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void AGodsBlowReleasesItsAttackEffectWhichHitsTheOtherEnemiesItTouchesAndIsGoneAfterTheBlow()
+    {
+        Boot();
+        GodModeSkill(9000, 30f, 10f);
+        BattleScene.Party(0)[0].ActiveSkills = new[] { 9000, -1, -1 };
+        Start(new[] { Monster(1004, 0.4f), Monster(1004, 0.6f, 0.6f), Monster(1004, 12f) },
+            Skill("GodChange", GodChange, "01", "", "", "01"));
+        PCControl knight = ChaData.charaControls[0];
+        List<EnemyControl> monsters = BattleScene.Monsters();
+        EnemyControl target = monsters.Find(m => m.trans.position.x < 0.5f), near = monsters.Find(m => m.trans.position.z > 0f);
+        Tap(SelectHero(0), 0);
+        Assert.True(UnityHost.RunUntil(() => knight.isGod, 60));
+        knight.GAME_Crit = 0f;
+        knight.ActionAttack(target);
+
+        // The blow: its effect (a copy of GodSkills[0]) at the god; its trigger touches the target and another monster.
+        GameObject effect = null;
+        Assert.True(UnityHost.RunUntil(() => (effect = GameObject.Find("GodAttack(Clone)(Clone)")) != null, 90));
+        Assert.Equal(knight.trans.position, effect.transform.position);
+        float targetHp = target.GAME_Hp;
+        foreach (EnemyControl m in new[] { target, near })
+            effect.transform.Find("Hitter").SendMessage("OnTriggerEnter", m.charaCollider);
+        Assert.Equal(targetHp, target.GAME_Hp);                          // the blow's own target: not twice
+        Assert.Equal(near.GAME_MaxHp - (knight.GAME_Atk - near.GAME_Def), near.GAME_Hp);
+        Assert.Equal(monsters.Find(m => m.trans.position.x > 10f).GAME_MaxHp, monsters.Find(m => m.trans.position.x > 10f).GAME_Hp);
+
+        // The blow lands on its target, and the effect goes.
+        Assert.True(UnityHost.RunUntil(() => effect == null, 10));
+        Assert.Equal(target.GAME_MaxHp - (knight.GAME_Atk - target.GAME_Def), target.GAME_Hp);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void ADashRunsTheCasterToItsTargetAtTheSkillsSpeedStrikesItAndGivesTheCasterItsSpeedBack()
+    {
+        Boot();
+        BattleScene.Party(1)[0].ActiveSkills = new[] { 400, -1, -1 };
+        Start(new[] { Monster(1004, 6f) },
+            Skill("Skill04DashBlade", (p, m) => m[1].autoChangeStepManager = m[2].autoChangeStepManager = false, "01", "01 02", "01", "01"));
+        PCControl thief = ChaData.charaControls[0];
+        SkillData dash = thief.Skills[0];
+        SkillReceiver receiver = dash.GetComponent<SkillReceiver>();
+        SkillManager manager = dash.GetComponent<SkillManager>();
+        EnemyControl boss = BattleScene.Monsters()[0];
+        thief.GAME_Crit = 0f;
+        float walk = thief.GAME_MSpd;
+        GUISkill buttons = SelectHero(0);
+        thief.ActionAttack(boss);
+        Tap(buttons, 0);
+
+        // Its Shot phase runs it at 250 / 80 a second, out of reach of touches, until the boss is in reach.
+        Assert.True(UnityHost.RunUntil(() => receiver.State_Now == SkillReceiver.State_Shot, 60));
+        Assert.Equal(250f / 80f, thief.GAME_MSpd, 4);
+        Assert.False(thief.fingerCollider[0].activeSelf);
+        float x = thief.trans.position.x;
+        UnityHost.Frame();
+        Assert.Equal(thief.GAME_MSpd * UnityHost.FrameTime, thief.trans.position.x - x, 3);
+        List<string> hits = new List<string>();
+        float hp = boss.GAME_Hp;
+        int phase = manager.currentType;
+        Assert.True(UnityHost.RunUntil(() =>
+        {
+            if (boss.GAME_Hp < hp) hits.Add((StepManager.SRType)phase + " " + (hp - boss.GAME_Hp));
+            hp = boss.GAME_Hp;
+            phase = manager.currentType;
+            return manager.currentType < 0;
+        }, 120));
+
+        // In reach: the Hit phase strikes it with 2 x the attack (2 x 39 - 10), then the thief is itself again.
+        Assert.True(thief.CheckAtkRange());
+        Assert.Equal("Hit 68", hits[0]);
+        Assert.Equal(walk, thief.GAME_MSpd, 4);
+        Assert.True(thief.fingerCollider[0].activeSelf);
+        Assert.False(thief.isInvincible);
+        Assert.Equal(CharaControl.actionAttack, thief.GetActionNow());
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void ASkillThatNeedsATargetWaitsForOneAndAnotherChosenMeanwhileTakesItsPlaceAndGivesBackItsCooldown()
+    {
+        Boot();
+        BattleScene.Party(0)[0].ActiveSkills = new[] { 2100, 200, -1 };
+        Start(new[] { Monster(1004, 12f) },
+            Skill("Skill21HolyChop", HitTarget, "01", "01", "", "01"),
+            Skill("Skill02RageLoud", "01", "", "01", "01"));
+        PCControl knight = ChaData.charaControls[0];
+        EnemyControl boss = BattleScene.Monsters()[0];
+        GUISkill buttons = SelectHero(0);
+
+        // No target: the chop is held, its cooldown taken, a mark over the knight asks for a target.
+        Tap(buttons, 0);
+        Run(1f);
+        Assert.Equal(0, knight.skillReadyNum);
+        Assert.Equal(12f, knight.Skills[0].ReloadTimeNow);
+        Assert.False(knight.Skills[0].gameObject.activeSelf);
+        Assert.Equal(CharaControl.actionIdle, knight.GetActionNow());
+        Assert.NotNull(knight.trans.Find("Effect15(Clone)"));
+        Assert.True(buttons.ButtonGray[0].gameObject.activeSelf);
+
+        // The shout chosen instead: the chop's cooldown is given back, the shout waits in its place.
+        Tap(buttons, 1);
+        Run(1f);
+        Assert.Equal(1, knight.skillReadyNum);
+        Assert.Equal(-1f, knight.Skills[0].ReloadTimeNow);
+        Assert.Equal(20f, knight.Skills[1].ReloadTimeNow);
+        Assert.False(buttons.ButtonGray[0].gameObject.activeSelf);
+
+        // A target picked (dragged onto the boss): the shout goes off on it, the mark goes.
+        knight.ActionAttack(boss);
+        Assert.Equal(CharaControl.actionSkill, knight.GetActionNow());
+        Assert.True(knight.Skills[1].gameObject.activeSelf);
+        Assert.False(knight.Skills[0].gameObject.activeSelf);
+        Assert.Same(boss.gameObject, knight.Skills[1].GetComponent<SkillManager>().monster);
+        UnityHost.Frame();
+        Assert.Null(knight.trans.Find("Effect15(Clone)"));
+        Assert.True(UnityHost.RunUntil(() => knight.GetActionNow() == CharaControl.actionAttack, 60));
+        Assert.Same(knight, boss.actionTarget);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void AThrownBoltArcsOntoTheTargetInItsTimeAndTheGenericReceiverHitsItWithTheSkillsShareOfTheAttack()
+    {
+        Boot();
+        TableSkill(8500, "Skill85", 10f, 0f, 3f);                 // Skill85RE: the generic receiver, SkillReceiverT
+        BattleScene.Party(2)[0].ActiveSkills = new[] { 8500, -1, -1 };
+        Start(new[] { Monster(1004, 4f) }, Skill("Skill85", (prefab, phases) =>
+        {
+            // Shot: a bolt made at the archer flies to the skill's target in 0.5 s, 1 high at mid-way; Hit: the damage.
+            StepInstantiate bolt = Part("Bolt", phases[1].transform).AddComponent<StepInstantiate>();
+            bolt.instantiateObject = UnityHost.NewPrefab("Bolt").transform;
+            StepSkillManagerCache target = Part("Target", phases[1].transform).AddComponent<StepSkillManagerCache>();
+            target.skillManager = prefab.GetComponent<SkillManager>();
+            target.cacheItem = StepSkillManagerCache.CacheItem.monster;
+            AddStep(phases[1], "w0.1");
+            StepMoveObjectTo fly = Part("Fly", phases[1].transform).AddComponent<StepMoveObjectTo>();
+            fly.stepTo_moveObject = bolt;
+            fly.stepTo_targetObject = target;
+            fly.time = 0.5f;
+            fly.speed = 0f;
+            fly.yCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
+            AddStep(phases[1], "w0.5");
+            HitTarget(prefab, phases);
+        }, "01", "", "", "01"));
+        PCControl archer = ChaData.charaControls[0];
+        EnemyControl boss = BattleScene.Monsters()[0];
+        SkillManager manager = archer.Skills[0].GetComponent<SkillManager>();
+        GUISkill buttons = SelectHero(0);
+        archer.ActionAttack(boss);
+        Tap(buttons, 0);
+
+        // Thrown from the archer at where the boss stands, at 2 of the way a second (0.5 s), over the arc.
+        Transform flying = null;
+        Assert.True(UnityHost.RunUntil(() => (flying = Find("Bolt(Clone)")) != null && flying.GetComponent<MoveObjectTo>() != null, 60));
+        Vector3 to = boss.trans.position;
+        Assert.Equal(archer.trans.position, flying.position);
+        Assert.Equal(to, flying.GetComponent<MoveObjectTo>().to);
+        UnityHost.RunFrames(4);
+        float progress = 4 * 2f * UnityHost.FrameTime;
+        Assert.Equal(Mathf.Lerp(archer.trans.position.x, to.x, progress), flying.position.x, 3);
+        Assert.Equal(2f * progress, flying.position.y, 3);
+        List<string> hits = new List<string>();
+        float hp = boss.GAME_Hp;
+        int phase = manager.currentType;
+        Assert.True(UnityHost.RunUntil(() =>
+        {
+            if (boss.GAME_Hp < hp) hits.Add((StepManager.SRType)phase + " " + (hp - boss.GAME_Hp));
+            hp = boss.GAME_Hp;
+            phase = manager.currentType;
+            return manager.currentType < 0;
+        }, 60));
+        // Landed in its time, where the boss stood; removed its mover. The hit: 3 x 44 - 10.
+        Assert.Equal(to, flying.position);
+        Assert.Null(flying.GetComponent<MoveObjectTo>());
+        Assert.Contains("Hit 122", hits);
+        Assert.False(archer.isInvincible);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    // ---- the scene ----
+
+    static BattleScene.Spawn Monster(int id, float x, float z = 0f)
+    {
+        return new BattleScene.Spawn(id, 1, x, z) { bornCD = -1f };
+    }
+
+    /// <summary>Starts the stage with these monsters (in the first area) and these skill prefabs' timelines.</summary>
+    static void Start(BattleScene.Spawn[] monsters, params Action<GameObject>[] skills)
+    {
+        Start(new[] { new BattleScene.Area(monsters) }, skills);
+    }
+
+    static void Start(BattleScene.Area[] areas, params Action<GameObject>[] skills)
+    {
+        BattleScene.Start(new BattleScene.Stage(areas)
+        {
+            skill = prefab => { foreach (Action<GameObject> s in skills) s(prefab); }
+        });
+        // The portraits and the skill window's buttons, as the scene holds them.
+        for (int i = 0; i < Normal().SelectButton.Length; i++)
+            Normal().SelectButton[i].PCNum = i;
+        GUISkill window = (GUISkill)BattleScene.Window(GUICamera.STATE_Skill);
+        for (int i = 0; i < window.Button.Length; i++)
+            window.Button[i].gameObject.AddComponent<ButtonUseSkill>().num = i;
+    }
+
+    /// <summary>
+    /// The timeline of the skill prefab with this effect id: a StepManager for each phase (Go, Shot,
+    /// Hit, End) as its children, passing to the next phase when its steps are done; a phase's steps,
+    /// "w0.2" a StepWaitForSeconds, "01" a step that signals the receiver (its stepID).
+    /// </summary>
+    static Action<GameObject> Skill(string effectID, params string[] phases)
+    {
+        return Skill(effectID, null, phases);
+    }
+
+    static Action<GameObject> Skill(string effectID, Action<GameObject, StepManager[]> more, params string[] phases)
+    {
+        return prefab =>
+        {
+            if (prefab.name != effectID) return;
+            StepManager[] managers = new StepManager[phases.Length];
+            for (int p = 0; p < phases.Length; p++)
+            {
+                managers[p] = Part(((StepManager.SRType)p).ToString(), prefab.transform).AddComponent<StepManager>();
+                managers[p].autoChangeStepManager = true;
+                foreach (string step in phases[p].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                    AddStep(managers[p], step);
+            }
+            if (more != null) more(prefab, managers);
+        };
+    }
+
+    static Step AddStep(StepManager phase, string step)
+    {
+        GameObject go = Part("Step" + step, phase.transform);
+        if (step[0] != 'w')
+            return Set(go.AddComponent<Step>(), s => s.stepID = step);
+        return Set(go.AddComponent<StepWaitForSeconds>(), s => s.seconds = float.Parse(step.Substring(1), CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>The Hit phase takes the skill's target (StepSkillManagerCache) and applies the damage to it (StepApplyDamage, dealer the skill).</summary>
+    static void HitTarget(GameObject prefab, StepManager[] phases)
+    {
+        StepSkillManagerCache target = Part("Target", phases[2].transform).AddComponent<StepSkillManagerCache>();
+        target.skillManager = prefab.GetComponent<SkillManager>();
+        target.cacheItem = StepSkillManagerCache.CacheItem.monster;
+        AddStep(phases[2], "w0.1");
+        StepApplyDamage damage = Part("Damage", phases[2].transform).AddComponent<StepApplyDamage>();
+        damage.dealer = prefab;
+        damage.stepTo_target = target;
+    }
+
+    /// <summary>A god-mode skill in the skill table (effect GodChange, its receiver GodChangeRE): its cooldown and god time.</summary>
+    static void GodModeSkill(int id, float reloadTime, float duringTime)
+    {
+        TableSkill(id, "GodChange", reloadTime, duringTime, 0f);
+    }
+
+    /// <summary>A skill added to the skill table (a copy of 100 with this effect and these numbers).</summary>
+    static void TableSkill(int id, string effectID, float reloadTime, float duringTime, float atkPercent)
+    {
+        ActiveSkill skill = Copy(ActiveSkillTable.get_ActiveSkill(100));
+        skill.skillID = id;
+        skill.effectID = effectID;
+        skill.reloadTime = reloadTime;
+        skill.duringTime = duringTime;
+        skill.atkPercent = atkPercent;
+        ActiveSkillTable.data[id] = skill;
+    }
+
+    /// <summary>The god-mode skill prefab: no target, and the god's attack effects and skill (GodSkills 0-2).</summary>
+    static void GodChange(GameObject prefab, StepManager[] phases)
+    {
+        NoTarget(prefab, phases);
+        prefab.GetComponent<SkillData>().isGodSkill = true;
+        SkillReceiverG receiver = prefab.GetComponent<SkillReceiverG>();
+        string[] names = { "GodAttack", "GodCritAttack", "GodSkill" };
+        for (int i = 0; i < names.Length; i++)
+        {
+            GameObject skill = UnityHost.NewPrefab(names[i]);
+            receiver.godSkillPrefabs[i] = skill.AddComponent<SkillData>();
+            if (i == 2) skill.AddComponent<SkillReceiverT>();
+            else skill.AddComponent<God01RE>();
+            skill.AddComponent<SkillManager>();
+            if (i == 2)
+            {
+                Skill("GodSkill", NoTarget, "01", "", "", "01")(skill);
+                continue;
+            }
+            // An attack effect: what its trigger touches is handed to its StepApplyDamage, the effect the dealer.
+            StepApplyDamage damage = Part("Damage", Part("Go", skill.transform).AddComponent<StepManager>().transform).AddComponent<StepApplyDamage>();
+            damage.dealer = skill;
+            Part("Hitter", skill.transform).AddComponent<TriggerHitter>().hitCatcher = damage.gameObject;
+        }
+    }
+
+    static T Copy<T>(T o)
+    {
+        return (T)typeof(object).GetMethod("MemberwiseClone", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(o, null);
+    }
+
+    static void NoTarget(GameObject prefab, StepManager[] phases) { prefab.GetComponent<SkillData>().NeedTarget = false; }
+
+    static T Set<T>(T t, Action<T> set) { set(t); return t; }
+
+    static GameObject Part(string name, Transform parent)
+    {
+        GameObject go = UnityHost.NewPrefab(name);
+        go.transform.parent = parent;
+        return go;
+    }
+
+    /// <summary>The player taps this hero's portrait: its skill window opens.</summary>
+    static GUISkill SelectHero(int hero)
+    {
+        Normal().SelectButton[hero].OnButtonRelease();
+        UnityHost.Frame();
+        Assert.True(BattleScene.Shows(GUICamera.STATE_Skill));
+        return (GUISkill)BattleScene.Window(GUICamera.STATE_Skill);
+    }
+
+    static void Tap(GUISkill window, int button)
+    {
+        window.Button[button].GetComponent<ButtonUseSkill>().OnButtonRelease();
+    }
+
+    static Transform Find(string name)
+    {
+        GameObject go = GameObject.Find(name);
+        return go == null ? null : go.transform;
+    }
+
+    static GUINormalIcons Normal() { return (GUINormalIcons)BattleScene.Window(GUICamera.STATE_Gui); }
+}
