@@ -147,15 +147,18 @@ public class StartGame : MonoBehaviour
 		control.sound.Sound[4] = GetSound.GetGoodGuySound(sounds.DeadSound);
 		control.sound.Sound[5] = GetSound.GetGoodGuySound(sounds.ChangeSound);
 
-		for (int i = 0; i < control.Skills.Length && i < pc.ActiveSkills.Length; i++)
+		//技能欄依序放入帶著的技能(空的欄位不留空位：戰鬥的技能視窗逐欄讀取0~技能數-1)
+		int skillNum = 0;
+		for (int i = 0; i < pc.ActiveSkills.Length && skillNum < control.Skills.Length; i++)
 		{
 			if (pc.ActiveSkills[i] < 0)
 				continue;
-			control.Skills[i] = GetActiveSkill(pc.ActiveSkills[i], control);
-			if (control.Skills[i] == null)
+			SkillData skill = GetActiveSkill(pc.ActiveSkills[i], control);
+			if (skill == null)
 				continue;
-			control.Skills[i].transform.parent = copy.transform;
-			control.Skills[i].transform.localPosition = Vector3.zero;
+			skill.transform.parent = copy.transform;
+			skill.transform.localPosition = Vector3.zero;
+			control.Skills[skillNum++] = skill;
 		}
 		control.SetSkill();
 
