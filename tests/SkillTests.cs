@@ -21,14 +21,8 @@ public class SkillTests : GameTest
 
         Tap(buttons, 0);
         Assert.Equal(20f, skill.ReloadTimeNow);
-        List<int> phases = new List<int>();
         bool invincible = false;
-        Assert.True(UnityHost.RunUntil(() =>
-        {
-            if (phases.Count == 0 || phases[phases.Count - 1] != manager.currentType) phases.Add(manager.currentType);
-            invincible |= knight.isInvincible && knight.GetActionNow() == CharaControl.actionSkill;
-            return phases.Count > 1 && manager.currentType < 0;
-        }, 120));
+        List<int> phases = Phases(manager, () => invincible |= knight.isInvincible && knight.GetActionNow() == CharaControl.actionSkill, 120);
         Assert.Equal(new[] { -1, 0, 1, 2, 3, -1 }, phases.ToArray());
         Assert.True(invincible);
         Assert.Equal(CharaControl.actionIdle, knight.GetActionNow());
@@ -66,17 +60,8 @@ public class SkillTests : GameTest
         // with 2.2 x its attack: (2.2 x 43 - 10) = 84.
         Tap(buttons, 0);
         SkillManager chop = knight.Skills[0].GetComponent<SkillManager>();
-        List<string> hits = new List<string>();
-        float hp = boss.GAME_Hp;
-        int phase = chop.currentType;
-        Assert.True(UnityHost.RunUntil(() =>
-        {
-            if (boss.GAME_Hp < hp) hits.Add((StepManager.SRType)phase + " " + (hp - boss.GAME_Hp));
-            hp = boss.GAME_Hp;
-            phase = chop.currentType;
-            return knight.GetActionNow() != CharaControl.actionSkill && knight.isControlable;
-        }, 90));
-        Assert.Equal(new[] { "Hit 84" }, hits.ToArray());
+        List<string> hits = HpChanges(boss, chop, () => knight.GetActionNow() != CharaControl.actionSkill && knight.isControlable, 90);
+        Assert.Equal(new[] { "Hit -84" }, hits.ToArray());
 
         // The magician's blizzard: every monster hit by 1.5 x 45 (67) and slowed to half for 5 s.
         Dictionary<EnemyControl, float> before = new Dictionary<EnemyControl, float>();
@@ -128,16 +113,7 @@ public class SkillTests : GameTest
         knight.GAME_Hp = 100f;
         Tap(SelectHero(1), 0);
         SkillManager song = priest.Skills[0].GetComponent<SkillManager>();
-        List<string> heals = new List<string>();
-        float hp = knight.GAME_Hp;
-        int phase = song.currentType;
-        Assert.True(UnityHost.RunUntil(() =>
-        {
-            if (knight.GAME_Hp != hp) heals.Add((StepManager.SRType)phase + " " + (knight.GAME_Hp - hp));
-            hp = knight.GAME_Hp;
-            phase = song.currentType;
-            return priest.Skills[0].ReloadTimeNow > 0 && priest.GetActionNow() != CharaControl.actionSkill && priest.isControlable;
-        }, 90));
+        List<string> heals = HpChanges(knight, song, () => priest.Skills[0].ReloadTimeNow > 0 && priest.GetActionNow() != CharaControl.actionSkill && priest.isControlable, 90);
         Assert.Contains("Hit 28", heals);
         Assert.Equal(priest.GAME_MaxHp, priest.GAME_Hp);
         Assert.Empty(UnityHost.Errors);
@@ -322,7 +298,8 @@ public class SkillTests : GameTest
             Skill("GodChange", GodChange, "01", "", "", "01"));
         PCControl knight = ChaData.charaControls[0];
         List<EnemyControl> monsters = BattleScene.Monsters();
-        EnemyControl target = monsters.Find(m => m.trans.position.x < 0.5f), near = monsters.Find(m => m.trans.position.z > 0f);
+        EnemyControl target = monsters.Find(m => m.trans.position.x < 0.5f), near = monsters.Find(m => m.trans.position.z > 0f),
+            far = monsters.Find(m => m.trans.position.x > 10f);
         Tap(SelectHero(0), 0);
         Assert.True(UnityHost.RunUntil(() => knight.isGod, 60));
         knight.GAME_Crit = 0f;
@@ -337,7 +314,7 @@ public class SkillTests : GameTest
             effect.transform.Find("Hitter").SendMessage("OnTriggerEnter", m.charaCollider);
         Assert.Equal(targetHp, target.GAME_Hp);                          // the blow's own target: not twice
         Assert.Equal(near.GAME_MaxHp - (knight.GAME_Atk - near.GAME_Def), near.GAME_Hp);
-        Assert.Equal(monsters.Find(m => m.trans.position.x > 10f).GAME_MaxHp, monsters.Find(m => m.trans.position.x > 10f).GAME_Hp);
+        Assert.Equal(far.GAME_MaxHp, far.GAME_Hp);
 
         // The blow lands on its target, and the effect goes.
         Assert.True(UnityHost.RunUntil(() => effect == null, 10));
@@ -370,20 +347,11 @@ public class SkillTests : GameTest
         float x = thief.trans.position.x;
         UnityHost.Frame();
         Assert.Equal(thief.GAME_MSpd * UnityHost.FrameTime, thief.trans.position.x - x, 3);
-        List<string> hits = new List<string>();
-        float hp = boss.GAME_Hp;
-        int phase = manager.currentType;
-        Assert.True(UnityHost.RunUntil(() =>
-        {
-            if (boss.GAME_Hp < hp) hits.Add((StepManager.SRType)phase + " " + (hp - boss.GAME_Hp));
-            hp = boss.GAME_Hp;
-            phase = manager.currentType;
-            return manager.currentType < 0;
-        }, 120));
+        List<string> hits = HpChanges(boss, manager, () => manager.currentType < 0, 120);
 
         // In reach: the Hit phase strikes it with 2 x the attack (2 x 39 - 10), then the thief is itself again.
         Assert.True(thief.CheckAtkRange());
-        Assert.Equal("Hit 68", hits[0]);
+        Assert.Equal("Hit -68", hits[0]);
         Assert.Equal(walk, thief.GAME_MSpd, 4);
         Assert.True(thief.fingerCollider[0].activeSelf);
         Assert.False(thief.isInvincible);
@@ -443,15 +411,10 @@ public class SkillTests : GameTest
         Start(new[] { Monster(1004, 4f) }, Skill("Skill85", (prefab, phases) =>
         {
             // Shot: a bolt made at the archer flies to the skill's target in 0.5 s, 1 high at mid-way; Hit: the damage.
-            StepInstantiate bolt = Part("Bolt", phases[1].transform).AddComponent<StepInstantiate>();
-            bolt.instantiateObject = UnityHost.NewPrefab("Bolt").transform;
-            StepSkillManagerCache target = Part("Target", phases[1].transform).AddComponent<StepSkillManagerCache>();
-            target.skillManager = prefab.GetComponent<SkillManager>();
-            target.cacheItem = StepSkillManagerCache.CacheItem.monster;
-            AddStep(phases[1], "w0.1");
+            Step[] bolt = BoltAtTarget(prefab, phases[1], "Bolt");
             StepMoveObjectTo fly = Part("Fly", phases[1].transform).AddComponent<StepMoveObjectTo>();
-            fly.stepTo_moveObject = bolt;
-            fly.stepTo_targetObject = target;
+            fly.stepTo_moveObject = bolt[0];
+            fly.stepTo_targetObject = bolt[1];
             fly.time = 0.5f;
             fly.speed = 0f;
             fly.yCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
@@ -475,22 +438,200 @@ public class SkillTests : GameTest
         float progress = 4 * 2f * UnityHost.FrameTime;
         Assert.Equal(Mathf.Lerp(archer.trans.position.x, to.x, progress), flying.position.x, 3);
         Assert.Equal(2f * progress, flying.position.y, 3);
-        List<string> hits = new List<string>();
-        float hp = boss.GAME_Hp;
-        int phase = manager.currentType;
-        Assert.True(UnityHost.RunUntil(() =>
-        {
-            if (boss.GAME_Hp < hp) hits.Add((StepManager.SRType)phase + " " + (hp - boss.GAME_Hp));
-            hp = boss.GAME_Hp;
-            phase = manager.currentType;
-            return manager.currentType < 0;
-        }, 60));
+        List<string> hits = HpChanges(boss, manager, () => manager.currentType < 0, 60);
         // Landed in its time, where the boss stood; removed its mover. The hit: 3 x 44 - 10.
         Assert.Equal(to, flying.position);
         Assert.Null(flying.GetComponent<MoveObjectTo>());
-        Assert.Contains("Hit 122", hits);
+        Assert.Contains("Hit -122", hits);
         Assert.False(archer.isInvincible);
         Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void APhaseSentBackByStepChangeRepeatsUpToItsLimitThenTheSkillGoesOn()
+    {
+        Boot();
+        BattleScene.Party(3)[0].ActiveSkills = new[] { 1000, -1, -1 };     // Meteor Rain: 2 x the attack on every monster
+        Start(new[] { Monster(1004, 12f, 1f), Monster(1004, 12f, -1f) }, Skill("Skill10MeteorRain", (prefab, phases) =>
+        {
+            NoTarget(prefab, phases);
+            AddStep(phases[2], "w0.3");
+            StepChange again = Part("Again", phases[2].transform).AddComponent<StepChange>();
+            again.skillManager = prefab.GetComponent<SkillManager>();
+            again.stepManagerType = StepChange.StepMType.Hit;
+            again.selfChangeLimit = 3;
+        }, "01 02", "w0.1", "01", "01"));
+        PCControl magician = ChaData.charaControls[0];
+        SkillManager manager = magician.Skills[0].GetComponent<SkillManager>();
+        List<EnemyControl> monsters = BattleScene.Monsters();
+        Tap(SelectHero(0), 0);
+
+        List<float> times = new List<float>();
+        float hp = monsters[0].GAME_Hp;
+        List<int> phases = Phases(manager, () =>
+        {
+            if (monsters[0].GAME_Hp < hp) times.Add(Time.time);
+            hp = monsters[0].GAME_Hp;
+        }, 150);
+        // Three rains 0.3 s apart on each monster (2 x 45 - 10 each), then the End phase.
+        Assert.Equal(new[] { -1, 0, 1, 2, 3, -1 }, phases.ToArray());
+        Assert.Equal(3, times.Count);
+        for (int i = 1; i < times.Count; i++)
+            Assert.InRange(times[i] - times[i - 1], 0.3f, 0.3f + 3 * UnityHost.FrameTime);
+        foreach (EnemyControl m in monsters)
+            Assert.Equal(m.GAME_MaxHp - 3 * 80f, m.GAME_Hp);
+        Assert.Equal(CharaControl.actionIdle, magician.GetActionNow());
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void ADarkerPhaseDimsTheStagesLightForItsTimeAndACameraShakeStepShakesTheViewAndSetsItBack()
+    {
+        Boot();
+        TableSkill(8500, "Skill85", 10f, 0f, 1f);
+        BattleScene.Party(0)[0].ActiveSkills = new[] { 8500, -1, -1 };
+        Start(new[] { Monster(1001, 12f) }, Skill("Skill85", (prefab, phases) =>
+        {
+            NoTarget(prefab, phases);
+            phases[0].darkerAmbient = true;
+            Part("Shake", phases[2].transform).AddComponent<StepCameraShake>();
+        }, "01", "w0.1", "w0.1", "01"));
+        RenderSettings.ambientLight = Color.white;                    // the stage's light
+        Transform view = Camera.main.transform;
+        Vector3 still = view.localPosition;
+        Tap(SelectHero(0), 0);
+
+        // Down to 0.3 grey in a fifth of a second, while the Hit phase shakes the view for half a second.
+        Assert.True(UnityHost.RunUntil(() => RenderSettings.ambientLight != Color.white, 60));
+        float dimmed = Time.time;
+        bool shaken = false;
+        Assert.True(UnityHost.RunUntil(() => (shaken |= view.localPosition != still) && view.GetComponentInChildren<CameraShakeAnimate>() == null
+            && Find("Shake").GetComponent<CameraShakeAnimate>() == null, 60));
+        Assert.Equal(still, view.localPosition);
+        Assert.Equal(new Color(0.3f, 0.3f, 0.3f, 1f), RenderSettings.ambientLight);
+
+        // Held 5 s, then back to full light within a fifth of a second, and the dimmer goes.
+        Assert.True(UnityHost.RunUntil(() => RenderSettings.ambientLight == Color.white, 200));
+        Assert.InRange(Time.time - dimmed, 5f, 5.2f + 2 * UnityHost.FrameTime);
+        UnityHost.Frame();
+        Assert.Null(Find("DarkerAmbientAnimate"));
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void AHeroWhoseFirstSkillSlotWasEmptiedCastsItsOtherSkillFromTheFirstButton()
+    {
+        Boot();
+        BattleScene.Party(0)[0].ActiveSkills = new[] { -1, 200, -1 };      // slot 0 emptied in the skill menu
+        Start(new[] { Monster(1001, 12f) }, Skill("Skill02RageLoud", NoTarget, "01", "", "01", "01"));
+        PCControl knight = ChaData.charaControls[0];
+        Assert.Equal("Skill02RageLoud", knight.Skills[0].name);
+        Assert.Null(knight.Skills[1]);
+        GUISkill buttons = SelectHero(0);
+        Assert.True(buttons.Button[0].gameObject.activeSelf);
+        Assert.False(buttons.Button[1].gameObject.activeSelf);
+        Tap(buttons, 0);
+        Assert.True(UnityHost.RunUntil(() => knight.Skills[0].GetComponent<SkillManager>().currentType == 0, 60));
+        Run(0.5f);
+        Assert.True(buttons.ButtonGray[0].gameObject.activeSelf);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void TheSkillTheaterPlaysASkillOnFreshActorsWithoutItsReceiverAndClearsThemAway()
+    {
+        // The theater scene: a skill prefab (with its receiver, as in battle) and the actors' prefabs.
+        TestSkillTheater theater = NewObject<TestSkillTheater>("Theater");
+        GameObject prefab = UnityHost.NewPrefab("Skill85");
+        prefab.AddComponent<SkillData>();
+        prefab.AddComponent<Skill85RE>();
+        prefab.AddComponent<SkillManager>();
+        theater.prefabs = new[] { prefab.AddComponent<SkillTheater>() };
+        Skill("Skill85", "01", "w0.2", "01", "01")(prefab);
+        theater.psTest = new Transform[4];
+        for (int i = 0; i < 4; i++)
+        {
+            theater.psTest[i] = UnityHost.NewPrefab("Hero" + i).transform;
+            theater.psTest[i].position = new Vector3(-i, 0f, 0f);
+            GoodGuyBodyLocation body = Part("Model", theater.psTest[i]).AddComponent<GoodGuyBodyLocation>();
+            body.head = Part("Head", body.transform).transform;
+        }
+        theater.msTest = new[] { UnityHost.NewPrefab("Monster").transform };
+        theater.msTest[0].position = new Vector3(4f, 0f, 0f);
+        UnityHost.Frame();
+
+        // "2": the skill on two heroes and the monster.
+        UnityHost.ClickButton("2");
+        UnityHost.Frame();
+        SkillManager show = Find("Skill85(Clone)").GetComponent<SkillManager>();
+        Transform[] actors = { Find("Hero0(Clone)"), Find("Hero1(Clone)"), Find("Monster(Clone)") };
+        Assert.Null(Find("Hero2(Clone)"));
+        Assert.Equal(Vector3.zero, show.transform.position);
+        Assert.Same(actors[0].gameObject, show.player1);
+        Assert.Same(actors[1].gameObject, show.player2);
+        Assert.Null(show.player3);
+        Assert.Same(actors[2].gameObject, show.monster);
+        Assert.Equal(new[] { actors[2].gameObject }, show.monsters);
+        Assert.Same(actors[0].Find("Model/Head").gameObject, show.head);
+        Assert.Equal(0, show.currentType);
+
+        // It plays to its end, its steps never calling the receiver (it has no character), then all goes.
+        Assert.True(UnityHost.RunUntil(() => show == null, 60));
+        Assert.All(actors, a => Assert.True(a == null));
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void AHomingShotTurnsAfterItsTargetUntilItIsPastItAndATimedShotReachesTheTargetsSpotInItsTime()
+    {
+        Transform hero = UnityHost.NewPrefab("Hero").transform, monster = UnityHost.NewPrefab("Monster").transform;
+        monster.position = new Vector3(4f, 0f, 0f);
+        SkillTheater homing = Shot("Homing", 0f, 3f), timed = Shot("Timed", 0.5f, 0f);
+
+        // At 3 a second, after the monster as it steps aside; once it is behind, straight on.
+        SkillTheater.Set(homing, new[] { UnityEngine.Object.Instantiate(hero) }, new[] { monster = UnityEngine.Object.Instantiate(monster) });
+        Transform bolt = null;
+        Assert.True(UnityHost.RunUntil(() => (bolt = Find("HomingBolt(Clone)")) != null && bolt.GetComponent<MoveObject>() != null, 30));
+        UnityHost.Frame();
+        Assert.Equal(new Vector3(3f * UnityHost.FrameTime, 0f, 0f), bolt.position);
+        monster.position = new Vector3(4f, 0f, 2f);
+        Vector3 at = bolt.position;
+        UnityHost.Frame();
+        Vector3 way = (bolt.position - at).normalized;
+        Assert.Equal(0f, ((monster.position - at).normalized - way).magnitude, 4);
+        Assert.Equal(0f, (bolt.rotation * Vector3.forward - way).magnitude, 4);
+        monster.position = new Vector3(-4f, 0f, 0f);
+        at = bolt.position;
+        UnityHost.RunFrames(3);
+        Assert.Null(bolt.GetComponent<MoveObject>().target);
+        Assert.Equal(0f, (at + way * 3f * 3 * UnityHost.FrameTime - bolt.position).magnitude, 4);
+
+        // In 0.5 s, to where the monster stood, whichever way it goes meanwhile.
+        SkillTheater.Set(timed, new[] { UnityEngine.Object.Instantiate(hero) }, new[] { monster = UnityEngine.Object.Instantiate(monster) });
+        Vector3 spot = monster.position;
+        Assert.True(UnityHost.RunUntil(() => (bolt = Find("TimedBolt(Clone)")) != null && bolt.GetComponent<MoveObject>() != null, 30));
+        float thrown = Time.time;
+        monster.position += Vector3.forward;
+        Assert.True(UnityHost.RunUntil(() => (bolt.position - spot).magnitude < 0.01f, 30));
+        Assert.InRange(Time.time - thrown, 0.5f - UnityHost.FrameTime, 0.5f + UnityHost.FrameTime);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    /// <summary>A skill for the theater: its Go phase makes a bolt at the skill and sends it at the monster (StepMoveObject).</summary>
+    static SkillTheater Shot(string name, float time, float speed)
+    {
+        GameObject prefab = UnityHost.NewPrefab(name);
+        prefab.AddComponent<SkillManager>();
+        Skill(name, (p, phases) =>
+        {
+            Step[] bolt = BoltAtTarget(p, phases[0], name + "Bolt");
+            StepMoveObject fly = Part("Fly", phases[0].transform).AddComponent<StepMoveObject>();
+            fly.stepTo_moveObject = bolt[0];
+            fly.stepTo_targetObject = bolt[1];
+            fly.time = time;
+            fly.speed = speed;
+        }, "", "w3")(prefab);
+        return prefab.AddComponent<SkillTheater>();
     }
 
     // ---- the scene ----
@@ -558,13 +699,31 @@ public class SkillTests : GameTest
     /// <summary>The Hit phase takes the skill's target (StepSkillManagerCache) and applies the damage to it (StepApplyDamage, dealer the skill).</summary>
     static void HitTarget(GameObject prefab, StepManager[] phases)
     {
-        StepSkillManagerCache target = Part("Target", phases[2].transform).AddComponent<StepSkillManagerCache>();
-        target.skillManager = prefab.GetComponent<SkillManager>();
-        target.cacheItem = StepSkillManagerCache.CacheItem.monster;
+        Step target = TargetStep(prefab, phases[2]);
         AddStep(phases[2], "w0.1");
         StepApplyDamage damage = Part("Damage", phases[2].transform).AddComponent<StepApplyDamage>();
         damage.dealer = prefab;
         damage.stepTo_target = target;
+    }
+
+    /// <summary>A step that takes the skill's target (StepSkillManagerCache, monster).</summary>
+    static Step TargetStep(GameObject prefab, StepManager phase)
+    {
+        StepSkillManagerCache target = Part("Target", phase.transform).AddComponent<StepSkillManagerCache>();
+        target.skillManager = prefab.GetComponent<SkillManager>();
+        target.cacheItem = StepSkillManagerCache.CacheItem.monster;
+        return target;
+    }
+
+    /// <summary>Steps that make a bolt (a prefab of this name) at the skill and take its target, then a wait
+    /// before the step that moves it: the bolt's step and the target's.</summary>
+    static Step[] BoltAtTarget(GameObject prefab, StepManager phase, string bolt)
+    {
+        StepInstantiate make = Part("Bolt", phase.transform).AddComponent<StepInstantiate>();
+        make.instantiateObject = UnityHost.NewPrefab(bolt).transform;
+        Step target = TargetStep(prefab, phase);
+        AddStep(phase, "w0.1");
+        return new[] { make, target };
     }
 
     /// <summary>A god-mode skill in the skill table (effect GodChange, its receiver GodChangeRE): its cooldown and god time.</summary>
@@ -639,6 +798,36 @@ public class SkillTests : GameTest
     static void Tap(GUISkill window, int button)
     {
         window.Button[button].GetComponent<ButtonUseSkill>().OnButtonRelease();
+    }
+
+    /// <summary>Runs frames until the condition holds, noting each change of the character's HP with the
+    /// skill's phase as it stood before the frame ("Hit -84").</summary>
+    static List<string> HpChanges(CharaControl who, SkillManager skill, Func<bool> until, int maxFrames)
+    {
+        List<string> changes = new List<string>();
+        float hp = who.GAME_Hp;
+        int phase = skill.currentType;
+        Assert.True(UnityHost.RunUntil(() =>
+        {
+            if (who.GAME_Hp != hp) changes.Add((StepManager.SRType)phase + " " + (who.GAME_Hp - hp));
+            hp = who.GAME_Hp;
+            phase = skill.currentType;
+            return until();
+        }, maxFrames));
+        return changes;
+    }
+
+    /// <summary>Runs frames until the skill's timeline has played and stopped, with a look each frame; its phases in turn.</summary>
+    static List<int> Phases(SkillManager skill, Action eachFrame, int maxFrames)
+    {
+        List<int> phases = new List<int>();
+        Assert.True(UnityHost.RunUntil(() =>
+        {
+            if (phases.Count == 0 || phases[phases.Count - 1] != skill.currentType) phases.Add(skill.currentType);
+            eachFrame();
+            return phases.Count > 1 && skill.currentType < 0;
+        }, maxFrames));
+        return phases;
     }
 
     static Transform Find(string name)
