@@ -360,6 +360,55 @@ public class SkillTests : GameTest
     }
 
     [Fact]
+    public void CrossPunishsFieldHitsEachMonsterInItOncePerPulseThreePulsesASecondApart()
+    {
+        Boot();
+        TableSkill(3700, "Skill37CrossPunish", 20f, 0f, 1.5f);
+        BattleScene.Party(0)[0].ActiveSkills = new[] { 3700, -1, -1 };
+        Start(new[] { Monster(1004, 3f, 1f), Monster(1004, 3f, -1f) }, Skill("Skill37CrossPunish", (prefab, phases) =>
+        {
+            NoTarget(prefab, phases);
+            GameObject field = Part("Field", prefab.transform);
+            field.AddComponent<BoxCollider>().isTrigger = true;
+            StepCrossPunishDamage damage = Part("Damage", phases[2].transform).AddComponent<StepCrossPunishDamage>();
+            damage.dealer = prefab;
+            damage.hitter = new[] { field.AddComponent<CrossPunishDamageTriggerHitter>() };
+        }, "01", "01", "", "01"));
+        PCControl knight = ChaData.charaControls[0];
+        SkillManager manager = knight.Skills[0].GetComponent<SkillManager>();
+        List<EnemyControl> monsters = BattleScene.Monsters();
+        EnemyControl inside = monsters[0], outside = monsters[1];
+        Tap(SelectHero(0), 0);
+
+        // The physics' part: while the field's collider is on, it touches the monster inside, every frame.
+        Assert.True(UnityHost.RunUntil(() => manager.currentType == (int)StepManager.SRType.Hit, 60));
+        Collider field = knight.Skills[0].transform.Find("Field").GetComponent<Collider>();
+        List<float> pulses = new List<float>();
+        float hp = inside.GAME_Hp;
+        Assert.True(UnityHost.RunUntil(() =>
+        {
+            if (field.enabled)
+            {
+                field.SendMessage("OnTriggerEnter", inside.charaCollider);
+                field.SendMessage("OnTriggerStay", inside.charaCollider);
+            }
+            if (inside.GAME_Hp < hp)
+            {
+                Assert.Equal(64f - inside.GAME_Def, hp - inside.GAME_Hp);    // 1.5 x 43, once
+                pulses.Add(Time.time);
+            }
+            hp = inside.GAME_Hp;
+            return manager.currentType < 0;
+        }, 120));
+        Assert.Equal(3, pulses.Count);
+        for (int i = 1; i < pulses.Count; i++)
+            Assert.InRange(pulses[i] - pulses[i - 1], 1f, 1f + 3 * UnityHost.FrameTime);
+        Assert.Equal(outside.GAME_MaxHp, outside.GAME_Hp);
+        Assert.False(field.enabled);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
     public void ASkillThatNeedsATargetWaitsForOneAndAnotherChosenMeanwhileTakesItsPlaceAndGivesBackItsCooldown()
     {
         Boot();
@@ -614,6 +663,41 @@ public class SkillTests : GameTest
         monster.position += Vector3.forward;
         Assert.True(UnityHost.RunUntil(() => (bolt.position - spot).magnitude < 0.01f, 30));
         Assert.InRange(Time.time - thrown, 0.5f - UnityHost.FrameTime, 0.5f + UnityHost.FrameTime);
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
+    public void AVertexColourStepFadesTheSkillsMeshToItsColourOnItsOwnCopyOfTheMesh()
+    {
+        Mesh shared = new Mesh { vertices = new Vector3[4] };
+        SkinnedMeshRenderer other = NewObject<SkinnedMeshRenderer>("Other");
+        other.sharedMesh = shared;
+        GameObject prefab = UnityHost.NewPrefab("Glow");
+        prefab.AddComponent<SkillManager>();
+        GameObject blade = Part("Blade", prefab.transform);
+        blade.AddComponent<SkinnedMeshRenderer>().sharedMesh = shared;
+        blade.AddComponent<SkinnedMeshVertexColor>();
+        Skill("Glow", (p, phases) =>
+        {
+            StepSkinnedMeshVertexColor fade = Part("Fade", phases[0].transform).AddComponent<StepSkinnedMeshVertexColor>();
+            fade.skinnedMeshVertexColor = blade.GetComponent<SkinnedMeshVertexColor>();
+            fade.fadeTo = Color.red;
+            fade.speed = 2f;
+        }, "", "w1")(prefab);
+
+        SkillTheater.Set(prefab.AddComponent<SkillTheater>(), new Transform[0], new Transform[0]);
+        Mesh own = Find("Glow(Clone)/Blade").GetComponent<SkinnedMeshRenderer>().sharedMesh;
+        Assert.NotSame(shared, own);
+        UnityHost.Frame();
+        Assert.Equal(new[] { Color.white, Color.white, Color.white, Color.white }, own.colors);
+        // Half-way after a quarter of a second, red after half a second; the mesh it was copied from untouched.
+        Assert.True(UnityHost.RunUntil(() => own.colors[0] != Color.white, 10));
+        float from = Time.time - UnityHost.FrameTime;
+        Assert.True(UnityHost.RunUntil(() => Time.time - from >= 0.25f, 10));
+        Assert.Equal(0.5f, own.colors[3].g, 1);
+        Assert.True(UnityHost.RunUntil(() => own.colors[3] == Color.red, 20));
+        Assert.InRange(Time.time - from, 0.5f, 0.5f + 2 * UnityHost.FrameTime);
+        Assert.Empty(shared.colors);
         Assert.Empty(UnityHost.Errors);
     }
 
