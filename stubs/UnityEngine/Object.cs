@@ -494,6 +494,11 @@ namespace UnityEngine
     /// <summary>Instantiate: clones a hierarchy with its components' serialized fields, references inside the clone pointing at the clone.</summary>
     internal static class Cloner
     {
+        /// <summary>
+        /// A new component of this type. As in Unity, a script class with no parameterless constructor
+        /// (only constructors with parameters) is still made, without running any of its constructors:
+        /// its fields start at their defaults (the engine's own base part is set up).
+        /// </summary>
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
