@@ -73,11 +73,14 @@ public class SkillTests : GameTest
         foreach (EnemyControl m in BattleScene.Monsters())
         {
             Assert.Equal(0.5f, m.GAME_MSpd);
-            Assert.Equal(67f - m.GAME_Def, before[m] - m.GAME_Hp);
+            if (m != boss)
+                Assert.Equal(67f - m.GAME_Def, before[m] - m.GAME_Hp);
+            else                                                  // (the knight's own blows go on meanwhile)
+                Assert.True(before[m] - m.GAME_Hp >= 67f - m.GAME_Def);
         }
-        Assert.True(UnityHost.RunUntil(() => BattleScene.Monsters().TrueForAll(m => m.GAME_MSpd == 1f), 180));
+        Assert.True(UnityHost.RunUntil(() => BattleScene.Monsters().TrueForAll(m => m.GetComponent<ChaStatusModifier>() == null), 180));
         Assert.InRange(Time.time - cast, 5f, 5f + 2 * UnityHost.FrameTime);
-        Assert.Empty(boss.GetComponents<ChaStatusModifier>());
+        Assert.All(BattleScene.Monsters(), m => Assert.Equal(1f, m.GAME_MSpd));
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -303,22 +306,22 @@ public class SkillTests : GameTest
         Tap(SelectHero(0), 0);
         Assert.True(UnityHost.RunUntil(() => knight.isGod, 60));
         knight.GAME_Crit = 0f;
+        float targetHp = target.GAME_Hp, nearHp = near.GAME_Hp;
         knight.ActionAttack(target);
 
         // The blow: its effect (a copy of GodSkills[0]) at the god; its trigger touches the target and another monster.
         GameObject effect = null;
         Assert.True(UnityHost.RunUntil(() => (effect = GameObject.Find("GodAttack(Clone)(Clone)")) != null, 90));
         Assert.Equal(knight.trans.position, effect.transform.position);
-        float targetHp = target.GAME_Hp;
         foreach (EnemyControl m in new[] { target, near })
             effect.transform.Find("Hitter").SendMessage("OnTriggerEnter", m.charaCollider);
         Assert.Equal(targetHp, target.GAME_Hp);                          // the blow's own target: not twice
-        Assert.Equal(near.GAME_MaxHp - (knight.GAME_Atk - near.GAME_Def), near.GAME_Hp);
+        Assert.Equal(nearHp - (knight.GAME_Atk - near.GAME_Def), near.GAME_Hp);
         Assert.Equal(far.GAME_MaxHp, far.GAME_Hp);
 
         // The blow lands on its target, and the effect goes.
         Assert.True(UnityHost.RunUntil(() => effect == null, 10));
-        Assert.Equal(target.GAME_MaxHp - (knight.GAME_Atk - target.GAME_Def), target.GAME_Hp);
+        Assert.Equal(targetHp - (knight.GAME_Atk - target.GAME_Def), target.GAME_Hp);
         Assert.Empty(UnityHost.Errors);
     }
 
