@@ -126,7 +126,7 @@ public class SkillTests : GameTest
     public void AGodModeSkillMakesItsCasterAGodForItsTimeAndThePartySharesItsCooldown()
     {
         Boot();
-        GodModeSkill(9000, 8f, 3f);
+        TableSkill(9000, "GodChange", 8f, 3f, 0f);
         List<PC> party = BattleScene.Party(0, 1);
         party[0].ActiveSkills = new[] { 9000, -1, -1 };
         party[1].ActiveSkills = new[] { 9000, -1, -1 };
@@ -257,7 +257,7 @@ public class SkillTests : GameTest
     public void WhenTheGodModeCasterFallsAnotherHerosGodModeSkillCarriesOnTheSharedCooldown()
     {
         Boot();
-        GodModeSkill(9000, 6f, 1f);
+        TableSkill(9000, "GodChange", 6f, 1f, 0f);
         List<PC> party = BattleScene.Party(0, 1);
         party[0].ActiveSkills = new[] { 9000, -1, -1 };
         party[1].ActiveSkills = new[] { 9000, -1, -1 };
@@ -295,7 +295,7 @@ public class SkillTests : GameTest
     public void AGodsBlowReleasesItsAttackEffectWhichHitsTheOtherEnemiesItTouchesAndIsGoneAfterTheBlow()
     {
         Boot();
-        GodModeSkill(9000, 30f, 10f);
+        TableSkill(9000, "GodChange", 30f, 10f, 0f);
         BattleScene.Party(0)[0].ActiveSkills = new[] { 9000, -1, -1 };
         Start(new[] { Monster(1004, 0.4f), Monster(1004, 0.6f, 0.6f), Monster(1004, 12f) },
             Skill("GodChange", GodChange, "01", "", "", "01"));
@@ -813,13 +813,8 @@ public class SkillTests : GameTest
         return new[] { make, target };
     }
 
-    /// <summary>A god-mode skill in the skill table (effect GodChange, its receiver GodChangeRE): its cooldown and god time.</summary>
-    static void GodModeSkill(int id, float reloadTime, float duringTime)
-    {
-        TableSkill(id, "GodChange", reloadTime, duringTime, 0f);
-    }
-
-    /// <summary>A skill added to the skill table (a copy of 100 with this effect and these numbers).</summary>
+    /// <summary>A skill added to the skill table (a copy of 100 with this effect and these numbers); a god-mode
+    /// skill's effect is GodChange (its receiver GodChangeRE).</summary>
     static void TableSkill(int id, string effectID, float reloadTime, float duringTime, float atkPercent)
     {
         ActiveSkill skill = Copy(ActiveSkillTable.get_ActiveSkill(100));
@@ -842,8 +837,7 @@ public class SkillTests : GameTest
         {
             GameObject skill = UnityHost.NewPrefab(names[i]);
             receiver.godSkillPrefabs[i] = skill.AddComponent<SkillData>();
-            if (i == 2) skill.AddComponent<SkillReceiverT>();
-            else skill.AddComponent<God01RE>();
+            skill.AddComponent(i == 2 ? typeof(SkillReceiverT) : typeof(God01RE));
             skill.AddComponent<SkillManager>();
             if (i == 2)
             {
