@@ -73,11 +73,14 @@ public class SkillTests : GameTest
         foreach (EnemyControl m in BattleScene.Monsters())
         {
             Assert.Equal(0.5f, m.GAME_MSpd);
-            Assert.Equal(67f - m.GAME_Def, before[m] - m.GAME_Hp);
+            if (m != boss)
+                Assert.Equal(67f - m.GAME_Def, before[m] - m.GAME_Hp);
+            else                                                  // (the knight's own blows go on meanwhile)
+                Assert.True(before[m] - m.GAME_Hp >= 67f - m.GAME_Def);
         }
-        Assert.True(UnityHost.RunUntil(() => BattleScene.Monsters().TrueForAll(m => m.GAME_MSpd == 1f), 180));
+        Assert.True(UnityHost.RunUntil(() => BattleScene.Monsters().TrueForAll(m => m.GetComponent<ChaStatusModifier>() == null), 180));
         Assert.InRange(Time.time - cast, 5f, 5f + 2 * UnityHost.FrameTime);
-        Assert.Empty(boss.GetComponents<ChaStatusModifier>());
+        Assert.All(BattleScene.Monsters(), m => Assert.Equal(1f, m.GAME_MSpd));
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -123,7 +126,7 @@ public class SkillTests : GameTest
     public void AGodModeSkillMakesItsCasterAGodForItsTimeAndThePartySharesItsCooldown()
     {
         Boot();
-        GodModeSkill(9000, 8f, 3f);
+        TableSkill(9000, "GodChange", 8f, 3f, 0f);
         List<PC> party = BattleScene.Party(0, 1);
         party[0].ActiveSkills = new[] { 9000, -1, -1 };
         party[1].ActiveSkills = new[] { 9000, -1, -1 };
@@ -254,7 +257,7 @@ public class SkillTests : GameTest
     public void WhenTheGodModeCasterFallsAnotherHerosGodModeSkillCarriesOnTheSharedCooldown()
     {
         Boot();
-        GodModeSkill(9000, 6f, 1f);
+        TableSkill(9000, "GodChange", 6f, 1f, 0f);
         List<PC> party = BattleScene.Party(0, 1);
         party[0].ActiveSkills = new[] { 9000, -1, -1 };
         party[1].ActiveSkills = new[] { 9000, -1, -1 };
@@ -292,7 +295,7 @@ public class SkillTests : GameTest
     public void AGodsBlowReleasesItsAttackEffectWhichHitsTheOtherEnemiesItTouchesAndIsGoneAfterTheBlow()
     {
         Boot();
-        GodModeSkill(9000, 30f, 10f);
+        TableSkill(9000, "GodChange", 30f, 10f, 0f);
         BattleScene.Party(0)[0].ActiveSkills = new[] { 9000, -1, -1 };
         Start(new[] { Monster(1004, 0.4f), Monster(1004, 0.6f, 0.6f), Monster(1004, 12f) },
             Skill("GodChange", GodChange, "01", "", "", "01"));
@@ -303,22 +306,22 @@ public class SkillTests : GameTest
         Tap(SelectHero(0), 0);
         Assert.True(UnityHost.RunUntil(() => knight.isGod, 60));
         knight.GAME_Crit = 0f;
+        float targetHp = target.GAME_Hp, nearHp = near.GAME_Hp;
         knight.ActionAttack(target);
 
         // The blow: its effect (a copy of GodSkills[0]) at the god; its trigger touches the target and another monster.
         GameObject effect = null;
         Assert.True(UnityHost.RunUntil(() => (effect = GameObject.Find("GodAttack(Clone)(Clone)")) != null, 90));
         Assert.Equal(knight.trans.position, effect.transform.position);
-        float targetHp = target.GAME_Hp;
         foreach (EnemyControl m in new[] { target, near })
             effect.transform.Find("Hitter").SendMessage("OnTriggerEnter", m.charaCollider);
         Assert.Equal(targetHp, target.GAME_Hp);                          // the blow's own target: not twice
-        Assert.Equal(near.GAME_MaxHp - (knight.GAME_Atk - near.GAME_Def), near.GAME_Hp);
+        Assert.Equal(nearHp - (knight.GAME_Atk - near.GAME_Def), near.GAME_Hp);
         Assert.Equal(far.GAME_MaxHp, far.GAME_Hp);
 
         // The blow lands on its target, and the effect goes.
         Assert.True(UnityHost.RunUntil(() => effect == null, 10));
-        Assert.Equal(target.GAME_MaxHp - (knight.GAME_Atk - target.GAME_Def), target.GAME_Hp);
+        Assert.Equal(targetHp - (knight.GAME_Atk - target.GAME_Def), target.GAME_Hp);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -810,13 +813,8 @@ public class SkillTests : GameTest
         return new[] { make, target };
     }
 
-    /// <summary>A god-mode skill in the skill table (effect GodChange, its receiver GodChangeRE): its cooldown and god time.</summary>
-    static void GodModeSkill(int id, float reloadTime, float duringTime)
-    {
-        TableSkill(id, "GodChange", reloadTime, duringTime, 0f);
-    }
-
-    /// <summary>A skill added to the skill table (a copy of 100 with this effect and these numbers).</summary>
+    /// <summary>A skill added to the skill table (a copy of 100 with this effect and these numbers); a god-mode
+    /// skill's effect is GodChange (its receiver GodChangeRE).</summary>
     static void TableSkill(int id, string effectID, float reloadTime, float duringTime, float atkPercent)
     {
         ActiveSkill skill = Copy(ActiveSkillTable.get_ActiveSkill(100));
@@ -839,8 +837,7 @@ public class SkillTests : GameTest
         {
             GameObject skill = UnityHost.NewPrefab(names[i]);
             receiver.godSkillPrefabs[i] = skill.AddComponent<SkillData>();
-            if (i == 2) skill.AddComponent<SkillReceiverT>();
-            else skill.AddComponent<God01RE>();
+            skill.AddComponent(i == 2 ? typeof(SkillReceiverT) : typeof(God01RE));
             skill.AddComponent<SkillManager>();
             if (i == 2)
             {
