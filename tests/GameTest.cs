@@ -25,6 +25,7 @@ public abstract partial class GameTest : IDisposable
         UnityHost.DataPath = dataPath;
         UnityHost.Reset();
         ResetGameStatics();
+        UnityEngine.Random.seed = 1;
     }
 
     /// <summary>

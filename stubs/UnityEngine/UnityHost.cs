@@ -103,6 +103,7 @@ namespace UnityEngine
             pendingOperation = null;
             Application.loadedLevelName = "";
             Time.Reset();
+            RenderSettings.ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
             Input.EndFrame();
             Errors.Clear();
             Resources.ClearCache();
