@@ -191,6 +191,7 @@ public class BattleEndTests : GameTest
         Assert.False(BattleScene.Shows(GUICamera.STATE_StartWhenRetry));
         Assert.True(ChaData.charaControls[0].AI.isActive);
         Assert.Equal(1002, Assert.Single(BattleScene.Monsters()).ID);
+        Assert.Equal(money - EXPLists.RetryMoney1[0], PlayerData.money);
 
         // Too little gold: the price, a refusal and only the way out.
         Restart();
@@ -205,6 +206,8 @@ public class BattleEndTests : GameTest
         Assert.Equal(TextTable.get_UITextByID(206), ask.RetryString[3].Text);
         Assert.False(ask.RetryButton[0].gameObject.activeSelf);
         Assert.Equal(0f, ask.RetryButton[1].localPosition.x);
+        Tap(ask.RetryButton[1]);
+        Assert.False(ask.RetryMenu.activeSelf);
         Assert.Equal(EXPLists.RetryMoney1[0] - 1, PlayerData.money);
         Assert.Empty(UnityHost.Errors);
     }
@@ -496,11 +499,10 @@ public class BattleEndTests : GameTest
     static ButtonReTryMoney RetryButtons(GUIGameOver over)
     {
         ButtonReTryMoney ask = NewButton<ButtonReTryMoney>(over.transform, "Retry");
-        ask.RetryMenu = Part<Transform>(over.transform, "RetryMenu").gameObject;
-        ask.RetryMenu.SetActive(false);
+        ask.RetryMenu = over.RetryCash.gameObject;
         ask.GrayBack = Part<Transform>(ask.RetryMenu.transform, "GrayBack");
         ask.RetryButton[0] = NewButton<ButtonReTry>(ask.RetryMenu.transform, "Yes").transform;
-        ask.RetryButton[1] = NewButton<ButtonTrigger>(ask.RetryMenu.transform, "No").transform;
+        ask.RetryButton[1] = NewButton<ButtonRetryCancel>(ask.RetryMenu.transform, "No").transform;
         ask.RetryButton[1].localPosition = new Vector3(3f, 0f, 0f);
         for (int i = 0; i < ask.RetryString.Length; i++)
             ask.RetryString[i] = Part<SpriteText>(ask.RetryMenu.transform, "Text" + i);

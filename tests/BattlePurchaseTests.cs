@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Purchases in battle (issue 8): hero revive, half cooldown, the pause windows' offers, retry for gold.</summary>
+/// <summary>Purchases in battle (issue 8): hero revive, half cooldown, the pause windows' offers (retry for gold: BattleEndTests).</summary>
 public class BattlePurchaseTests : GameTest
 {
     [Fact]
@@ -283,54 +283,6 @@ public class BattlePurchaseTests : GameTest
     }
 
     [Fact]
-    public void RetryForGoldSpendsTheStagesPriceAndRestartsAtTheAreaReachedAndIsRefusedWhenShort()
-    {
-        StartBattle(0);
-        Assert.Equal(14, ButtonReTryMoney.GetReTryCash()); // stage 1-1
-        ButtonReTryMoney retry = LoseAndOfferRetry();
-
-        // Short of gold: no retry button, the window says so.
-        PlayerData.money = 13;
-        retry.OnButtonRelease();
-        Assert.True(retry.RetryMenu.activeSelf);
-        Assert.Equal("14", retry.RetryString[2].Text);
-        Assert.Equal(TextTable.get_UITextByID(206), retry.RetryString[3].Text);
-        Assert.False(retry.RetryButton[0].gameObject.activeSelf);
-        retry.RetryButton[1].GetComponent<ButtonRetryCancel>().OnButtonRelease();
-        Assert.False(retry.RetryMenu.activeSelf);
-        Assert.Equal(13, PlayerData.money);
-
-        // Enough gold, in a stage lost in its second area with exp earned in the first.
-        Assert.Empty(UnityHost.Errors);
-        Restart();
-        StartBattle(new[] { 0 }, new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f }),
-            new BattleScene.Area(new BattleScene.Spawn(1002, 1, 12f) { bornCD = -1f }));
-        BattleScene.Monsters()[0].Hit(ChaData.charaControls[0], 99999f, 0f, Vector3.zero, false, 2f);
-        Assert.True(UnityHost.RunUntil(() => StateControl.AreaNow == 1 && StateControl.isPlaying, 150));
-        int exp = StateControl.ClearEXP;
-        retry = LoseAndOfferRetry();
-        PlayerData.money = 100;
-        retry.OnButtonRelease();
-        Assert.True(retry.RetryButton[0].gameObject.activeSelf);
-        Assert.Equal(string.Empty, retry.RetryString[3].Text);
-        retry.RetryButton[0].GetComponent<ButtonReTry>().OnButtonRelease();
-        Assert.Equal(86, PlayerData.money);
-        Assert.Equal(1f, Time.timeScale);
-        // The stage is loaded again; it starts at the area reached when the player taps start.
-        Assert.True(UnityHost.RunUntil(() => BattleScene.Shows(GUICamera.STATE_StartWhenRetry), 300));
-        Assert.False(StateControl.isPlaying);
-        Part<ButtonStart>(BattleScene.Window(GUICamera.STATE_StartWhenRetry).transform).OnButtonRelease();
-        Assert.True(StateControl.isPlaying);
-        Assert.Equal(1, StateControl.AreaNow);
-        Assert.Equal(exp, StateControl.ClearEXP);
-        PCControl hero = Assert.Single(ChaData.charaControls);
-        Assert.False(hero.isDead);
-        Assert.Equal(1002, Assert.Single(BattleScene.Monsters()).ID);
-        Assert.Equal(86, PlayerData.money);
-        Assert.Empty(UnityHost.Errors);
-    }
-
-    [Fact]
     public void TheReviveWindowsExtraOfferFailsUnpaidAndGrantsWhenPaidAndTheHeroStaysDead()
     {
         VersionControl.TurboChargingPoints = true;
@@ -460,24 +412,15 @@ public class BattlePurchaseTests : GameTest
     }
 
     [Fact]
-    public void ACancelledPurchaseInBattleGrantsNothing()
+    public void CancelledOffersOfThePauseWindowCloseAtOnceAndGrantNothing()
     {
         VersionControl.TurboChargingPoints = true;
-        StartBattle(0, 9);
+        StartBattle(0);
         PauseWindow pause = BuildPauseWindow();
         int money = PlayerData.money;
         pause.button.OnButtonRelease();
         UnityHost.Frame();
 
-        // Half cooldown: its failure.
-        pause.halfCD.OnButtonRelease();
-        GUIColdTimeHalf cd = (GUIColdTimeHalf)BattleScene.Window(GUICamera.STATE_ColdTimeHalf);
-        Answer(IABAnswer.Cancelled, cd.buttonApply.OnButtonRelease);
-        Assert.True(cd.buttonFailure.gameObject.activeSelf && cd.ColdTimeString[7].gameObject.activeSelf);
-        Assert.False(StateControl.UseColdTimeHalf);
-        cd.buttonFailure.OnButtonRelease();
-
-        // The pause window's offers: closed at once.
         pause.gold.OnButtonRelease();
         Answer(IABAnswer.Cancelled, ((GUIExtraPauseCPBuyGold)BattleScene.Window(GUICamera.STATE_PauseExtraCP_BuyGold)).buttonexusebuygold.OnButtonRelease);
         Assert.False(BattleScene.Shows(GUICamera.STATE_PauseExtraCP_BuyGold));
@@ -490,17 +433,6 @@ public class BattlePurchaseTests : GameTest
         Assert.True(BattleScene.Shows(GUICamera.STATE_Pause));
         Assert.Equal(money, PlayerData.money);
         Assert.False(PlayerData.GoldDoubleFlag || PlayerData.UnLockGodModeFlag);
-        pause.button.OnButtonRelease();
-
-        // The revive: its failure, the hero stays dead.
-        PCControl knight = ChaData.charaControls[0];
-        GUIHeroRevive window = Fall(knight);
-        Answer(IABAnswer.Cancelled, window.buttonUserevive.OnButtonRelease);
-        Assert.True(window.buttonReviveFailure.gameObject.activeSelf && window.HeroReviveString[(int)ChaData.StringType.LackCoupon].gameObject.activeSelf);
-        window.buttonReviveFailure.OnButtonRelease();
-        Assert.True(knight.isDead);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.Single(ChaData.charaControls);
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -670,24 +602,6 @@ public class BattlePurchaseTests : GameTest
                 f.SetValue(part, child);
             }
         return part;
-    }
-
-    /// <summary>The last hero falls, the revive is turned down, the stage is lost: the game-over window's retry-for-gold button, with its menu.</summary>
-    static ButtonReTryMoney LoseAndOfferRetry()
-    {
-        GUIGameOver gameOver = (GUIGameOver)BattleScene.Window(GUICamera.STATE_GameOver);
-        ButtonReTryMoney retry = Part<ButtonReTryMoney>(gameOver.transform);
-        retry.RetryMenu = gameOver.RetryCash.gameObject;
-        retry.GrayBack = new GameObject("GrayBack").transform;
-        retry.GrayBack.parent = gameOver.RetryCash;
-        retry.RetryButton[0] = Part<ButtonReTry>(gameOver.RetryCash).transform;
-        retry.RetryButton[1] = Part<ButtonRetryCancel>(gameOver.RetryCash).transform;
-        for (int i = 0; i < retry.RetryString.Length; i++)
-            retry.RetryString[i] = Part<SpriteText>(gameOver.RetryCash);
-        Fall(ChaData.charaControls[0]).buttonCancel.OnButtonRelease();
-        Assert.True(UnityHost.RunUntil(() => BattleScene.Shows(GUICamera.STATE_GameOver), 90));
-        Assert.False(retry.RetryMenu.activeSelf);
-        return retry;
     }
 
     /// <summary>The engine's random numbers seeded so that the next Random.Range(0, max) is this value.</summary>
