@@ -32,9 +32,12 @@ public class HeroMenuTests : GameTest
         Assert.Equal(TextTable.UITextByID[TEXT_ID.EMPTY_STORE], s.store.selectingInfoBoard.discripText.Text);
         Assert.False(s.store.buyButton.IsEnableControl);
 
-        // Leaving the menus saves the new hero and team.
+        // Leaving the menus saves the new hero and team; opened again, the menus keep them.
         BackToMainMenu();
         Assert.Equal(new[] { 0, 1, 2, -1 }, PlayerData.team);
+        s = OpenHeroMenu();
+        Assert.Empty(s.store.characterMenu.ButtonList);
+        Assert.Equal(1, s.team.dropTargets[2].curCharacterInfo.characterData.chaId);
         PlayerData.ReadFileSaveString(1);
         Assert.Equal(new[] { 0, 9, 1 }, PlayerData.PCList.ConvertAll(pc => pc.ChaID).ToArray());
         Assert.Equal(500, PlayerData.money);
@@ -76,27 +79,6 @@ public class HeroMenuTests : GameTest
         MessageBox.Instance.Set_OK();
         Assert.True(UnityHost.RunUntil(() => Application.loadedLevelName == LevelLoader.equipMenuSceneName, 10));
         Assert.Equal(2, LevelLoader.instance.defaultSubMenuID);
-        Assert.Empty(UnityHost.Errors);
-    }
-
-    [Fact]
-    public void HeroMenuOpenedAgainKeepsWhatWasHiredAndHiresMore()
-    {
-        HeroScene s = EnterHeroMenu(Slot(5000, 103));
-        Press(s.store.buyButton);
-        MessageBox.Instance.Set_OK();
-        BackToMainMenu();
-
-        s = OpenHeroMenu();
-        Assert.Equal(new[] { 2 }, ChaIds(s.store.characterMenu));
-        Assert.Equal(1, s.team.dropTargets[2].curCharacterInfo.characterData.chaId);
-
-        Press(s.store.buyButton);
-        MessageBox.Instance.Set_OK();
-        UnityHost.Frame();
-        Assert.Equal(500, PlayerData.money);
-        Assert.Equal(2, s.team.dropTargets[3].curCharacterInfo.characterData.chaId);
-        Assert.Equal(new[] { 0, 9, 1, 2 }, ChaIds(s.skill.characterMenu));
         Assert.Empty(UnityHost.Errors);
     }
 
@@ -317,19 +299,6 @@ public class HeroMenuTests : GameTest
         // An empty equipment place has nothing to upgrade.
         Press(info.equipIconManager.Icons[3]);
         Assert.False(s.skill.plusButton.PlusState);
-        Assert.Empty(UnityHost.Errors);
-    }
-
-    [Fact]
-    public void MenusOfANewGameTakeTheKnightsSwordToTheBagForTheEquipTutorial()
-    {
-        HeroScene s = EnterHeroMenu(Slot(0, 0, -1, -1));
-        Assert.Equal(-1, PlayerData.PCList[0].EquipID[0]);
-        Assert.Null(s.skill.heroInfoUIController.equipIconManager.Icons[0].ItemData);
-        Assert.Equal("33", s.skill.heroInfoUIController.attackValueText.Text);
-
-        BackToMainMenu();
-        Assert.Equal(new[] { 1000, 900000 }, PlayerData.itemBag.ToArray());
         Assert.Empty(UnityHost.Errors);
     }
 

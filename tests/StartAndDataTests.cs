@@ -60,7 +60,6 @@ public class StartAndDataTests : GameTest
         Assert.Null(EquipmentTable.get_Equip(12345));
         Assert.NotNull(ActiveSkillTable.get_ActiveSkill(200));
         Assert.Null(ActiveSkillTable.get_ActiveSkill(12345));
-        Assert.NotNull(PassiveSkillTable.get_PassiveSkill(100000));
         Assert.Equal(0, PassiveSkillTable.get_PassiveSkill(100000).AddAttack);
         Assert.NotNull(MonsterAITable.get_MonsterAI(BadGuyTable.get_BadGuy(1001).AIID));
         Assert.Equal(0, StageTypeTable.get_StageType(101).neededMapID);
