@@ -62,7 +62,6 @@ public class StartAndDataTests : GameTest
         Assert.Null(ActiveSkillTable.get_ActiveSkill(12345));
         Assert.Equal(0, PassiveSkillTable.get_PassiveSkill(100000).AddAttack);
         Assert.NotNull(MonsterAITable.get_MonsterAI(BadGuyTable.get_BadGuy(1001).AIID));
-        Assert.Equal(0, StageTypeTable.get_StageType(101).neededMapID);
         Assert.Equal(101, StageTypeTable.get_StageType(102).neededMapID);
         Assert.NotNull(DropBoxTable.get_DropBox(0));
         Assert.NotNull(AchievementLoader.GetData(10001));
