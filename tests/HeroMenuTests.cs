@@ -389,6 +389,7 @@ public class HeroMenuTests : GameTest
         Restart();
         Boot();
         Assert.Equal(LanguageManager.Language.Chinese, LanguageManager.instance.CurLanguage);
+        Assert.Equal(1, TextTable.tempCountry);
         Assert.False(SystemData.isBGMEnable);
         Assert.False(SystemData.isSoundEnable);
     }

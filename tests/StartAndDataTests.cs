@@ -29,25 +29,6 @@ public class StartAndDataTests : GameTest
     }
 
     [Fact]
-    public void OptionsAreSavedAndReadBackAtTheNextStart()
-    {
-        Boot();
-        LanguageManager.instance.Change(LanguageManager.Language.Chinese);
-        SystemData.languageID = (int)LanguageManager.Language.Chinese;
-        SystemData.isBGMEnable = false;
-        SystemData.isSoundEnable = false;
-        SystemData.SaveSystemOption();
-
-        Restart();
-        Boot();
-
-        Assert.Equal(LanguageManager.Language.Chinese, LanguageManager.instance.CurLanguage);
-        Assert.Equal(1, TextTable.tempCountry);
-        Assert.False(SystemData.isBGMEnable);
-        Assert.False(SystemData.isSoundEnable);
-    }
-
-    [Fact]
     public void TablesAnswerShippedIdsAndTakeTheirOwnPathForUnknownOnes()
     {
         Boot();
