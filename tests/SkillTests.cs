@@ -85,14 +85,19 @@ public class SkillTests : GameTest
     }
 
     [Fact]
-    public void ABuffRaisesTheCastersStatsForItsTimeThenRestoresThemAndAHealRaisesThePartysHp()
+    public void ABuffRaisesTheCastersOrTheTeamsStatsForItsTimeThenRestoresThemAndAHealRaisesThePartysHp()
     {
         Boot();
-        BattleScene.Party(0, 9)[1].ActiveSkills = new[] { 1300, -1, -1 };   // the knight's Shield (100), the priest's Healing Song
+        List<PC> party = BattleScene.Party(0, 9, 2);
+        party[1].ActiveSkills = new[] { 1300, 1400, -1 };   // the knight's Shield (100), the priest's Healing Song and Gods Defense
+        party[2].ActiveSkills = new[] { 700, -1, -1 };      // the archer's Snipe
+        Action<GameObject, StepManager[]> waits = (p, m) => { NoTarget(p, m); m[2].autoChangeStepManager = false; };
         Start(new[] { Monster(1001, 12f) },
-            Skill("Skill01Shield", (p, m) => { NoTarget(p, m); m[2].autoChangeStepManager = false; }, "01 02", "", "01", "01"),
-            Skill("Skill13HealingSong", NoTarget, "01 02", "", "01", "01"));
-        PCControl knight = ChaData.charaControls[0], priest = ChaData.charaControls[1];
+            Skill("Skill01Shield", waits, "01 02", "", "01", "01"),
+            Skill("Skill13HealingSong", NoTarget, "01 02", "", "01", "01"),
+            Skill("Skill14GodsDefense", waits, "01 02", "", "01", "01"),
+            Skill("Skill07Snipe", waits, "01 02", "", "01", "01"));
+        PCControl knight = ChaData.charaControls[0], priest = ChaData.charaControls[1], archer = ChaData.charaControls[2];
         SkillManager shield = knight.Skills[0].GetComponent<SkillManager>();
         knight.GAME_Reg = 0f;
 
@@ -119,6 +124,22 @@ public class SkillTests : GameTest
         List<string> heals = HpChanges(knight, song, () => priest.Skills[0].ReloadTimeNow > 0 && priest.GetActionNow() != CharaControl.actionSkill && priest.isControlable, 90);
         Assert.Contains("Hit 28", heals);
         Assert.Equal(priest.GAME_MaxHp, priest.GAME_Hp);
+
+        // Gods Defense: each hero's damage reduction + 0.5; a 50 blow on the knight (defence 20) takes 15.
+        Tap(SelectHero(1), 1);
+        Assert.True(UnityHost.RunUntil(() => knight.GAME_DR > 0f, 60));
+        Assert.All(ChaData.charaControls, c => Assert.Equal(0.5f, c.GAME_DR));
+        float hp = knight.GAME_Hp;
+        knight.Hit(BattleScene.Monsters()[0], 50f);
+        Assert.Equal(hp - 15f, knight.GAME_Hp);
+
+        // Snipe: the archer's own attack and range x 1.5 for 8 s.
+        float attack = archer.GAME_Atk, range = archer.GAME_ARange;
+        Tap(SelectHero(2), 0);
+        Assert.True(UnityHost.RunUntil(() => archer.GAME_Atk != attack, 60));
+        Assert.Equal(1.5f * attack, archer.GAME_Atk);
+        Assert.Equal(1.5f * range, archer.GAME_ARange);
+        Assert.InRange(Array.Find(archer.GetComponents<ChaStatusModifier>(), m => m.ATKP != 1f).DuringTime, 7.5f, 8f);
         Assert.Empty(UnityHost.Errors);
     }
 
