@@ -214,7 +214,7 @@ public class HeroMenuTests : GameTest
     [Fact]
     public void SkillInfoPagesShowTheCooldownShortenedByTheHerosPassiveSkill()
     {
-        HeroScene s = EnterHeroMenu(Slot(0, more: () => Hire(3)));
+        HeroScene s = EnterHeroMenu(Slot(1500, more: () => Hire(3)));
         SelectingInfoBoard board = s.skill.selectingInfoBoard;
 
         // The knight's war cry: 20 s.
@@ -234,6 +234,13 @@ public class HeroMenuTests : GameTest
         Assert.Equal(TextTable.get_UITextByID(60) + " : 22", board.propertyTexts[0].Text);
         Press(board.pageButton);
         Assert.Equal(TextTable.get_SkillTextByID(ActiveSkillTable.get_ActiveSkill(1000).nameID), board.nameText.Text);
+
+        // Upgraded, Meteor Rain Lv2: 22 s, 3 s less too.
+        Press(s.skill.plusButton);
+        MessageBox.Instance.Set_OK();
+        Press(WarehouseIcon(s.skill, 1001));
+        Press(board.pageButton);
+        Assert.Equal(TextTable.get_UITextByID(60) + " : 19", board.propertyTexts[0].Text);
         Assert.Empty(UnityHost.Errors);
     }
 
