@@ -120,6 +120,30 @@ public class MapTests : GameTest
     }
 
     [Fact]
+    public void ALaterChaptersBossAndHiddenStagesAreMarkedAndItsSecondHiddenStageOpensAfterItsFirst()
+    {
+        // Chapter 8 passed to its boss (807): its stages open and passed, the boss marked, the first hidden
+        // stage open, the second (it needs the first) locked.
+        EnterMenus(807);
+        SmallMapButton[] stages = Stages(LoadSmallMap(Scenes, 7), 7);
+        Assert.Equal(9, stages.Length);
+        for (int i = 0; i < 7; i++)
+            Assert.False(stages[i].properties.IsHidden(PropertySprite.IconProperty.checkedState));
+        Assert.False(stages[6].properties.IsHidden(PropertySprite.IconProperty.bossMap));
+        Assert.False(stages[7].IsLocked);
+        Assert.False(stages[7].properties.IsHidden(PropertySprite.IconProperty.treasureMap));
+        Assert.True(stages[8].IsLocked);
+
+        PressThenFrame(stages[7]);
+        PressThenFrame(stages[7]);
+        WinTheBattle("Level0808");
+        stages = Stages(LoadSmallMap(Scenes, 7), 7);
+        Assert.False(stages[8].IsLocked);
+        Assert.False(stages[8].properties.IsHidden(PropertySprite.IconProperty.treasureMap));
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    [Fact]
     public void GMConsoleTogglesWithGSetsMoneyAddsAnItemAndSetsThePassedStage()
     {
         EnterMenus(0);

@@ -101,8 +101,9 @@ public abstract partial class GameTest
 
         /// <summary>
         /// Loads the small map of a chapter (from the menus, or by the given call) and gives back its manager. Its
-        /// scene, built by <paramref name="scenes"/> each time the game loads it: the maps of chapters 1 (stages
-        /// 101-105) and 2 (201-206), each with its stage icons and, unless left out, four hero movers.
+        /// scene, built by <paramref name="scenes"/> each time the game loads it: the maps of chapters 1-9 (stages
+        /// 101-105, 201-206 ... each to its final stage, then its hidden ones), each with its stage icons and,
+        /// unless left out, four hero movers.
         /// </summary>
         public static SmallMapMenuManager LoadSmallMap(Dictionary<string, Action> scenes, int smallMapID, Action load = null, bool movers = true)
         {
@@ -112,12 +113,14 @@ public abstract partial class GameTest
                 GameObject root = new GameObject("SmallMap");
                 root.SetActive(false);
                 smallMap = NewChild<SmallMapMenuManager>(root, "SmallMapMenuManager");
-                smallMap.smallMaps = new GameObject[2];
-                for (int chapter = 1; chapter <= 2; chapter++)
+                int[] finals = SmallMapMenuManager.chapterFinalStages;
+                smallMap.smallMaps = new GameObject[finals.Length];
+                for (int chapter = 1; chapter <= finals.Length; chapter++)
                 {
                     GameObject map = NewChild<Transform>(root, "SmallMap" + chapter).gameObject;
                     GameObject buttons = NewChild<SmallMapButtonManager>(map, "Stages").gameObject;
-                    for (int i = 1; i <= 4 + chapter; i++)
+                    int hidden = Array.FindAll(SmallMapMenuManager.hiddenStages, id => id / 100 == chapter).Length;
+                    for (int i = 1; i <= finals[chapter - 1] % 100 + hidden; i++)
                     {
                         SmallMapButton stage = NewMapIcon<SmallMapButton>(buttons, "Stage" + i, new Vector3(i * 50, 0, 100));
                         stage.dataID = chapter * 100 + i;
