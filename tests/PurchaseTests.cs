@@ -247,19 +247,7 @@ public class PurchaseTests : GameTest, IDisposable
     {
         EnterMenus(104);
         int money = PlayerData.money;
-        SellingProduct product = LoadMoneyStore();
-        IABBinding.answerForTest = IABAnswer.Paid;
-        try
-        {
-            Tap(product);
-            Assert.Equal(UIText(99), Shown());
-            MessageBox.Instance.Set_OK();
-            UnityHost.Frame();
-            Tap(product);
-        }
-        finally { IABBinding.answerForTest = IABAnswer.Unpaid; }
-        ExpectShownThenClose(26);
-        Assert.False(BaseButton.StopAllInput);
+        BuyPaid(LoadMoneyStore());
         Assert.Equal(money + 10000, PlayerData.money);
         Assert.Empty(UnityHost.Errors);
 
@@ -268,6 +256,30 @@ public class PurchaseTests : GameTest, IDisposable
         PlayerData.ReadFileSaveString(1);
         Assert.Equal(money + 10000, PlayerData.money);
     }
+
+    [Fact]
+    public void MoneyStoresItemPageSellsALuckyBagWhoseItemsGoToTheBagAndAreSaved()
+    {
+        EnterMenus(104);
+        // The market's item products: three iron swords (named by their text id); the store opens on its item page.
+        IAPProductList bags = NewChild<IAPProductList>(MoneyStore.Instance.iapProductsItemParent = NewChild<Transform>(MoneyStore.Instance.gameObject, "Items").gameObject, "Default");
+        bags.products = new[] { new MoneyProduct { strProductID = "bag_swords", strTitle = "10001", strPrice = "2.99", intCount = 3 } };
+        MoneyStoreStaff.isMoneyPage = false;
+        int money = PlayerData.money, swords = Swords(MenuDataCenter.instance.playerItemBag.GetTotalItemID());
+        SellingProduct product = LoadMoneyStore();
+        Assert.Equal(TextTable.get_EquipTextByID(10001) + " x 3", product.titleText.Text);
+        BuyPaid(product);
+        Assert.Equal(money, PlayerData.money);
+        Assert.Equal(swords + 3, Swords(MenuDataCenter.instance.playerItemBag.GetTotalItemID()));
+        Assert.Empty(UnityHost.Errors);
+
+        Restart();
+        Boot();
+        PlayerData.ReadFileSaveString(1);
+        Assert.Equal(swords + 3, Swords(PlayerData.itemBag.ToArray()));
+    }
+
+    static int Swords(int[] items) { return Array.FindAll(items, id => id == 1000).Length; }
 
     [Fact]
     public void FacebookAndWebSiteButtonsAskForALoginAndPostOrOpenNothingWhenNotLoggedIn()
@@ -415,6 +427,23 @@ public class PurchaseTests : GameTest, IDisposable
         Assert.False(MessageBox.Instance.IsShowing);
     }
 
+    /// <summary>The product bought and paid (billing checked first): the box says it is done; input is not held.</summary>
+    static void BuyPaid(SellingProduct product)
+    {
+        IABBinding.answerForTest = IABAnswer.Paid;
+        try
+        {
+            Tap(product);
+            Assert.Equal(UIText(99), Shown());
+            MessageBox.Instance.Set_OK();
+            UnityHost.Frame();
+            Tap(product);
+        }
+        finally { IABBinding.answerForTest = IABAnswer.Unpaid; }
+        ExpectShownThenClose(26);
+        Assert.False(BaseButton.StopAllInput);
+    }
+
     /// <summary>A tap on the EZ GUI button of a menu object (a button's methodToInvoke runs at the next frame).</summary>
     static void Tap(Component target)
     {
@@ -520,8 +549,8 @@ public class PurchaseTests : GameTest, IDisposable
     }
 
     /// <summary>
-    /// Opens the money page of the store menu (from the menus); its scene: the money store menu and its staff,
-    /// which lists the market's products on its scroll list. Gives back the product on sale.
+    /// Opens the money store of the store menu (from the menus); its scene: the money store menu and its staff,
+    /// which lists the market's products of its page (gold, or items) on its scroll list. Gives back the product on sale.
     /// </summary>
     SellingProduct LoadMoneyStore()
     {
@@ -534,7 +563,7 @@ public class PurchaseTests : GameTest, IDisposable
             menu.staff = NewChild<MoneyStoreStaff>(root, "Staff");
             menu.staff.uiScrollList = NewChild<UIScrollList>(menu.staff.gameObject, "List");
             menu.staff.Arrow = new[] { NewChild<Transform>(root, "Up").gameObject, NewChild<Transform>(root, "Down").gameObject };
-            menu.staff.sellingProductPrefab = UnityHost.NewPrefab("SellingProduct").AddComponent<UIListItemContainer>();
+            menu.staff.sellingProductPrefab = menu.staff.sellingItemProductPrefab = UnityHost.NewPrefab("SellingProduct").AddComponent<UIListItemContainer>();
             SellingProduct product = NewChild<SellingProduct>(menu.staff.sellingProductPrefab.gameObject, "Product");
             product.inputDetectButton = product.gameObject.AddComponent<UIButton>();
             product.titleText = NewChild<SpriteText>(product.gameObject, "Title");

@@ -147,6 +147,22 @@ public class MoneyStore : MonoBehaviour
 					}
 				}
 
+				for(int j = 0;j < ItemProducts.Length;j++)
+				{
+					product = ItemProducts[j];
+					if(product.strProductID == productID)
+					{
+						foreach(Equipment equip in EquipmentTable.data.Values)
+							if(equip.NameID.ToString() == product.strTitle)
+							{
+								for(int k = 0;k < product.intCount;k++)
+									MenuDataCenter.instance.playerItemBag.add_ItemToBag(equip);
+								AchievementManager.AddEquipCheck(equip.ItemID);
+							}
+						MenuDataCenter.instance.SaveAllDataToXML();
+						return;
+					}
+				}
 	}
 		
 	public string USDtoJPN(string usd)
