@@ -243,18 +243,22 @@ public class PurchaseTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void MoneyStorePaidPurchaseGivesTheProductsGoldAndSavesIt()
+    public void MoneyStorePaidPurchaseAndTheOfferWallsRewardGiveTheirGoldAndSaveIt()
     {
         EnterMenus(104);
         int money = PlayerData.money;
         BuyPaid(LoadMoneyStore());
         Assert.Equal(money + 10000, PlayerData.money);
+        // The offer wall's reward, as Muneris hands it to the game's callback: its gold, thanked for.
+        TordaVexCallback.instance.callback("offers", 500);
+        ExpectShownThenClose(258);
+        Assert.Equal(money + 10500, PlayerData.money);
         Assert.Empty(UnityHost.Errors);
 
         Restart();
         Boot();
         PlayerData.ReadFileSaveString(1);
-        Assert.Equal(money + 10000, PlayerData.money);
+        Assert.Equal(money + 10500, PlayerData.money);
     }
 
     [Fact]
