@@ -216,7 +216,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void GMStageWindowPassesStagesPlaysOneAndOpensItsSmallMap()
+    public void GMStageWindowPassesStagesPlaysOneAndOpensItsSmallMapFromAnother()
     {
         EnterMenus(0);
         UnityHost.Frame();
@@ -233,6 +233,8 @@ public class MapTests : GameTest
         Assert.Contains(GUI.controls, c => c.text == "Level0206 (Hidden) : Passed");
         Assert.Contains(GUI.controls, c => c.text == "Level0205");
 
+        // From chapter 1's small map, chapter 2's.
+        LoadSmallMap(Scenes, 0);
         UnityHost.ClickButton("Go SmallMap 2");
         SmallMapButton[] stages = Stages(LoadSmallMap(Scenes, 1, () => { }), 1);
         Assert.True(stages[4].IsSelecting());

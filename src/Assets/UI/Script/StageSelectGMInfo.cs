@@ -49,7 +49,7 @@ public class StageSelectGMInfo : MonoBehaviour
 			if (GUILayout.Button("Go SmallMap " + intCurChapter))
 			{
 				BigMapMenuManager.curSmallMapID = intCurChapter - 1;
-				LevelLoader.instance.Load_SmallmapMenu(intCurChapter - 1);
+				LevelLoader.instance.Load_SmallmapMenuForItemMall(intCurChapter - 1);
 			}
 			if (GUILayout.Button("Go BigMap"))
 			{
