@@ -25,6 +25,11 @@ public class StartAndDataTests : GameTest
         Assert.Equal(LanguageManager.Language.English, LanguageManager.instance.CurLanguage);
         Assert.True(SystemData.isBGMEnable);
         Assert.True(SystemData.isSoundEnable);
+        // A text of the scene with a text id shows that text when it starts.
+        LanguageChanger label = NewObject<SpriteText>("Label").gameObject.AddComponent<LanguageChanger>();
+        label.textID = (int)TEXT_ID.OK;
+        UnityHost.Frame();
+        Assert.Equal("OK", label.GetComponent<SpriteText>().Text);
         Assert.Empty(UnityHost.Errors);
     }
 

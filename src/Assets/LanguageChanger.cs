@@ -12,6 +12,11 @@ public class LanguageChanger : MonoBehaviour
 
 	private SpriteText spriteText;
 
+	void Start()
+	{
+		Change(true);
+	}
+
 	/// <summary>
 	/// 換成目前語言的字型，changeText時一併換成textID的文字
 	/// </summary>
