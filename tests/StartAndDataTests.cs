@@ -34,6 +34,17 @@ public class StartAndDataTests : GameTest
     }
 
     [Fact]
+    public void TheStartSetsTheMarketTheSceneGivesItItselfOnce()
+    {
+        GameObject start = new GameObject("00_Start");
+        start.SetActive(false);
+        start.AddComponent<GameStart>().iapMarket = IAPMarket.Uptown;
+        start.SetActive(true);
+        Assert.Equal(IAPMarket.Uptown, VersionControl.iapMarket);
+        Assert.Null(start.GetComponent<VersionSetting>());
+    }
+
+    [Fact]
     public void OptionsAreSavedAndReadBackAtTheNextStart()
     {
         Boot();

@@ -17,8 +17,6 @@ public class GameStart : MonoBehaviour
 
 	void Awake()
 	{
-		VersionSetting versionSetting = gameObject.AddComponent<VersionSetting>();
-		versionSetting.iapMarket = iapMarket;
 		VersionControl.iapMarket = iapMarket;
 
 		system = new GameObject(systemObjectName);
