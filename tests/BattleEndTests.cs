@@ -30,9 +30,9 @@ public class BattleEndTests : GameTest
         Until(() => window.ReturnButton.activeSelf, 600);
 
         // 2000 EXP, 1000 each: the knight 36000 + 1000 passes 36480 (level 19) and changes class at 20;
-        // the priest passes 75 and 350 and stays at level 3 with 575.
+        // the priest, in robe 102000 (+5% EXP), 1050: passes 75 and 350 and stays at level 3 with 625.
         Assert.Equal(new[] { 20, 3 }, party.ConvertAll(pc => pc.Level).ToArray());
-        Assert.Equal(new[] { 520, 575 }, party.ConvertAll(pc => pc.EXPNow).ToArray());
+        Assert.Equal(new[] { 520, 625 }, party.ConvertAll(pc => pc.EXPNow).ToArray());
         Assert.Equal("20", window.PCLV[0].Text);
         Assert.Equal("Hero" + GoodGuyTable.get_GoodGuy(0).secondClassModelID + "(Clone)", knight.charaAnimation.name);
         Assert.Equal(0, StateControl.ClearEXP);
@@ -66,19 +66,19 @@ public class BattleEndTests : GameTest
     public void DoubleGoldDoublesTheClearGoldAStageWonAgainGivesHalfAndAWinWithNobodyFallenTheBetterChests()
     {
         Boot();
-        BattleScene.Party(0);
+        BattleScene.Party(0)[0].EquipID[3] = 301000; // an accessory worth 10% more gold, added to the boost
         int empty = EmptyChest(900);
         PlayerData.GoldDoubleFlag = true;
         int money = PlayerData.money;
         WinWithChests(new[] { Chest(901, 0, 40), empty, empty }, null);
-        Assert.Equal(money + 2 * (125 + 40), PlayerData.money);
+        Assert.Equal(money + 262 + 84, PlayerData.money); // x 2.1: 125 and 40
 
-        // The same stage again, without double gold (whatever the last battle's boost was): half.
+        // The same stage again, without double gold (whatever the last battle's boost was): half (of 1.1, x 0.55).
         // Nobody fell: the stage's better chests instead of its ordinary (empty) ones.
         PlayerData.GoldDoubleFlag = false;
         money = PlayerData.money;
         WinWithChests(new[] { empty, empty, empty }, new[] { Chest(901, 0, 40), empty, empty });
-        Assert.Equal(money + Mathf.RoundToInt(125 * 0.5f) + 20, PlayerData.money);
+        Assert.Equal(money + 69 + 22, PlayerData.money); // x 0.55: 125 and 40
         Assert.Equal(101, PlayerData.passedStage);
         Assert.Empty(UnityHost.Errors);
     }

@@ -52,15 +52,14 @@ public class StartGame : MonoBehaviour
 			yield return null;
 		}
 
+		//過關金幣的加成：購買雙倍金幣時加倍(GUIGameClear乘以ClearCashBoost + 1，重玩已過的關卡時PlayerData.SetPassedMap減半)
+		StateControl.ClearCashBoost = PlayerData.GoldDoubleFlag ? 1.0f : 0.0f;
 		BuildParty();
 
 		if (MonsterCreator.creator != null)
 		{
 			yield return StartCoroutine(MonsterCreator.creator.CreatePreModels());
 		}
-
-		//過關金幣的加成：購買雙倍金幣時加倍(GUIGameClear乘以ClearCashBoost + 1，重玩已過的關卡時PlayerData.SetPassedMap減半)
-		StateControl.ClearCashBoost = PlayerData.GoldDoubleFlag ? 1.0f : 0.0f;
 
 		bool isRetry = RetryStart >= 0;
 		StateControl.setStart(isRetry ? RetryStart : 0, isRetry ? RetryExp : 0, isRetry);
@@ -192,6 +191,12 @@ public class StartGame : MonoBehaviour
 		{
 			if (pc.PassiveSkills[i] >= 0 && PassiveSkillTable.get_PassiveSkill(pc.PassiveSkills[i]) != null)
 				passives.Add(PassiveSkillTable.get_PassiveSkill(pc.PassiveSkills[i]));
+		}
+		//裝備的經驗值加成(GUIGameClear乘以EXPBoost + 1)，與隊伍裝備的金幣加成(加入ClearCashBoost)
+		foreach (Equipment equip in items)
+		{
+			control.EXPBoost += equip.AddEXP;
+			StateControl.ClearCashBoost += equip.AddMoney;
 		}
 		items.AddRange(passives);
 
