@@ -55,6 +55,8 @@ public class SkillTests : GameTest
         EnemyControl boss = BattleScene.Monsters().Find(m => m.ID == 1004);
         GUISkill buttons = SelectHero(0);
         Assert.Same(boss, knight.actionTarget);
+        // The blizzard's cooldown (25) cut by 3 by the magician's passive 100500, as the hero skill menu shows it.
+        Assert.Equal(22f, magician.Skills[0].ReloadTime);
 
         // The knight's chop: the Hit phase's StepApplyDamage hands the target to the receiver, which hits it
         // with 2.2 x its attack: (2.2 x 43 - 10) = 84.

@@ -158,6 +158,13 @@ public class StartGame : MonoBehaviour
 			SkillData skill = GetActiveSkill(pc.ActiveSkills[i], control);
 			if (skill == null)
 				continue;
+			//被動技能對技能冷卻的增減(同技能選單HeroSkillMenuManager.SetSkillCoolDownInfo)
+			foreach (int passiveID in pc.PassiveSkills)
+			{
+				PassiveSkill passive = PassiveSkillTable.get_PassiveSkill(passiveID);
+				if (passive != null && passive.skillCoolDownTarget != null && System.Array.IndexOf(passive.skillCoolDownTarget, pc.ActiveSkills[i]) >= 0)
+					skill.ReloadTime += passive.addSkillReloadTime;
+			}
 			skill.transform.parent = copy.transform;
 			skill.transform.localPosition = Vector3.zero;
 			control.Skills[skillNum++] = skill;
