@@ -256,7 +256,7 @@ public class BattleEndTests : GameTest
     {
         Boot();
         BattleScene.Party(0);
-        BattleScene.Start(new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f }));
+        BattleScene.Start(new BattleScene.Area(new BattleScene.Spawn(1001, 2, 8f) { bornCD = -1f }));
         EnemyControl monster = BattleScene.Monsters()[0];
         ButtonPause pause = NewButton<ButtonPause>(BattleScene.Window(GUICamera.STATE_Gui).transform, "Pause");
         Run(0.3f);
@@ -274,6 +274,16 @@ public class BattleEndTests : GameTest
         Assert.False(BattleScene.Shows(GUICamera.STATE_Pause));
         Run(0.5f);
         Assert.NotEqual(at, monster.trans.position);
+
+        // With GM commands on, the pause shows the GM list: its kill button kills the monsters and closes the pause.
+        GMCommand.GMCommandEnabled = true;
+        Tap(pause);
+        GUIPause paused = (GUIPause)BattleScene.Window(GUICamera.STATE_Pause);
+        Assert.True(paused.GMList.activeSelf);
+        GMCommand.GMCommandEnabled = false; // (its numbers over the next monster need a GUINum, not in this scene)
+        Tap(NewButton<ButtonGM>(paused.GMList.transform, "KillAll"));
+        Assert.True(monster.isDead);
+        Assert.Equal(1f, Time.timeScale);
 
         // The back key: the way back to the menu, time stopped; the back key again closes it.
         PressBack();

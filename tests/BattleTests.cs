@@ -346,7 +346,10 @@ public class BattleTests : GameTest
         BattleScene.Area area = new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f });
         area.rules = new[] { typeof(WinbyTimeUp) };
         area.setup = a => a.GetComponent<WinbyTimeUp>().TotalTime = 3f;
-        BattleScene.Start(area);
+        BattleScene.Area cleanAll = new BattleScene.Area(new BattleScene.Spawn(1002, 1, 8f) { bornCD = -1f });
+        cleanAll.rules = area.rules;
+        cleanAll.setup = a => { area.setup(a); a.GetComponent<WinbyTimeUp>().NeedCleanAllWhenWin = true; };
+        BattleScene.Start(area, cleanAll);
         EnemyControl monster = BattleScene.Monsters()[0];
 
         Run(2.8f);
@@ -356,6 +359,14 @@ public class BattleTests : GameTest
         Assert.False(StateControl.isPlaying);
         Assert.False(monster.AI.isActive);
         Assert.Equal(0, MapData.Areas[0].Find("Wave Group").childCount);
+
+        // The next area's time up clears all its monsters, for their EXP, and wins the stage.
+        Assert.True(UnityHost.RunUntil(() => StateControl.AreaNow == 1 && StateControl.isPlaying, 120));
+        EnemyControl next = BattleScene.Monsters().Find(m => m.ID == 1002);
+        int exp = StateControl.ClearEXP;
+        Run(3.1f);
+        Assert.True(next.isDead);
+        Assert.Equal(exp + BadGuyTable.get_BadGuy(1002).exp, StateControl.ClearEXP);
         Assert.True(UnityHost.RunUntil(() => BattleScene.Shows(GUICamera.STATE_GameClear), 60));
         Assert.Empty(UnityHost.Errors);
     }

@@ -23,7 +23,7 @@ public class WinbyTimeUp : MonoBehaviour {
 			AlreadyClear = true;
 			if (NeedCleanAllWhenWin) {
 				foreach (Transform cha in ChaData.ChaRoot[4]){
-					cha.SendMessage("Hit",99999,SendMessageOptions.DontRequireReceiver);
+					cha.SendMessage("Hit",99999f,SendMessageOptions.DontRequireReceiver);
 				}
 			}else {
 				foreach (Transform cha in ChaData.ChaRoot[4]){

@@ -15,7 +15,7 @@ public class ButtonGM : MonoBehaviour
                     });
                     for (int i = 0; i < enemysGameObjects.Length; i++)
                     {
-                        enemysGameObjects[i].SendMessage("Hit", 99999, SendMessageOptions.DontRequireReceiver);
+                        enemysGameObjects[i].SendMessage("Hit", 99999f, SendMessageOptions.DontRequireReceiver);
                     }
                     break;
                 }
@@ -36,7 +36,7 @@ public class ButtonGM : MonoBehaviour
                     }
                     foreach (Transform transform2 in gameObject.transform)
                     {
-                        transform2.SendMessage("Hit", 999999, SendMessageOptions.DontRequireReceiver);
+                        transform2.SendMessage("Hit", 999999f, SendMessageOptions.DontRequireReceiver);
                     }
                     break;
                 }
