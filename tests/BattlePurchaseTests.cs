@@ -527,7 +527,7 @@ public class BattlePurchaseTests : GameTest
                 pause.gold.OnButtonRelease();
                 Paid(gold.buttonexusebuygold.OnButtonRelease);
                 total += golds[i];
-                Assert.Equal(1000 + total, PlayerData.money);
+                Assert.Equal(1000 + total + 500, PlayerData.money); // and the 500 of achievement 10004 (10000 gold earned)
                 Assert.Equal(total, PlayerData.ForPackageMoney);
                 Assert.Equal(after[i], PlayerData.MoneyPackageLevel);
                 Assert.Equal(TextTable.get_UITextByID(texts[i]), gold.ExCPBuyGoldString[5].Text);

@@ -136,7 +136,7 @@ public class MapTests : GameTest
 
         UnityHost.TypeText("How Much Money Do I Have", "54321");
         Clicks("I think this number is better");
-        Assert.Equal(54321, PlayerData.money);
+        Assert.Equal(54321 + 500, PlayerData.money); // and the 500 of achievement 10004 (10000 gold earned)
 
         UnityHost.TypeText("Item ID", "1010");
         Clicks("I'll get whatever I want");
@@ -155,7 +155,7 @@ public class MapTests : GameTest
         Restart();
         Boot();
         PlayerData.ReadFileSaveString(1);
-        Assert.Equal(54321, PlayerData.money);
+        Assert.Equal(54321 + 500, PlayerData.money);
         Assert.Equal(203, PlayerData.passedStage);
         // The leader's first weapon (put in the bag at the start), the new one, the heal potion.
         Assert.Equal(new[] { 1000, 1010, 900000 }, PlayerData.itemBag.ToArray());

@@ -260,13 +260,13 @@ public class PurchaseTests : GameTest, IDisposable
         finally { IABBinding.answerForTest = IABAnswer.Unpaid; }
         ExpectShownThenClose(26);
         Assert.False(BaseButton.StopAllInput);
-        Assert.Equal(money + 10000, PlayerData.money);
+        Assert.Equal(money + 10000 + 500, PlayerData.money); // and the 500 of achievement 10004 (10000 gold earned)
         Assert.Empty(UnityHost.Errors);
 
         Restart();
         Boot();
         PlayerData.ReadFileSaveString(1);
-        Assert.Equal(money + 10000, PlayerData.money);
+        Assert.Equal(money + 10000 + 500, PlayerData.money);
     }
 
     [Fact]

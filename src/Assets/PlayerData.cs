@@ -65,11 +65,12 @@ public class PlayerData
 			return DataLoader.Decrypt(intMoney);
 		}
 		set{
-			if(value > money && intMoney >= 0)
-			{
-				AchievementManager.CheckMoney(value-money);
-			}
+			int preMoney = money;
 			intMoney = DataLoader.Encrypt(value);
+			if(value > preMoney && intMoney >= 0)
+			{
+				AchievementManager.CheckMoney(value-preMoney);
+			}
 		}
 	}
 	#endregion
