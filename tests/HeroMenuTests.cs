@@ -336,12 +336,17 @@ public class HeroMenuTests : GameTest
     [Fact]
     public void AchievementMenuListsDoneAchievementsFirstAndGivesTheirRewards()
     {
-        AchievementMenu menu = EnterAchievementMenu(Slot(300, 105, more: () => PlayerData.PCList[1].Level = PlayerData.PCList[0].Level = 10));
+        AchievementMenu menu = EnterAchievementMenu(Slot(300, 105, more: () =>
+        {
+            PlayerData.PCList[1].Level = PlayerData.PCList[0].Level = 10;
+            AchievementManager.passedStageTime = 60f; // the stage just won, in 60 s
+        }));
         List<AchievementButton> buttons = AchievementButtons(menu);
         Assert.Equal(AchievementLoader.DataCount, buttons.Count);
 
-        // Stage 105 passed (10001, 1000 gold) and two heroes at level 10 (10006, a sword): done, listed first.
-        int[] done = { 10001, 10006 };
+        // Stage 105 passed (10001, 1000 gold), won in 60 s (10007, stage 103 within 120 s: 300 gold)
+        // and two heroes at level 10 (10006, a sword): done, listed first.
+        int[] done = { 10001, 10007, 10006 };
         for (int i = 0; i < buttons.Count; i++)
         {
             AchievementData data = AchievementDataOf(buttons[i]);
@@ -351,7 +356,7 @@ public class HeroMenuTests : GameTest
             Assert.Equal(isDone ? data.intIconID + 1 : data.intIconID, buttons[i].superIconSprite.GetComponentInChildren<PackedSprite>().curFrame);
             Assert.Equal(isDone, buttons[i].shareButton.myEvent != null);
         }
-        Assert.Equal(1300, PlayerData.money);
+        Assert.Equal(1600, PlayerData.money);
         Assert.Contains(1010, PlayerData.itemBag);
         Assert.True(GUIAchievement.IsShowing);
         Assert.Equal(TextTable.get_AchievementTextByID(10001), GUIAchievement.control.achString.Text);

@@ -118,6 +118,7 @@ public class AchievementManager : MonoBehaviour
 	public static void StageClearCheck() 
 	{
         Check_SpecificStageClear();
+        Check_QuickStageClear();
         Check_AllStageClear();
         Check_DefeatMonster();
         Check_PlayerLevel();
