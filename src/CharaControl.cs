@@ -475,6 +475,8 @@ public abstract class CharaControl : MonoBehaviour
 		{
 			stuckTime = 0;
 		}
+		prePos[1] = prePos[0];
+		prePos[0] = trans.position;
 		
 		Vector3 Total = tar - trans.position;
 		if (stuckTime >= 0.05f || Vector3.SqrMagnitude(Total) <= 0f)

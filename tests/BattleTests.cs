@@ -287,13 +287,18 @@ public class BattleTests : GameTest
     {
         Boot();
         BattleScene.Party(0);
-        BattleScene.Start(
-            new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f }),
-            new BattleScene.Area(new BattleScene.Spawn(1002, 1, 8f) { bornCD = -1f }));
+        // The next area is 20 m on, through a teleport: the party walks to its spot (3 m for the knight), is
+        // carried over and walks to the next area's start (a walk ends where a hero stops getting on, too).
+        BattleScene.Area first = new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f });
+        first.rules = new[] { typeof(WinbyDestroyAll), typeof(PathTeleport) };
+        first.setup = a => a.GetComponent<PathTeleport>().teleportSpotStart = new Vector3(1f, 0f, 0f);
+        BattleScene.Start(first,
+            new BattleScene.Area(new BattleScene.Spawn(1002, 1, 8f) { bornCD = -1f }) { position = new Vector3(20f, 0f, 0f) });
         Kill(BattleScene.Monsters()[0]);
         Run(0.5f);
         Assert.Equal(0, StateControl.AreaNow);
-        Assert.True(UnityHost.RunUntil(() => StateControl.AreaNow == 1 && StateControl.isPlaying, 120));
+        Assert.True(UnityHost.RunUntil(() => StateControl.AreaNow == 1 && StateControl.isPlaying, 600));
+        Assert.Equal(new Vector3(19f, 0f, 0f), ChaData.charaControls[0].trans.position);
         EnemyControl next = Assert.Single(BattleScene.Monsters());
         Assert.Equal(1002, next.ID);
         Assert.True(next.AI.isActive);
