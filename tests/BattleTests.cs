@@ -287,13 +287,18 @@ public class BattleTests : GameTest
     {
         Boot();
         BattleScene.Party(0);
-        BattleScene.Start(
-            new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f }),
-            new BattleScene.Area(new BattleScene.Spawn(1002, 1, 8f) { bornCD = -1f }));
+        // The next area is 20 m on, through a teleport: the party walks to its spot (3 m for the knight), is
+        // carried over and walks to the next area's start (a walk ends where a hero stops getting on, too).
+        BattleScene.Area first = new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f });
+        first.rules = new[] { typeof(WinbyDestroyAll), typeof(PathTeleport) };
+        first.setup = a => a.GetComponent<PathTeleport>().teleportSpotStart = new Vector3(1f, 0f, 0f);
+        BattleScene.Start(first,
+            new BattleScene.Area(new BattleScene.Spawn(1002, 1, 8f) { bornCD = -1f }) { position = new Vector3(20f, 0f, 0f) });
         Kill(BattleScene.Monsters()[0]);
         Run(0.5f);
         Assert.Equal(0, StateControl.AreaNow);
-        Assert.True(UnityHost.RunUntil(() => StateControl.AreaNow == 1 && StateControl.isPlaying, 120));
+        Assert.True(UnityHost.RunUntil(() => StateControl.AreaNow == 1 && StateControl.isPlaying, 600));
+        Assert.Equal(new Vector3(19f, 0f, 0f), ChaData.charaControls[0].trans.position);
         EnemyControl next = Assert.Single(BattleScene.Monsters());
         Assert.Equal(1002, next.ID);
         Assert.True(next.AI.isActive);
@@ -346,7 +351,10 @@ public class BattleTests : GameTest
         BattleScene.Area area = new BattleScene.Area(new BattleScene.Spawn(1001, 1, 8f) { bornCD = -1f });
         area.rules = new[] { typeof(WinbyTimeUp) };
         area.setup = a => a.GetComponent<WinbyTimeUp>().TotalTime = 3f;
-        BattleScene.Start(area);
+        BattleScene.Area cleanAll = new BattleScene.Area(new BattleScene.Spawn(1002, 1, 8f) { bornCD = -1f });
+        cleanAll.rules = area.rules;
+        cleanAll.setup = a => { area.setup(a); a.GetComponent<WinbyTimeUp>().NeedCleanAllWhenWin = true; };
+        BattleScene.Start(area, cleanAll);
         EnemyControl monster = BattleScene.Monsters()[0];
 
         Run(2.8f);
@@ -356,6 +364,14 @@ public class BattleTests : GameTest
         Assert.False(StateControl.isPlaying);
         Assert.False(monster.AI.isActive);
         Assert.Equal(0, MapData.Areas[0].Find("Wave Group").childCount);
+
+        // The next area's time up clears all its monsters, for their EXP, and wins the stage.
+        Assert.True(UnityHost.RunUntil(() => StateControl.AreaNow == 1 && StateControl.isPlaying, 120));
+        EnemyControl next = BattleScene.Monsters().Find(m => m.ID == 1002);
+        int exp = StateControl.ClearEXP;
+        Run(3.1f);
+        Assert.True(next.isDead);
+        Assert.Equal(exp + BadGuyTable.get_BadGuy(1002).exp, StateControl.ClearEXP);
         Assert.True(UnityHost.RunUntil(() => BattleScene.Shows(GUICamera.STATE_GameClear), 60));
         Assert.Empty(UnityHost.Errors);
     }

@@ -52,15 +52,14 @@ public class StartGame : MonoBehaviour
 			yield return null;
 		}
 
+		//過關金幣的加成：購買雙倍金幣時加倍(GUIGameClear乘以ClearCashBoost + 1，重玩已過的關卡時PlayerData.SetPassedMap減半)
+		StateControl.ClearCashBoost = PlayerData.GoldDoubleFlag ? 1.0f : 0.0f;
 		BuildParty();
 
 		if (MonsterCreator.creator != null)
 		{
 			yield return StartCoroutine(MonsterCreator.creator.CreatePreModels());
 		}
-
-		//過關金幣的加成：購買雙倍金幣時加倍(GUIGameClear乘以ClearCashBoost + 1，重玩已過的關卡時PlayerData.SetPassedMap減半)
-		StateControl.ClearCashBoost = PlayerData.GoldDoubleFlag ? 1.0f : 0.0f;
 
 		bool isRetry = RetryStart >= 0;
 		StateControl.setStart(isRetry ? RetryStart : 0, isRetry ? RetryExp : 0, isRetry);
@@ -159,6 +158,13 @@ public class StartGame : MonoBehaviour
 			SkillData skill = GetActiveSkill(pc.ActiveSkills[i], control);
 			if (skill == null)
 				continue;
+			//被動技能對技能冷卻的增減(同技能選單HeroSkillMenuManager.SetSkillCoolDownInfo)
+			foreach (int passiveID in pc.PassiveSkills)
+			{
+				PassiveSkill passive = PassiveSkillTable.get_PassiveSkill(passiveID);
+				if (passive != null && passive.skillCoolDownTarget != null && System.Array.IndexOf(passive.skillCoolDownTarget, pc.ActiveSkills[i]) >= 0)
+					skill.ReloadTime += passive.addSkillReloadTime;
+			}
 			skill.transform.parent = copy.transform;
 			skill.transform.localPosition = Vector3.zero;
 			control.Skills[skillNum++] = skill;
@@ -192,6 +198,12 @@ public class StartGame : MonoBehaviour
 		{
 			if (pc.PassiveSkills[i] >= 0 && PassiveSkillTable.get_PassiveSkill(pc.PassiveSkills[i]) != null)
 				passives.Add(PassiveSkillTable.get_PassiveSkill(pc.PassiveSkills[i]));
+		}
+		//裝備的經驗值加成(GUIGameClear乘以EXPBoost + 1)，與隊伍裝備的金幣加成(加入ClearCashBoost)
+		foreach (Equipment equip in items)
+		{
+			control.EXPBoost += equip.AddEXP;
+			StateControl.ClearCashBoost += equip.AddMoney;
 		}
 		items.AddRange(passives);
 
