@@ -457,10 +457,13 @@ public class MenuTests : GameTest, IDisposable
         ItemIcon weapon = (ItemIcon)scene.facade.GetMenuButton(equipMenu, MenuFacade.MenuButtonType.WearingEquips, 0);
         PageIcon propsPage = (PageIcon)scene.facade.GetMenuButton(equipMenu, MenuFacade.MenuButtonType.BagPages, 2);
 
-        // Stopped (a tutorial step waits on one button): presses select nothing, the back button leaves nothing.
+        // Stopped (a tutorial step waits on one button): presses select nothing, the tabs and the back button lead nowhere.
         equipMenu.StopAllInput();
+        scene.facade.StopAllSubMenuButton();
         Press(propsPage);
         Press(weapon);
+        Tap(scene.subMenus.subMenuIcons[1]);
+        Assert.Equal("Equip", scene.panels.CurrentPanel.name);
         Assert.False(weapon.IsSelecting());
         Assert.Equal(0, scene.equip.bag.buttonPageMenu.SelectingPageID);
         levels.Clear();
@@ -469,6 +472,7 @@ public class MenuTests : GameTest, IDisposable
         Assert.Empty(levels);
 
         equipMenu.EnableAllInput();
+        scene.facade.EnableAllSubMenuButton();
         Press(propsPage);
         Press(weapon);
         Assert.True(weapon.IsSelecting());

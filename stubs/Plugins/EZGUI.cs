@@ -230,7 +230,7 @@ public class UIBtnChangePanel : UIButton
     public override void OnInput(ref POINTER_INFO ptr)
     {
         base.OnInput(ref ptr);
-        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP || panelManager == null) return;
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP || panelManager == null || !controlEnabled || hidden) return;
         panelManager.BringIn(panel);
     }
 }
