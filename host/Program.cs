@@ -19,7 +19,7 @@ static class Program
             Console.Error.WriteLine("No Resources/ folder above " + AppContext.BaseDirectory);
             return 1;
         }
-        UnityHost.ResourcesPath = Path.Combine(root, "Resources");
+        UnityHost.ResourcesPath = Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH") ?? Path.Combine(root, "Resources");
         UnityHost.DataPath = Environment.GetEnvironmentVariable("UNITY_DATA_PATH") ?? Path.Combine(root, "data");
         Console.WriteLine("Resources: " + UnityHost.ResourcesPath);
         Console.WriteLine("Data:      " + UnityHost.DataPath);
