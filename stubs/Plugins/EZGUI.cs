@@ -35,18 +35,12 @@ public struct EZDragDropParams
 public interface IEZDragDrop
 {
     object Data { get; set; }
-    bool IsDraggable { get; set; }
-    void CancelDrag();
 }
 
 public interface IUIObject : IEZDragDrop
 {
-    bool controlIsEnabled { get; set; }
     GameObject gameObject { get; }
     Transform transform { get; }
-    void OnInput(ref POINTER_INFO ptr);
-    void AddInputDelegate(EZInputDelegate del);
-    void RemoveInputDelegate(EZInputDelegate del);
 }
 
 public interface IUIListObject : IUIObject
@@ -55,13 +49,7 @@ public interface IUIListObject : IUIObject
     bool selected { get; set; }
 }
 
-public class SpriteManager : MonoBehaviour
-{
-    public readonly List<SpriteRoot> sprites = new List<SpriteRoot>();
-
-    public void AddSprite(SpriteRoot s) { if (!sprites.Contains(s)) sprites.Add(s); s.manager = this; s.managed = true; }
-    public void RemoveSprite(SpriteRoot s) { sprites.Remove(s); s.manager = null; s.managed = false; }
-}
+public class SpriteManager : MonoBehaviour { }
 
 /// <summary>A sprite: colour, size and hidden state are kept.</summary>
 public class SpriteRoot : MonoBehaviour
@@ -80,7 +68,6 @@ public class SpriteRoot : MonoBehaviour
     public bool IsHidden() { return hidden; }
     public virtual void SetColor(Color c) { color = c; }
     public void SetSize(float w, float h) { width = w; height = h; }
-    public void SetTexture(Texture t) { if (renderer != null) renderer.material.mainTexture = t; }
 }
 
 /// <summary>A sprite with named animations: the animation played is kept.</summary>
@@ -91,12 +78,9 @@ public class AutoSpriteBase : SpriteRoot
     public int curFrame;
     public bool animating;
 
-    public void PlayAnim(string name) { curAnimName = name; animating = true; }
     public void PlayAnim(int index) { curAnimIndex = index; curAnimName = index.ToString(); animating = true; }
     public void PlayAnim(int index, int frame) { PlayAnim(index); curFrame = frame; }
     public void StopAnim() { animating = false; }
-    public void SetAnimation(int index) { curAnimIndex = index; }
-    public void SetAnimation(string name) { curAnimName = name; }
 }
 
 public class PackedSprite : AutoSpriteBase { }
@@ -135,11 +119,6 @@ public class AutoSpriteControlBase : AutoSpriteBase, IUIObject
     public virtual bool controlIsEnabled { get { return controlEnabled; } set { controlEnabled = value; } }
     public object Data { get { return data; } set { data = value; } }
     public bool IsDraggable { get { return isDraggable; } set { isDraggable = value; } }
-    public string Text
-    {
-        get { SpriteText t = GetComponentInChildren<SpriteText>(); return t == null ? "" : t.Text; }
-        set { SpriteText t = GetComponentInChildren<SpriteText>(); if (t != null) t.Text = value; }
-    }
 
     public void AddInputDelegate(EZInputDelegate del) { inputDelegate += del; }
     public void RemoveInputDelegate(EZInputDelegate del) { inputDelegate -= del; }
@@ -280,7 +259,6 @@ public class UIScrollList : MonoBehaviour
         if (destroy) Destroy(item.gameObject);
         Reindex();
     }
-    public void RemoveItem(IUIListObject item, bool destroy) { RemoveItem(items.IndexOf(item), destroy); }
     public void ClearList(bool destroy)
     {
         foreach (IUIListObject item in items) if (destroy) Destroy(item.gameObject);

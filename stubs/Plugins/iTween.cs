@@ -33,7 +33,6 @@ public class iTween : MonoBehaviour
     public static void MoveAdd(GameObject target, Hashtable args) { Launch(target, Kind.Move, args, 1); }
     public static void ScaleTo(GameObject target, Vector3 scale, float time) { ScaleTo(target, Hash("scale", scale, "time", time)); }
     public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, Kind.Scale, args, 0); }
-    public static void ColorTo(GameObject target, Color color, float time) { ColorTo(target, Hash("color", color, "time", time)); }
     public static void ColorTo(GameObject target, Hashtable args) { Launch(target, Kind.Color, args, 0); }
     public static void ShakePosition(GameObject target, Vector3 amount, float time) { ShakePosition(target, Hash("amount", amount, "time", time)); }
     public static void ShakePosition(GameObject target, Hashtable args) { Launch(target, Kind.Shake, args, 0); }
