@@ -21,8 +21,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; }
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -165,11 +163,6 @@ namespace UnityEngine
             entries.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return entries.Exists(e => e.owner == (object)owner && (method == null || e.method == method));
-        }
-
         internal static void Tick()
         {
             foreach (Entry e in entries.ToArray())
@@ -189,15 +182,11 @@ namespace UnityEngine
         static float unscaledDelta;
 
         public static float timeScale = 1f;
-        public static float fixedDeltaTime = 0.02f;
-        public static float maximumDeltaTime = 0.333f;
         public static float deltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float fixedTime { get { return time; } }
         public static float realtimeSinceStartup { get; private set; }
         public static float timeSinceLevelLoad { get; private set; }
         public static float unscaledDeltaTime { get { return unscaledDelta; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static int frameCount { get; private set; }
 
         internal static void Advance(float frame)

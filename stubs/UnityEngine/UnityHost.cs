@@ -139,16 +139,6 @@ namespace UnityEngine
         internal static void Register(GameObject go) { objects.Add(go); }
         internal static void Unregister(GameObject go) { objects.Remove(go); }
 
-        internal static Type FindType(string name)
-        {
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                Type t = a.GetType(name);
-                if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
-            }
-            return null;
-        }
-
         // ---- lifecycle ----
 
         internal static void ComponentAdded(Component c)
