@@ -11,23 +11,15 @@ namespace UnityEngine
 {
     public enum LogType { Error, Assert, Warning, Log, Exception }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
     public enum SystemLanguage { Chinese, English, Japanese, Korean, French, German, Spanish, Unknown }
 
     public static class Application
     {
         public static string loadedLevelName { get; internal set; }
-        public static int loadedLevel { get { return -1; } }
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isLoadingLevel { get { return false; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static string dataPath { get { return UnityHost.DataPath; } }
-        public static string persistentDataPath { get { return UnityHost.DataPath; } }
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static NetworkReachability internetReachability = NetworkReachability.NotReachable;
-        public static int targetFrameRate;
-        public static bool runInBackground;
         public static readonly List<string> openedURLs = new List<string>();
 
         static Application() { loadedLevelName = ""; }
@@ -35,29 +27,18 @@ namespace UnityEngine
         public static void LoadLevel(string name) { UnityHost.RequestLoad(name, false); }
         public static void LoadLevelAdditive(string name) { UnityHost.RequestLoad(name, true); }
         public static AsyncOperation LoadLevelAsync(string name) { return UnityHost.RequestLoad(name, false); }
-        public static AsyncOperation LoadLevelAdditiveAsync(string name) { return UnityHost.RequestLoad(name, true); }
         public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("OpenURL " + url); }
         public static void Quit() { Debug.Log("Application.Quit"); }
     }
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
-
         public static void Log(object message) { UnityHost.Log(LogType.Log, Convert.ToString(message)); }
         public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { UnityHost.Log(LogType.Warning, Convert.ToString(message)); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { UnityHost.Log(LogType.Error, Convert.ToString(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { UnityHost.Log(LogType.Exception, exception.ToString()); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
     }
 
     public class TextAsset : Object
@@ -66,7 +47,6 @@ namespace UnityEngine
         internal byte[] data = new byte[0];
 
         public string text { get { return content; } }
-        public byte[] bytes { get { return data; } }
     }
 
     /// <summary>Loads text resources from the Resources folder by path without extension; any other asset is a blank placeholder named after its path.</summary>
@@ -92,7 +72,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
-        public static void UnloadAsset(Object asset) { }
 
         static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
@@ -198,17 +177,10 @@ namespace UnityEngine
         static void Set(string key, object value) { Values[key] = value; Save(); }
 
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-        public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -226,18 +198,13 @@ namespace UnityEngine
     /// <summary>Keys and touches that the start or a test sets for the next frame (UnityHost.PressKey, UnityHost.SetTouches).</summary>
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), held = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         internal static Touch[] touches = new Touch[0];
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
-        public static Vector3 mousePosition { get; internal set; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
 
         internal static readonly HashSet<KeyCode> releaseNext = new HashSet<KeyCode>();
 
@@ -263,46 +230,24 @@ namespace UnityEngine
     {
         public static int width = 960;
         public static int height = 640;
-        public static int sleepTimeout;
-        public static bool fullScreen;
-        public static ScreenOrientation orientation;
     }
-
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight }
-
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class SystemInfo
     {
         public static string deviceModel { get { return "UnityHost"; } }
         public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
         public static bool supportsImageEffects { get { return false; } }
-        public static int systemMemorySize { get { return 1024; } }
     }
 
     /// <summary>An HTTP request, made in the background; isDone once the answer (or the failure) has come.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly System.Net.Http.HttpClient client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly System.Threading.Tasks.Task<byte[]> request;
-        public readonly string url;
 
-        public WWW(string url) : this(url, null) { }
-        public WWW(string url, WWWForm form)
-        {
-            this.url = url;
-            request = form == null ? client.GetByteArrayAsync(url) : Post(url, form);
-        }
-
-        static async System.Threading.Tasks.Task<byte[]> Post(string url, WWWForm form)
-        {
-            System.Net.Http.HttpResponseMessage r = await client.PostAsync(url, new System.Net.Http.FormUrlEncodedContent(form.fields));
-            r.EnsureSuccessStatusCode();
-            return await r.Content.ReadAsByteArrayAsync();
-        }
+        public WWW(string url) { request = client.GetByteArrayAsync(url); }
 
         public bool isDone { get { return request.IsCompleted; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public string error
         {
             get
@@ -313,15 +258,6 @@ namespace UnityEngine
         }
         public byte[] bytes { get { return isDone && error == null ? request.Result : new byte[0]; } }
         public string text { get { return new UTF8Encoding(false).GetString(bytes); } }
-        public Texture2D texture { get { return new Texture2D(); } }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? ""); }
-        public void Dispose() { }
-    }
-
-    public class WWWForm
-    {
-        public readonly Dictionary<string, string> fields = new Dictionary<string, string>();
-        public void AddField(string name, string value) { fields[name] = value; }
-        public void AddField(string name, int value) { fields[name] = value.ToString(); }
     }
 }

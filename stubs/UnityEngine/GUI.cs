@@ -17,27 +17,7 @@ namespace UnityEngine
     public class GUIStyle
     {
         public static GUIStyle none { get { return new GUIStyle(); } }
-        public int fontSize;
-        public TextAnchor alignment;
-        public bool wordWrap;
-        public GUIStyleState normal = new GUIStyleState();
         public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { fontSize = other.fontSize; alignment = other.alignment; wordWrap = other.wordWrap; }
-    }
-
-    public class GUIStyleState { public Color textColor = Color.white; public Texture2D background; }
-
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
-    public class GUIContent
-    {
-        public string text;
-        public GUIContent(string text) { this.text = text; }
-    }
-
-    public class GUISkin : Object
-    {
-        public GUIStyle box = new GUIStyle(), button = new GUIStyle(), label = new GUIStyle(), textField = new GUIStyle(), window = new GUIStyle();
     }
 
     public static class GUI
@@ -60,12 +40,7 @@ namespace UnityEngine
         /// <summary>The controls asked for in the last frame's OnGUI passes.</summary>
         public static List<Control> controls = new List<Control>();
 
-        public static Color color = Color.white;
-        public static Color backgroundColor = Color.white;
-        public static Color contentColor = Color.white;
         public static bool enabled = true;
-        public static int depth;
-        public static GUISkin skin = new GUISkin();
 
         internal static void Click(string text, int occurrence) { clicks.Add(new KeyValuePair<string, int>(text, occurrence)); }
         internal static void Type(string afterLabel, string text) { typed[afterLabel] = text; }
@@ -106,49 +81,29 @@ namespace UnityEngine
             return text;
         }
 
-        public static bool Button(Rect position, string text) { return Pressed(text); }
-        public static bool Button(Rect position, string text, GUIStyle style) { return Pressed(text); }
-        public static bool Button(Rect position, Texture image) { return Pressed(image == null ? "" : image.name); }
         public static void Label(Rect position, string text) { Record("Label", text); }
-        public static void Label(Rect position, string text, GUIStyle style) { Record("Label", text); }
         public static void Box(Rect position, string text) { Record("Box", text); }
-        public static void DrawTexture(Rect position, Texture image) { }
-        public static string TextField(Rect position, string text) { return Field(text); }
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
         {
             Record("Window", text);
             func(id);
             return clientRect;
         }
-        public static void DragWindow() { }
-        public static void DragWindow(Rect position) { }
     }
 
     public static class GUILayout
     {
         public static GUILayoutOption Width(float w) { return new GUILayoutOption("Width", w); }
         public static GUILayoutOption Height(float h) { return new GUILayoutOption("Height", h); }
-        public static GUILayoutOption MinWidth(float w) { return new GUILayoutOption("MinWidth", w); }
-        public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption("ExpandWidth", expand ? 1 : 0); }
 
         public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Pressed(text); }
-        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Pressed(text); }
         public static void Label(string text, params GUILayoutOption[] options) { GUI.Label(new Rect(), text); }
-        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Label(new Rect(), text); }
         public static void Box(string text, params GUILayoutOption[] options) { GUI.Box(new Rect(), text); }
-        public static void Box(string text, GUIStyle style, params GUILayoutOption[] options) { GUI.Box(new Rect(), text); }
         public static string TextField(string text, params GUILayoutOption[] options) { return GUI.Field(text); }
-        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Field(text); }
         public static void Space(float pixels) { }
-        public static void FlexibleSpace() { }
         public static void BeginHorizontal(params GUILayoutOption[] options) { }
-        public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options) { }
         public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] options) { }
-        public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
         public static void BeginArea(Rect screenRect) { }
-        public static void BeginArea(Rect screenRect, string text) { }
         public static void EndArea() { }
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) { return scrollPosition; }
         public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options) { return scrollPosition; }
