@@ -3,7 +3,6 @@
 // (queries hit nothing), movies, lights and gizmos are plain: they keep what is set on them
 // and draw, play or hit nothing.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,7 +17,6 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1, m_Type2;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     // ---- assets ----
@@ -30,22 +28,14 @@ namespace UnityEngine
     public class Texture : Object
     {
         public int width = 1, height = 1;
-        public FilterMode filterMode;
-        public TextureWrapMode wrapMode;
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp }
     public class Texture2D : Texture
     {
         public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
     }
     public class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public static RenderTexture active;
-        public bool Create() { return true; }
-        public void Release() { }
         public void DiscardContents() { }
     }
 
@@ -58,24 +48,15 @@ namespace UnityEngine
         public Texture mainTexture;
         public Vector2 mainTextureOffset = Vector2.zero;
         public Vector2 mainTextureScale = Vector2.one;
-        public int renderQueue = 2000;
 
         public Material() { }
         public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source)
-        {
-            shader = source.shader; color = source.color; mainTexture = source.mainTexture;
-            mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale;
-            foreach (KeyValuePair<string, object> p in source.properties) properties[p.Key] = p.Value;
-        }
 
         public bool HasProperty(string name) { return properties.ContainsKey(name) || name == "_Color" || name == "_MainTex"; }
         public void SetColor(string name, Color c) { if (name == "_Color") color = c; else properties[name] = c; }
-        public Color GetColor(string name) { object v; return name == "_Color" ? color : properties.TryGetValue(name, out v) ? (Color)v : Color.white; }
         public void SetFloat(string name, float f) { properties[name] = f; }
         public float GetFloat(string name) { object v; return properties.TryGetValue(name, out v) ? (float)v : 0f; }
         public void SetTexture(string name, Texture t) { if (name == "_MainTex") mainTexture = t; else properties[name] = t; }
-        public Texture GetTexture(string name) { object v; return name == "_MainTex" ? mainTexture : properties.TryGetValue(name, out v) ? (Texture)v : null; }
         public void SetTextureOffset(string name, Vector2 o) { if (name == "_MainTex") mainTextureOffset = o; else properties[name + "_ST_o"] = o; }
         public void SetTextureScale(string name, Vector2 s) { if (name == "_MainTex") mainTextureScale = s; else properties[name + "_ST_s"] = s; }
     }
@@ -84,22 +65,15 @@ namespace UnityEngine
     {
         public Vector3[] vertices = new Vector3[0];
         public Color[] colors = new Color[0];
-        public Bounds bounds;
     }
 
     /// <summary>A bundle of assets loaded at run time; none here holds anything.</summary>
     public class AssetBundle : Object
     {
         public Object Load(string name) { return null; }
-        public void Unload(bool unloadAllLoadedObjects) { }
     }
 
-    public class AudioClip : Object
-    {
-        public float length { get { return 0f; } }
-    }
-
-    public class Font : Object { public Material material; }
+    public class AudioClip : Object { }
 
     // ---- components ----
     public class Renderer : Component
@@ -107,10 +81,8 @@ namespace UnityEngine
         bool enabledFlag = true;
         public Material sharedMaterial;
         public Material[] sharedMaterials = new Material[0];
-        public bool castShadows, receiveShadows;
 
         public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
-        public bool isVisible { get { return enabledFlag && gameObject.activeInHierarchy; } }
         public Material material
         {
             get { return sharedMaterial ?? (sharedMaterial = new Material { name = name }); }
@@ -124,17 +96,12 @@ namespace UnityEngine
         public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
     }
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; public Transform[] bones = new Transform[0]; }
-    public class ParticleRenderer : Renderer { }
-    public class TrailRenderer : Renderer { public float time; }
+    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
     public class LineRenderer : Renderer
     {
         public Vector3[] positions = new Vector3[0];
-        public bool useWorldSpace = true;
         public void SetVertexCount(int count) { Array.Resize(ref positions, count); }
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-        public void SetWidth(float start, float end) { }
-        public void SetColors(Color start, Color end) { }
     }
 
     public class MeshFilter : Component
@@ -143,7 +110,6 @@ namespace UnityEngine
         public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
     [Flags] public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
 
     public class Camera : Behaviour
@@ -154,7 +120,6 @@ namespace UnityEngine
         public bool orthographic;
         public float nearClipPlane = 0.3f, farClipPlane = 1000f;
         public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public int cullingMask = -1;
         public RenderTexture targetTexture;
         public DepthTextureMode depthTextureMode;
@@ -199,11 +164,6 @@ namespace UnityEngine
             Vector3 local = new Vector3((v.x - 0.5f) * 2f * halfW, (v.y - 0.5f) * 2f * halfH, v.z);
             return transform.position + transform.rotation * local;
         }
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            Vector3 v = WorldToViewportPoint(p);
-            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
-        }
         public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z)); }
         public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
         public Ray ViewportPointToRay(Vector3 v)
@@ -213,71 +173,41 @@ namespace UnityEngine
             return new Ray(orthographic ? near : transform.position, far - near);
         }
         public Ray ScreenPointToRay(Vector3 s) { return ViewportPointToRay(ScreenToViewportPoint(s)); }
-        public void Render() { }
-    }
-
-    public enum LightType { Spot, Directional, Point }
-    public class Light : Behaviour
-    {
-        public Color color = Color.white;
-        public float intensity = 1f, range = 10f;
-        public LightType type = LightType.Point;
     }
 
     public static class RenderSettings
     {
         public static Color ambientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
-        public static bool fog;
-        public static Color fogColor = Color.gray;
     }
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
     }
-
-    public static class QualitySettings { public static int vSyncCount; public static int antiAliasing; }
 
     // ---- animation: every clip is blank, of length 0 ----
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum AnimationBlendMode { Blend, Additive }
 
-    public class AnimationClip : Object
-    {
-        public float length { get { return 0f; } }
-        public float frameRate = 30f;
-        public WrapMode wrapMode;
-    }
+    public class AnimationClip : Object { }
 
     public class AnimationState
     {
         public string name;
         public AnimationClip clip;
         public bool enabled;
-        public float weight;
         public float speed = 1f;
-        public float time;
         public float normalizedTime;
         public int layer;
         public WrapMode wrapMode;
-        public AnimationBlendMode blendMode;
         public float length { get { return 0f; } }
-        public void AddMixingTransform(Transform mix) { }
-        public void AddMixingTransform(Transform mix, bool recursive) { }
     }
 
     /// <summary>Plays nothing: each clip is blank and ends as soon as it starts; the last clip played is kept.</summary>
-    public class Animation : Behaviour, IEnumerable
+    public class Animation : Behaviour
     {
         [NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationClip clip;
-        public bool playAutomatically = true;
-        public WrapMode wrapMode;
-        public bool animatePhysics;
         [NonSerialized] public string lastPlayed;
 
         public AnimationState this[string name]
@@ -293,78 +223,46 @@ namespace UnityEngine
 
         public bool isPlaying { get { return false; } }
         public bool IsPlaying(string name) { return false; }
-        public int GetClipCount() { return states.Count; }
         public AnimationClip GetClip(string name) { return this[name].clip; }
-        public void AddClip(AnimationClip c, string name) { this[name].clip = c; }
-        public void RemoveClip(string name) { states.Remove(name); }
 
         public bool Play() { return Play(clip != null ? clip.name : ""); }
         public bool Play(string name) { lastPlayed = name; return true; }
         public bool Play(string name, PlayMode mode) { return Play(name); }
-        public bool Play(PlayMode mode) { return Play(); }
         public void CrossFade(string name) { Play(name); }
-        public void CrossFade(string name, float fadeLength) { Play(name); }
         public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name); }
         public AnimationState CrossFadeQueued(string name) { Play(name); return this[name]; }
-        public AnimationState CrossFadeQueued(string name, float fadeLength) { return CrossFadeQueued(name); }
-        public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode queue) { return CrossFadeQueued(name); }
-        public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode queue, PlayMode mode) { return CrossFadeQueued(name); }
-        public AnimationState PlayQueued(string name) { return CrossFadeQueued(name); }
-        public AnimationState PlayQueued(string name, QueueMode queue) { return CrossFadeQueued(name); }
-        public void Blend(string name) { }
-        public void Blend(string name, float targetWeight) { }
-        public void Blend(string name, float targetWeight, float fadeLength) { }
         public void Stop() { }
         public void Stop(string name) { }
         public void Sample() { }
-        public void Rewind() { }
-        public void Rewind(string name) { }
-        public IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
     }
 
     // ---- audio: plays nothing ----
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public float volume = 1f;
-        public float pitch = 1f;
-        public bool loop, mute, playOnAwake = true;
-        public float minDistance = 1f, maxDistance = 500f;
-        public AudioRolloffMode rolloffMode;
+        public bool playOnAwake = true;
         public bool isPlaying { get { return false; } }
-        public float time;
 
         public void Play() { }
-        public void Play(ulong delay) { }
         public void PlayDelayed(float delay) { }
         public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { }
-        public void Pause() { }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume) { }
     }
-    public class AudioListener : Behaviour
-    {
-        public static float volume = 1f;
-        public static bool pause;
-    }
+    public class AudioListener : Behaviour { }
 
     // ---- particles: emit nothing ----
     public class ParticleEmitter : Component
     {
-        public bool emit = true, enabled = true;
+        public bool emit = true;
         public float minSize, maxSize, minEnergy, maxEnergy, minEmission, maxEmission;
-        public Vector3 worldVelocity, localVelocity;
+        public Vector3 worldVelocity;
         public float angularVelocity;
         public int particleCount { get { return 0; } }
         public void Emit() { }
-        public void Emit(int count) { }
         public void Emit(Vector3 pos, Vector3 velocity, float size, float energy, Color color, float rotation, float angularVelocity) { }
-        public void ClearParticles() { }
     }
-    public class ParticleAnimator : Component { public bool autodestruct; }
 
     // ---- physics: queries hit nothing ----
     public class Collider : Component
@@ -484,23 +382,15 @@ namespace UnityEngine
         public static Color color;
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawRay(Vector3 from, Vector3 direction) { }
-        public static void DrawRay(Ray r) { }
         public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
     }
 
     // ---- movies: shown on a device, none here ----
     public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
     public static class Handheld
     {
         public static readonly List<string> playedMovies = new List<string>();
         public static bool PlayFullScreenMovie(string path) { playedMovies.Add(path); return true; }
-        public static bool PlayFullScreenMovie(string path, Color bgColor) { return PlayFullScreenMovie(path); }
         public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return PlayFullScreenMovie(path); }
-        public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode, FullScreenMovieScalingMode scalingMode) { return PlayFullScreenMovie(path); }
-        public static void Vibrate() { }
     }
 }
