@@ -63,6 +63,9 @@ public static class BattleScene
         public Stage(params Area[] areas) { this.areas = areas; }
     }
 
+    /// <summary>The layer of the heroes' skills' hit volumes: the project's physics settings let it meet only the monsters' bodies.</summary>
+    public const int HeroHitLayer = 31;
+
     /// <summary>The character template (StartGame/MonsterCreator.DefaultModelTarget).</summary>
     public static GameObject CharaTemplate { get; private set; }
     /// <summary>The stage being played.</summary>
@@ -167,6 +170,7 @@ public static class BattleScene
     static void BuildGUICamera()
     {
         GameObject go = Inactive("GUICamera", null);
+        go.transform.position = Vector3.up * 100f;  // apart from the stage: its rays meet only the GUI
         go.AddComponent<Camera>();
         GUICamera gui = go.AddComponent<GUICamera>();
         for (int i = 0; i < windows.Length; i++)
@@ -257,6 +261,13 @@ public static class BattleScene
             new Vector3(-1f, 0f, 0f), new Vector3(-1f, 0f, 1f), new Vector3(-2f, 0f, 0f), new Vector3(-2f, 0f, 1f),
         };
 
+        // The ground a touch lands on (layer 28), under the areas.
+        GameObject ground = new GameObject("Ground");
+        ground.layer = ChaData.AreaColliderLayer;
+        BoxCollider floor = ground.AddComponent<BoxCollider>();
+        floor.center = Vector3.down * 0.5f;
+        floor.size = new Vector3(100f, 1f, 100f);
+
         GameObject root = new GameObject(MapData.rootAreaName);
         root.SetActive(false);
         root.tag = "RootArea";
@@ -306,6 +317,8 @@ public static class BattleScene
 
     static void BuildAssets()
     {
+        for (int layer = 0; layer < 32; layer++)
+            Physics.IgnoreLayerCollision(HeroHitLayer, layer, layer != ChaData.MonsterColliderLayer);
         monsterModels.Clear();
         foreach (GoodGuy hero in GoodGuyTable.data.Values)
             foreach (int id in new[] { hero.modelID, hero.secondClassModelID, hero.thirdClassModelID })
@@ -379,6 +392,7 @@ public static class BattleScene
         chara.AddComponent<CharaAnimation>();
         links.trans = chara.transform;
         links.charaRigid = chara.AddComponent<Rigidbody>();
+        links.charaRigid.drag = 10f;
         links.charaCollider = chara.AddComponent<CapsuleCollider>();
         links.soundController = chara.AddComponent<ChaSoundController>();
         links.hpBar = chara.AddComponent<HPBar>();

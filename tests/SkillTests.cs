@@ -313,14 +313,11 @@ public class SkillTests : GameTest
         GameObject effect = null;
         Assert.True(UnityHost.RunUntil(() => (effect = GameObject.Find("GodAttack(Clone)(Clone)")) != null, 90));
         Assert.Equal(knight.trans.position, effect.transform.position);
-        foreach (EnemyControl m in new[] { target, near })
-            effect.transform.Find("Hitter").SendMessage("OnTriggerEnter", m.charaCollider);
-        Assert.Equal(targetHp, target.GAME_Hp);                          // the blow's own target: not twice
+
+        // The blow lands on its target (once: the trigger leaves the blow's own target), the trigger hits the other, and the effect goes.
+        Assert.True(UnityHost.RunUntil(() => effect == null, 10));
         Assert.Equal(nearHp - (knight.GAME_Atk - near.GAME_Def), near.GAME_Hp);
         Assert.Equal(far.GAME_MaxHp, far.GAME_Hp);
-
-        // The blow lands on its target, and the effect goes.
-        Assert.True(UnityHost.RunUntil(() => effect == null, 10));
         Assert.Equal(targetHp - (knight.GAME_Atk - target.GAME_Def), target.GAME_Hp);
         Assert.Empty(UnityHost.Errors);
     }
@@ -372,6 +369,7 @@ public class SkillTests : GameTest
         {
             NoTarget(prefab, phases);
             GameObject field = Part("Field", prefab.transform);
+            field.layer = BattleScene.HeroHitLayer;
             field.AddComponent<BoxCollider>().isTrigger = true;
             StepCrossPunishDamage damage = Part("Damage", phases[2].transform).AddComponent<StepCrossPunishDamage>();
             damage.dealer = prefab;
@@ -383,18 +381,14 @@ public class SkillTests : GameTest
         EnemyControl inside = monsters[0], outside = monsters[1];
         Tap(SelectHero(0), 0);
 
-        // The physics' part: while the field's collider is on, it touches the monster inside, every frame.
+        // The field is where the monster inside stands.
         Assert.True(UnityHost.RunUntil(() => manager.currentType == (int)StepManager.SRType.Hit, 60));
         Collider field = knight.Skills[0].transform.Find("Field").GetComponent<Collider>();
         List<float> pulses = new List<float>();
         float hp = inside.GAME_Hp;
         Assert.True(UnityHost.RunUntil(() =>
         {
-            if (field.enabled)
-            {
-                field.SendMessage("OnTriggerEnter", inside.charaCollider);
-                field.SendMessage("OnTriggerStay", inside.charaCollider);
-            }
+            field.transform.position = inside.trans.position + Vector3.up;
             if (inside.GAME_Hp < hp)
             {
                 Assert.Equal(64f - inside.GAME_Def, hp - inside.GAME_Hp);    // 1.5 x 43, once
@@ -847,7 +841,10 @@ public class SkillTests : GameTest
             // An attack effect: what its trigger touches is handed to its StepApplyDamage, the effect the dealer.
             StepApplyDamage damage = Part("Damage", Part("Go", skill.transform).AddComponent<StepManager>().transform).AddComponent<StepApplyDamage>();
             damage.dealer = skill;
-            Part("Hitter", skill.transform).AddComponent<TriggerHitter>().hitCatcher = damage.gameObject;
+            GameObject hitter = Part("Hitter", skill.transform);
+            hitter.layer = BattleScene.HeroHitLayer;
+            Set(hitter.AddComponent<SphereCollider>(), c => { c.isTrigger = true; c.radius = 2.5f; });
+            hitter.AddComponent<TriggerHitter>().hitCatcher = damage.gameObject;
         }
     }
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity 4 engine (UnityEngine.dll), not Unity itself. Rendering, cameras,
-// materials, shaders, animation (every clip blank, length 0), audio, particles, physics
-// (queries hit nothing), movies, lights and gizmos are plain: they keep what is set on them
-// and draw, play or hit nothing.
+// materials, shaders, animation (every clip blank, length 0), audio, particles, movies, lights
+// and gizmos are plain: they keep what is set on them and draw or play nothing. Physics is
+// real where the scripts read it: rays and swept spheres, bodies moved by velocity and drag,
+// trigger and collision messages.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -366,97 +367,285 @@ namespace UnityEngine
     }
     public class ParticleAnimator : Component { public bool autodestruct; }
 
-    // ---- physics: queries hit nothing ----
+    // ---- physics: rays and swept spheres meet the active colliders (box, sphere, capsule); after
+    // each FixedUpdate a step moves the bodies by their velocity and drag, then raises the trigger
+    // and collision messages of the colliders that overlap ----
     public class Collider : Component
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-        public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
-        public bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
+        /// <summary>The rigidbody on the collider's object or its nearest parent with one.</summary>
+        internal Rigidbody attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                    if (t.GetComponent<Rigidbody>() != null) return t.GetComponent<Rigidbody>();
+                return null;
+            }
+        }
+        /// <summary>The collider in the world, from its centre, sizes and transform; null for a shape not modelled here.</summary>
+        internal virtual Physics.Shape Shape() { return null; }
     }
-    public class BoxCollider : Collider { public Vector3 center, size = Vector3.one; }
-    public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
-    public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1; }
-    public class MeshCollider : Collider { public Mesh sharedMesh; }
-    public class CharacterController : Collider { public float radius = 0.5f, height = 2f; public Vector3 center; }
+    public class BoxCollider : Collider
+    {
+        public Vector3 center, size = Vector3.one;
+        internal override Physics.Shape Shape()
+        {
+            Vector3 h = Vector3.Scale(size, transform.lossyScale) * 0.5f;
+            return new Physics.Shape { box = true, a = transform.TransformPoint(center), rotation = transform.rotation, half = new Vector3(Mathf.Abs(h.x), Mathf.Abs(h.y), Mathf.Abs(h.z)) };
+        }
+    }
+    public class SphereCollider : Collider
+    {
+        public Vector3 center; public float radius = 0.5f;
+        internal override Physics.Shape Shape()
+        {
+            Vector3 s = transform.lossyScale;
+            return Physics.Shape.Capsule(transform.TransformPoint(center), Vector3.zero, radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
+        }
+    }
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1;
+        internal override Physics.Shape Shape()
+        {
+            Vector3 s = transform.lossyScale, axis = Vector3.zero;
+            axis[direction] = 1f;
+            float r = radius * Mathf.Max(Mathf.Abs(s[(direction + 1) % 3]), Mathf.Abs(s[(direction + 2) % 3]));
+            float half = Mathf.Max(0f, height * Mathf.Abs(s[direction]) * 0.5f - r);
+            return Physics.Shape.Capsule(transform.TransformPoint(center), transform.rotation * axis * half, r);
+        }
+    }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    /// <summary>A body of mass 1.</summary>
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
-        public float mass = 1f, drag, angularDrag;
-        public bool isKinematic, useGravity = true, freezeRotation;
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.VelocityChange ? force : force / mass * (mode == ForceMode.Impulse ? 1f : Time.deltaTime); }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-        public void MovePosition(Vector3 position) { transform.position = position; }
-        public void Sleep() { }
-        public void WakeUp() { }
+        public Vector3 velocity;
+        public float drag;
+        public bool isKinematic;
+        public void AddForce(Vector3 force) { if (!isKinematic) velocity += force * Time.deltaTime; }
     }
-    public class ConstantForce : Behaviour { public Vector3 force, relativeForce, torque; }
+    public class ConstantForce : Behaviour { }
 
     public struct Ray
     {
         Vector3 rayOrigin, rayDirection;
         public Ray(Vector3 origin, Vector3 direction) { rayOrigin = origin; rayDirection = direction.normalized; }
-        public Vector3 origin { get { return rayOrigin; } set { rayOrigin = value; } }
-        public Vector3 direction { get { return rayDirection; } set { rayDirection = value.normalized; } }
-        public Vector3 GetPoint(float distance) { return rayOrigin + rayDirection * distance; }
+        public Vector3 origin { get { return rayOrigin; } }
+        public Vector3 direction { get { return rayDirection; } }
     }
 
     public struct RaycastHit
     {
-        public Vector3 point, normal;
+        public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
-
-    public struct ContactPoint { public Vector3 point, normal; public Collider thisCollider, otherCollider; }
 
     public class Collision
     {
         public Collider collider;
-        public ContactPoint[] contacts = new ContactPoint[0];
-        public Vector3 relativeVelocity;
         public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        const int DefaultRaycastLayers = -5;
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray) { return false; }
-        public static bool Raycast(Ray ray, float distance) { return false; }
-        public static bool Raycast(Ray ray, float distance, int layerMask) { return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float distance) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return new RaycastHit[0]; }
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static bool SphereCast(Ray ray, float radius) { return false; }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-        public static bool SphereCast(Ray ray, float radius, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
-        public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
-        public static void IgnoreCollision(Collider a, Collider b) { }
-        public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, Mathf.Infinity, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { return Cast(ray.origin, 0f, ray.direction, out hit, distance, layerMask); }
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Cast(origin, radius, direction, out hit, distance, layerMask); }
+
+        /// <summary>The nearest collider on the layers that a sphere of this radius (0: a ray) meets going from origin along direction; one it starts in doesn't count.</summary>
+        static bool Cast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
+        {
+            hit = new RaycastHit { distance = distance };
+            Vector3 d = direction.normalized;
+            foreach (Collider c in Object.FindObjectsOfType<Collider>())
+            {
+                Shape s = c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 ? c.Shape() : null;
+                float t = s == null ? -1f : s.Cast(origin, d, radius);
+                if (t < 0f || t > hit.distance) continue;
+                hit = new RaycastHit { point = s.Closest(origin + d * t), distance = t, collider = c };
+            }
+            return hit.collider != null;
+        }
+
+        /// <summary>A box (centre a, rotation, half sizes) or a capsule (the segment a-b and a radius; a sphere when a == b).</summary>
+        internal sealed class Shape
+        {
+            internal bool box;
+            internal Vector3 a, b, half;
+            internal Quaternion rotation;
+            internal float radius;
+
+            internal static Shape Capsule(Vector3 centre, Vector3 halfAxis, float radius) { return new Shape { a = centre - halfAxis, b = centre + halfAxis, radius = radius }; }
+
+            Vector3 OnSegment(Vector3 p)
+            {
+                Vector3 ab = b - a;
+                return ab.sqrMagnitude < 1e-12f ? a : a + ab * Mathf.Clamp01(Vector3.Dot(p - a, ab) / ab.sqrMagnitude);
+            }
+
+            /// <summary>The point of the shape nearest to p (p itself inside a box).</summary>
+            internal Vector3 Closest(Vector3 p)
+            {
+                if (!box) { Vector3 q = OnSegment(p); return q + (p - q).normalized * radius; }
+                Vector3 l = Quaternion.Inverse(rotation) * (p - a);
+                for (int i = 0; i < 3; i++) l[i] = Mathf.Clamp(l[i], -half[i], half[i]);
+                return a + rotation * l;
+            }
+
+            /// <summary>How far p (for a box, in the box's own space) is from the shape, negative inside a capsule, 0 inside a box: convex along any line.</summary>
+            float Gap(Vector3 p)
+            {
+                if (!box) return (p - OnSegment(p)).magnitude - radius;
+                for (int i = 0; i < 3; i++) p[i] = Mathf.Max(0f, Mathf.Abs(p[i]) - half[i]);
+                return p.magnitude;
+            }
+
+            /// <summary>How far along d (a unit vector) a sphere of radius r from o first touches the shape; -1 if it never does or starts touching it.</summary>
+            internal float Cast(Vector3 o, Vector3 d, float r)
+            {
+                if (box)
+                {
+                    // Slabs of the box grown by r (a little larger than the swept sphere's true reach at the edges).
+                    Vector3 lo = Quaternion.Inverse(rotation) * (o - a), ld = Quaternion.Inverse(rotation) * d;
+                    float near = float.NegativeInfinity, far = float.PositiveInfinity;
+                    for (int i = 0; i < 3; i++)
+                    {
+                        float h = half[i] + r;
+                        if (Mathf.Abs(ld[i]) < 1e-9f) { if (Mathf.Abs(lo[i]) > h) return -1f; continue; }
+                        float t1 = (-h - lo[i]) / ld[i], t2 = (h - lo[i]) / ld[i];
+                        near = Mathf.Max(near, Mathf.Min(t1, t2));
+                        far = Mathf.Min(far, Mathf.Max(t1, t2));
+                    }
+                    return near >= 0f && near <= far ? near : -1f;
+                }
+                float R = radius + r;
+                if ((o - OnSegment(o)).sqrMagnitude <= R * R) return -1f;
+                // The capsule is its two end spheres and the cylinder between them: the first of their entries.
+                float best = Mathf.Min(Sphere(o, d, a, R), Sphere(o, d, b, R));
+                Vector3 ab = b - a, ao = o - a;
+                float m = ab.sqrMagnitude;
+                if (m > 1e-12f)
+                {
+                    Vector3 dp = d - ab * (Vector3.Dot(d, ab) / m), op = ao - ab * (Vector3.Dot(ao, ab) / m);
+                    float A = dp.sqrMagnitude, B = Vector3.Dot(op, dp), disc = B * B - A * (op.sqrMagnitude - R * R);
+                    float t = A > 1e-12f && disc >= 0f ? (-B - Mathf.Sqrt(disc)) / A : -1f;
+                    float y = Vector3.Dot(ao + d * t, ab) / m;
+                    if (t >= 0f && y >= 0f && y <= 1f) best = Mathf.Min(best, t);
+                }
+                return best < float.PositiveInfinity ? best : -1f;
+            }
+
+            static float Sphere(Vector3 o, Vector3 d, Vector3 c, float r)
+            {
+                Vector3 oc = o - c;
+                float b = Vector3.Dot(oc, d), disc = b * b - (oc.sqrMagnitude - r * r);
+                float t = disc < 0f ? -1f : -b - Mathf.Sqrt(disc);
+                return t >= 0f ? t : float.PositiveInfinity;
+            }
+
+            Vector3 Middle { get { return box ? a : (a + b) * 0.5f; } }
+            float Bound { get { return box ? half.magnitude : (b - a).magnitude * 0.5f + radius; } }
+
+            internal static bool Overlap(Shape p, Shape q)
+            {
+                if ((p.Middle - q.Middle).magnitude > p.Bound + q.Bound) return false;
+                if (p.box && q.box) return Boxes(p, q);
+                if (p.box) { Shape s = p; p = q; q = s; }
+                // p a capsule: the point of its segment nearest to q, found by thirds (the gap is convex along it).
+                Quaternion inverse = Quaternion.Inverse(q.rotation);
+                Vector3 a = q.box ? inverse * (p.a - q.a) : p.a, b = q.box ? inverse * (p.b - q.a) : p.b;
+                float lo = 0f, hi = 1f;
+                for (int i = 0; i < 30; i++)
+                {
+                    float m1 = lo + (hi - lo) / 3f, m2 = hi - (hi - lo) / 3f;
+                    if (q.Gap(Vector3.Lerp(a, b, m1)) < q.Gap(Vector3.Lerp(a, b, m2))) hi = m2; else lo = m1;
+                }
+                return q.Gap(Vector3.Lerp(a, b, lo)) <= p.radius;
+            }
+
+            /// <summary>Two boxes overlap unless one of the 15 separating axes parts them.</summary>
+            static bool Boxes(Shape p, Shape q)
+            {
+                Vector3[] pa = { p.rotation * Vector3.right, p.rotation * Vector3.up, p.rotation * Vector3.forward };
+                Vector3[] qa = { q.rotation * Vector3.right, q.rotation * Vector3.up, q.rotation * Vector3.forward };
+                List<Vector3> axes = new List<Vector3>(pa);
+                axes.AddRange(qa);
+                foreach (Vector3 u in pa) foreach (Vector3 v in qa) axes.Add(Vector3.Cross(u, v));
+                foreach (Vector3 l in axes)
+                    if (l.sqrMagnitude > 1e-8f && Mathf.Abs(Vector3.Dot(q.a - p.a, l)) > p.Reach(pa, l) + q.Reach(qa, l)) return false;
+                return true;
+            }
+
+            float Reach(Vector3[] axes, Vector3 l) { float r = 0f; for (int i = 0; i < 3; i++) r += Mathf.Abs(Vector3.Dot(axes[i], l)) * half[i]; return r; }
+        }
+
+        /// <summary>The layer collision matrix (a project setting): the layers each layer doesn't meet.</summary>
+        static readonly int[] ignored = new int[32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
+        {
+            ignored[layer1] = ignore ? ignored[layer1] | 1 << layer2 : ignored[layer1] & ~(1 << layer2);
+            ignored[layer2] = ignore ? ignored[layer2] | 1 << layer1 : ignored[layer2] & ~(1 << layer1);
+        }
+
+        sealed class Contact { internal Collider a, b; internal bool trigger; }
+        static Dictionary<long, Contact> contacts = new Dictionary<long, Contact>();
+
+        /// <summary>After FixedUpdate: moves the bodies, then raises Enter, Stay and Exit between colliders that overlap where
+        /// one has a rigidbody (and not the same one) and their layers meet: trigger messages if either is a trigger, else
+        /// collision messages.</summary>
+        internal static void Simulate()
+        {
+            List<Collider> colliders = new List<Collider>();
+            foreach (GameObject go in UnityHost.SceneObjects())
+                foreach (Component c in go.components)
+                {
+                    Rigidbody r = c as Rigidbody;
+                    if (c is Collider && go.activeInHierarchy) colliders.Add((Collider)c);
+                    if (r != null && !r.isKinematic && go.activeInHierarchy)
+                    {
+                        r.velocity *= Mathf.Max(0f, 1f - r.drag * Time.deltaTime);
+                        r.transform.position += r.velocity * Time.deltaTime;
+                    }
+                }
+            List<Shape> shapes = new List<Shape>();
+            List<Rigidbody> bodies = new List<Rigidbody>();
+            foreach (Collider c in colliders.ToArray())
+            {
+                Shape s = c.enabled ? c.Shape() : null;
+                if (s != null) { shapes.Add(s); bodies.Add(c.attachedRigidbody); }
+                else colliders.Remove(c);
+            }
+            Dictionary<long, Contact> now = new Dictionary<long, Contact>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    if (bodies[i] == bodies[j] || (ignored[a.gameObject.layer] & 1 << b.gameObject.layer) != 0 || !Shape.Overlap(shapes[i], shapes[j])) continue;
+                    long key = (long)a.GetInstanceID() << 32 | (uint)b.GetInstanceID();
+                    Contact c;
+                    bool stay = contacts.TryGetValue(key, out c);
+                    now[key] = c = c ?? new Contact { a = a, b = b, trigger = a.isTrigger || b.isTrigger };
+                    Raise(c, stay ? "Stay" : "Enter");
+                }
+            foreach (KeyValuePair<long, Contact> c in contacts)
+                if (!now.ContainsKey(c.Key) && Live(c.Value.a) && Live(c.Value.b)) Raise(c.Value, "Exit");
+            contacts = now;
+        }
+
+        static bool Live(Collider c) { return c != null && c.enabled && c.gameObject.activeInHierarchy; }
+
+        static void Raise(Contact c, string phase)
+        {
+            foreach (Collider[] pair in new[] { new[] { c.a, c.b }, new[] { c.b, c.a } })
+                if (Live(pair[0]))
+                    Messages.Send(pair[0].gameObject, (c.trigger ? "OnTrigger" : "OnCollision") + phase, c.trigger ? (object)pair[1] : new Collision { collider = pair[1] });
+        }
     }
 
     /// <summary>Layer names come from the project's settings, an engine asset: the built-in ones keep Unity's numbers, any other name takes the next free one from 8.</summary>

@@ -1,8 +1,8 @@
 // Stand-in for the Unity 4 engine (UnityEngine.dll), not Unity itself. UnityHost is the
 // stand-in's own control surface, used by the start (host/) and the tests in place of the
-// Unity player: it runs frames (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI,
-// OnDisable, OnDestroy called by name, coroutines and Invoke), loads levels (a level is an
-// engine asset: it loads empty and the host is told its name), and holds the log.
+// Unity player: it runs frames (Awake, OnEnable, Start, FixedUpdate, the physics step, Update,
+// LateUpdate, OnGUI, OnDisable, OnDestroy called by name, coroutines and Invoke), loads levels
+// (a level is an engine asset: it loads empty and the host is told its name), and holds the log.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -61,6 +61,7 @@ namespace UnityEngine
             Time.Advance(FrameTime);
             RunStarts();
             Call("FixedUpdate");
+            Physics.Simulate();
             Coroutines.Resume(Coroutines.Phase.FixedUpdate);
             RunStarts();
             Call("Update");
