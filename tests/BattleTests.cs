@@ -423,6 +423,39 @@ public class BattleTests : GameTest
         Assert.Empty(UnityHost.Errors);
     }
 
+    [Fact]
+    public void ADragFromAHeroToAMonsterSetsItOnTheMonsterAndADragToTheGroundWalksItThere()
+    {
+        Boot();
+        BattleScene.Party(0);
+        BattleScene.Start(new BattleScene.Area(new BattleScene.Spawn(1001, 1, 6f) { bornCD = -1f }));
+        PCControl knight = ChaData.charaControls[0];
+        EnemyControl monster = BattleScene.Monsters()[0];
+
+        Drag(knight.trans.position + Vector3.up, monster.trans.position + Vector3.up);
+        Assert.True(BattleScene.Shows(GUICamera.STATE_Skill));
+        Assert.Same(monster, knight.actionTarget);
+        Assert.Equal(CharaControl.actionAttack, knight.GetActionNow());
+
+        Vector3 spot = new Vector3(-3f, 0f, 2f);
+        Drag(knight.trans.position + Vector3.up, spot);
+        Assert.Equal(CharaControl.actionMove, knight.GetActionNow());
+        Assert.True(UnityHost.RunUntil(() => (knight.trans.position - spot).magnitude < 0.1f, 90));
+        Assert.Empty(UnityHost.Errors);
+    }
+
+    /// <summary>A finger put on the screen where the point "from" shows, moved to where "to" shows, held there and lifted, a frame each.</summary>
+    static void Drag(Vector3 from, Vector3 to)
+    {
+        Vector2 a = Camera.main.WorldToScreenPoint(from), b = Camera.main.WorldToScreenPoint(to);
+        foreach (Touch touch in new[] { new Touch { position = a, phase = TouchPhase.Began }, new Touch { position = b, phase = TouchPhase.Moved },
+            new Touch { position = b, phase = TouchPhase.Stationary }, new Touch { position = b, phase = TouchPhase.Ended } })
+        {
+            UnityHost.SetTouches(touch);
+            UnityHost.Frame();
+        }
+    }
+
     /// <summary>A hero's killing blow on a monster.</summary>
     static void Kill(EnemyControl monster)
     {
