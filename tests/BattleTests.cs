@@ -85,29 +85,33 @@ public class BattleTests : GameTest
         EnemyControl monster = BattleScene.Monsters()[0];
         knight.GAME_Crit = 0f;      // plain blows for the knight (the monster's table crit makes every blow of its a crit)
         knight.GAME_Reg = 0f;
-        monster.GAME_DR = 0.5f;
+        monster.GAME_DR = 0.875f;
 
         List<float> monsterHits = new List<float>(), monsterHitTimes = new List<float>(), knightHits = new List<float>();
-        float monsterHp = monster.GAME_Hp, knightHp = knight.GAME_Hp;
+        float monsterHp = monster.GAME_Hp, knightHp = knight.GAME_Hp, knightHitTime = 0f;
         bool knightMoved = false, monsterMoved = false;
         Assert.True(UnityHost.RunUntil(() =>
         {
             knightMoved |= knight.trans.position.x > -1f;
             monsterMoved |= monster.trans.position.x < 2f;
             if (monster.GAME_Hp < monsterHp) { monsterHits.Add(monsterHp - monster.GAME_Hp); monsterHitTimes.Add(Time.time); }
-            if (knight.GAME_Hp < knightHp) knightHits.Add(knightHp - knight.GAME_Hp);
+            if (knight.GAME_Hp < knightHp) { knightHits.Add(knightHp - knight.GAME_Hp); knightHitTime = Time.time; }
             monsterHp = monster.GAME_Hp;
             knightHp = knight.GAME_Hp;
             return monster.isDead;
-        }, 300));
+        }, 600));
 
         Assert.True(knightMoved && monsterMoved);
-        // (70 - 2) x (1 - 0.5) a blow, 80 HP: three blows, one each 1.5 s (the knight's attack speed).
+        // (70 - 2) x (1 - 0.875) a blow, 80 HP: ten blows, one each 1.5 s (the knight's attack speed).
         float blow = FuncData.GetDamage((int)knight.GAME_Atk, (int)monster.GAME_Def) * (1f - monster.GAME_DR);
-        Assert.Equal(34f, blow);
-        Assert.Equal(new[] { blow, blow, 80f - 2 * blow }, monsterHits.ToArray());
+        Assert.Equal(8.5f, blow);
+        Assert.Equal(10, monsterHits.Count);
+        Assert.All(monsterHits.GetRange(0, 9), h => Assert.Equal(blow, h));
+        Assert.Equal(80f - 9 * blow, monsterHits[9]);
         for (int i = 1; i < monsterHitTimes.Count; i++)
             Assert.InRange(monsterHitTimes[i] - monsterHitTimes[i - 1], knight.GAME_ASpd - 0.001f, knight.GAME_ASpd + 2 * UnityHost.FrameTime);
+        // Each blow pushes the monster back (the knight's pow 60 over its weight 30): it fights on to the end.
+        Assert.InRange(monsterHitTimes[9] - knightHitTime, 0f, monster.GAME_ASpd + 2 * UnityHost.FrameTime);
         // The monster's crits on the knight's defence of 29: the least damage, 1.
         Assert.NotEmpty(knightHits);
         Assert.All(knightHits, h => Assert.Equal(FuncData.GetCritDamage((int)monster.GAME_Atk, (int)knight.GAME_Def, monster.GAME_CritD), h));
