@@ -317,7 +317,7 @@ public static class BattleScene
 
     static void BuildAssets()
     {
-        for (int layer = 0; layer < 32; layer++)
+        for (int layer = 0; layer < 32; layer++)     // the project's layer collision matrix
             Physics.IgnoreLayerCollision(HeroHitLayer, layer, layer != ChaData.MonsterColliderLayer);
         monsterModels.Clear();
         foreach (GoodGuy hero in GoodGuyTable.data.Values)
