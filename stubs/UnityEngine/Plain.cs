@@ -165,6 +165,11 @@ namespace UnityEngine
             Vector3 local = new Vector3((v.x - 0.5f) * 2f * halfW, (v.y - 0.5f) * 2f * halfH, v.z);
             return transform.position + transform.rotation * local;
         }
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 v = WorldToViewportPoint(p);
+            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
+        }
         public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z)); }
         public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / pixelWidth, s.y / pixelHeight, s.z); }
         public Ray ViewportPointToRay(Vector3 v)
@@ -300,7 +305,7 @@ namespace UnityEngine
         internal override Physics.Shape Shape()
         {
             Vector3 s = transform.lossyScale;
-            return Physics.Shape.Capsule(transform.TransformPoint(center), Vector3.zero, radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
+            return Physics.Shape.Capsule(transform.TransformPoint(center), Vector3.zero, radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z))));
         }
     }
     public class CapsuleCollider : Collider
@@ -525,7 +530,7 @@ namespace UnityEngine
                 {
                     Collider a = colliders[i], b = colliders[j];
                     if (bodies[i] == bodies[j] || (ignored[a.gameObject.layer] & 1 << b.gameObject.layer) != 0 || !Shape.Overlap(shapes[i], shapes[j])) continue;
-                    long key = (long)a.GetInstanceID() << 32 | (uint)b.GetInstanceID();
+                    long key = (long)a.GetHashCode() << 32 | (uint)b.GetHashCode();
                     Contact c;
                     bool stay = contacts.TryGetValue(key, out c);
                     now[key] = c = c ?? new Contact { a = a, b = b, trigger = a.isTrigger || b.isTrigger };
