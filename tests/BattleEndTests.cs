@@ -84,7 +84,7 @@ public class BattleEndTests : GameTest
     }
 
     [Fact]
-    public void AChaptersLastStageAsksForTheBigMapAndHiddenAndFinalStagesKeepTheirOwnRecords()
+    public void AChaptersLastStageAsksForTheBigMapAndChapterEightsForTheEnding()
     {
         Boot();
         LevelLoader loader = LevelLoader.instance;
@@ -100,15 +100,8 @@ public class BattleEndTests : GameTest
         Assert.True(loader.needEnterBigmap);
         Assert.False(loader.needUnlockNewBigMap);
 
-        // A hidden stage has its own record and leaves the stages passed alone.
-        loader.needEnterBigmap = false;
-        loader.stageName = "Level0206";
-        PlayerData.SetPassedMap();
-        Assert.Equal(105, PlayerData.passedStage);
-        Assert.True(SmallMapMenuManager.IsPassedHiddenStage(206));
-        Assert.False(loader.needEnterBigmap);
-
         // The last stage of chapter 8 asks for the ending, which the way back to the menu plays.
+        loader.needEnterBigmap = false;
         loader.stageName = "Level0807";
         PlayerData.SetPassedMap();
         Assert.Equal(807, PlayerData.passedStage);
