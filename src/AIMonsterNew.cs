@@ -55,6 +55,8 @@ public class AIMonsterNew:AIDefault {
 	private int SiegeTeamOrder = -1;
 	
 	private float ResistRageLoud;
+	private float SpeedUpApplied = 1f;
+	private bool isShowingLVUp;
 	#endregion
 	
 
@@ -316,6 +318,7 @@ public class AIMonsterNew:AIDefault {
 	
 	private IEnumerator SpeedUpByTime(float percent, float time) {
 		control.GAME_MSpd *= percent;
+		SpeedUpApplied *= percent;
 		float timeNow = 0;
 		bool isaction = control.isAction;
 		bool PreAct = control.isAction;
@@ -331,6 +334,7 @@ public class AIMonsterNew:AIDefault {
 		}
 		
 		control.GAME_MSpd /= percent;
+		SpeedUpApplied /= percent;
 	}
 	
 	private IEnumerator ResByTime(float time) {
@@ -402,8 +406,10 @@ public class AIMonsterNew:AIDefault {
 	
 	private IEnumerator CountShowLVUpTime() {
 		control.isAction = true;
+		isShowingLVUp = true;
 		yield return new WaitForSeconds(3.5f);
 		control.isAction = false;
+		isShowingLVUp = false;
 	}
 	
 	public override CharaControl GetTarget(float dis) {
@@ -515,6 +521,10 @@ public class AIMonsterNew:AIDefault {
 	}
 	
 	void OnDestroy() {
+		if (control) {
+			if (SpeedUpApplied != 1f) control.GAME_MSpd /= SpeedUpApplied;
+			if (isShowingLVUp) control.isAction = false;
+		}
 		if (EscapeCondition == 1 && EscapeTeamOrder == 0 && 
 			ChaData.ChaRoot != null && ChaData.ChaRoot[4] != null) {
 			foreach (Transform trans in ChaData.ChaRoot[4].transform) {
