@@ -94,7 +94,10 @@ public class MovieClip : MonoBehaviour {
 		}else if(intStep == 2) {
 			// is end of node
 			if(intIndex >= movieNodes.Length - 1) {
-				StartCoroutine(movieCam.FadeOut());
+				if(!booTheEnd) {
+					StartCoroutine(movieCam.FadeOut());
+					booTheEnd = true;
+				}
 				enabled = false;
 				return ;
 			}
