@@ -84,6 +84,7 @@ public class Loading : ShowBorder
     private IEnumerator DelayHide()
     {	
         yield return new WaitForSeconds(0.2f);
+        if (!booLastHideState) { yield break; }
         
         loadingBG.Hide(true);
         loadingBar.bar.Value = 0;
