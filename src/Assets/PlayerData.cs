@@ -614,9 +614,10 @@ public class PlayerData
 				ReceivedPacksFlag = bool.Parse(saveStrings[strIndex]);
 			}
 			strIndex++;
-			if(strIndex < saveStrings.Length)
+			DateTime parsedLoginTime;
+			if(strIndex < saveStrings.Length && DateTime.TryParse(saveStrings[strIndex], out parsedLoginTime))
 			{
-				LastLoginTime = DateTime.Parse(saveStrings[strIndex]);
+				LastLoginTime = parsedLoginTime;
 				if(VersionControl.NoUseMechineTime)
 					SetEveryDayLoginNumByMechine(LastLoginTime);
 				else
@@ -639,9 +640,10 @@ public class PlayerData
 		// for Muneris
 		if(VersionControl.UseMuneris)
 		{
-			if(strIndex < saveStrings.Length)
+			DateTime parsedFirstLoginTime;
+			if(strIndex < saveStrings.Length && DateTime.TryParse(saveStrings[strIndex], out parsedFirstLoginTime))
 			{
-				FirstloginInTime = DateTime.Parse(saveStrings[strIndex]);
+				FirstloginInTime = parsedFirstLoginTime;
 				CheckLoginDays();
 			}
 			else
