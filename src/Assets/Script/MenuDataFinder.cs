@@ -17,6 +17,14 @@ public class MenuDataFinder : MonoBehaviour
         dataCenter = null;
     }
 
+    private void OnEnable()
+    {
+        if (dataCenter == null)
+        {
+            Awake();
+        }
+    }
+
     private void Awake()
     {
         GameObject dataCenterGO = GameObject.FindGameObjectWithTag("BaseMenuSetting");
