@@ -12,6 +12,8 @@ public class ButtonReTryMoney : MonoBehaviour
         {
             this.ChaTitleSize = this.RetryString[0].characterSize;
             this.ChaSize = this.RetryString[1].characterSize;
+            this.RetryButton1X = this.RetryButton[1].localPosition.x;
+            this.RetryString5X = this.RetryString[5].gameObject.transform.localPosition.x;
         }
         for (int i = 0; i < this.RetryString.Length; i++)
         {
@@ -54,6 +56,9 @@ public class ButtonReTryMoney : MonoBehaviour
             this.RetryString[3].Text = string.Empty;
             this.RetryString[4].Text = TextTable.get_UITextByID(0);
             this.RetryString[5].Text = TextTable.get_UITextByID(1);
+            this.RetryString[5].gameObject.transform.localPosition = new Vector3(this.RetryString5X, this.RetryString[5].gameObject.transform.localPosition.y, this.RetryString[5].gameObject.transform.localPosition.z);
+            this.RetryButton[0].gameObject.SetActive(true);
+            this.RetryButton[1].localPosition = new Vector3(this.RetryButton1X, this.RetryButton[1].localPosition.y, this.RetryButton[1].localPosition.z);
         }
         this.GrayBack.localPosition = new Vector3(this.GrayBack.localPosition.x, this.GrayBack.localPosition.y, this.GrayBackZ);
     }
@@ -116,4 +121,8 @@ public class ButtonReTryMoney : MonoBehaviour
     private float ChaTitleSize = -1f;
 
     private float ChaSize = -1f;
+
+    private float RetryButton1X;
+
+    private float RetryString5X;
 }
