@@ -10,6 +10,14 @@ public class MoneyUpdater : MonoBehaviour {
 	
 	private float updateMoneyTotalTime = 0.0f;
 	
+	private bool started = false;
+	
+	void OnEnable() {
+		if(started) {
+			StartCoroutine(Start());
+		}
+	}
+	
 	void OnDisable() {
 		if(menuDataCenter != null){
             menuDataCenter.changeMoneyEvent = null;
@@ -19,6 +27,7 @@ public class MoneyUpdater : MonoBehaviour {
 	}
 	
 	IEnumerator Start() {
+		started = true;
 		
 		while(MenuDataCenter.instance == null) {
 			yield return 0;
