@@ -78,6 +78,9 @@ public class GUISkill : GUIDefault {
 			}
 		}else {
 			for (int i = 0 ; i < MaxSkillNum ; i++){
+				if (Tar.Skills[i] == null) {
+					continue;
+				}
 				if(Tar.Skills[i].isGodSkill && SkillReceiverG.isNewGodSkill(Tar) == false) {
 					if(SkillReceiverG.ReloadTimeNow > 0) {
 						ButtonRed[i].gameObject.SetActive(true);
