@@ -120,7 +120,7 @@ public abstract class StoryManager : MonoBehaviour
 	public static void ModelEffect(Vector3 pos,int EffectID,float time)
 	{
 		if(EffectID<0)return;
-		if(EffectID>=1000){Destroy(Instantiate(StoryItemListStr.GetEffectTransform(EffectID-1000),pos,Quaternion.identity),time);}
+		if(EffectID>=1000){Destroy(((Transform)Instantiate(StoryItemListStr.GetEffectTransform(EffectID-1000),pos,Quaternion.identity)).gameObject,time);}
 		else{Destroy(EffectManager.Show(EffectID,pos).gameObject,time);}
 	}
 	public static void ModelMove(int ID,Vector3 pos,Quaternion rot,float speed,float Rspeed)
