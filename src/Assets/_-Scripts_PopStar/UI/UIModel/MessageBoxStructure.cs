@@ -211,6 +211,7 @@ public class MessageIconContent : MessageContent
 			} 
 			else
 			{
+				messageBox.iconTrans.localScale = Vector3.one;
 				realIconSize = MIN_ICON_SIZE;
 			}
 		}
