@@ -703,8 +703,8 @@ public class CharacterDataAdapter : MonoBehaviour
 			temSkill = ActiveSkillTable.get_ActiveSkill(defaultSkillID);
 			if(temSkill != null)
 			{
-				topID = temSkill.PlusOKID;
 				enable = (!temSkill.EnablePlus);
+				topID = enable ? defaultSkillID : temSkill.PlusOKID;
 				while(!enable)
 				{
 					temSkill = ActiveSkillTable.get_ActiveSkill(topID);
@@ -720,8 +720,8 @@ public class CharacterDataAdapter : MonoBehaviour
 			temSkill = PassiveSkillTable.get_PassiveSkill(defaultSkillID);
 			if(temSkill != null)
 			{
-				topID = temSkill.PlusOKID;
 				enable = (!temSkill.EnablePlus);
+				topID = enable ? defaultSkillID : temSkill.PlusOKID;
 				while(!enable)
 				{
 					temSkill = PassiveSkillTable.get_PassiveSkill(topID);
