@@ -44,7 +44,7 @@ public class ButtonTrigger : MonoBehaviour
     {
         ButtonTrigger.ButtonNow = gameObject;
         isHold = true;
-        isPressPic = true;
+        isPressPic = false;
         SendMessage("OnButtonPress", SendMessageOptions.DontRequireReceiver);
     }
 
@@ -63,7 +63,6 @@ public class ButtonTrigger : MonoBehaviour
 
         ButtonTrigger.ButtonNow = null;
         isHold = false;
-        isPressPic = false;
         SendMessage("OnButtonRelease", SendMessageOptions.DontRequireReceiver);
     }
 
