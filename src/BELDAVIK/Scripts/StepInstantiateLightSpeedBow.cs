@@ -30,7 +30,7 @@ public class StepInstantiateLightSpeedBow : Step
 		{
 			for (int i = 0; i < numbersOfArrow; ++i)
 			{
-				Quaternion rotation = transform.rotation * Quaternion.Euler(0, totalAngle / numbersOfArrow * i - totalAngle * 0.5f, 0);
+				Quaternion rotation = transform.rotation * Quaternion.Euler(0, totalAngle / numbersOfArrow * (i + 0.5f) - totalAngle * 0.5f, 0);
 				Transform ins = Instantiate(instantiateObject, transform.position, rotation) as Transform;
 				if (ins.GetComponent<TriggerHitter>()) 
 				{
