@@ -79,6 +79,7 @@ public abstract class CharaControl : MonoBehaviour
 	private int actionNow = actionStory;
 	private float atkCoolTime = 0f;
 	private float skillCastTime = 0f;
+	private Coroutine attackRoutine = null;
 	public CharaControl actionTarget;
 	public Vector3 moveTarget;
 	private float stuckTime = 0;
@@ -341,11 +342,11 @@ public abstract class CharaControl : MonoBehaviour
 						atkCoolTime = Time.time;
 	                    if (Random.Range(0f, 0.999f) < GAME_Crit)
 	                    {
-	                        StartCoroutine(AttackAnimationCrit());
+	                        attackRoutine = StartCoroutine(AttackAnimationCrit());
 	                    }
 	                    else
 	                    {
-	                        StartCoroutine(AttackAnimation(false, -1));
+	                        attackRoutine = StartCoroutine(AttackAnimation(false, -1));
 	                    }
 	                }
 	                else
@@ -584,8 +585,8 @@ public abstract class CharaControl : MonoBehaviour
 
     public void Attack(float AtkPercent, float PowPercent, bool isCrit, float critD, CharaControl tar)
 	{
-		if (actionTarget == null) { return; }
-        tar.Hit(this, GAME_Atk * AtkPercent, GAME_Pow * PowPercent, Vector3.Normalize(actionTarget.trans.position - trans.position), isCrit, critD);
+		if (tar == null) { return; }
+        tar.Hit(this, GAME_Atk * AtkPercent, GAME_Pow * PowPercent, Vector3.Normalize(tar.trans.position - trans.position), isCrit, critD);
 	}
 
     public int GetActionNow()
@@ -774,8 +775,7 @@ public abstract class CharaControl : MonoBehaviour
         pos = new Vector3(pos.x, 0, pos.z);
         if (actionNow <= actionMove)
         {
-            StopCoroutine("AttackAnimationCrit");
-            StopCoroutine("AttackAnimation");
+            if (attackRoutine != null) { StopCoroutine(attackRoutine); attackRoutine = null; }
             isAction = false;
             PreMoveLeft = 99999;
             moveTarget = pos;
@@ -788,8 +788,7 @@ public abstract class CharaControl : MonoBehaviour
     public void ActionDead(bool isNormalDead = true)
     {
         if (isDead) { return; }
-        StopCoroutine("AttackAnimationCrit");
-        StopCoroutine("AttackAnimation");
+        if (attackRoutine != null) { StopCoroutine(attackRoutine); attackRoutine = null; }
         charaAnimation.enabled = true;
 		
 		if (isNormalDead)

@@ -349,6 +349,7 @@ namespace UnityEngine
             return Coroutines.Start(this, (IEnumerator)r, methodName);
         }
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
+        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
         public void Invoke(string methodName, float time) { Invoker.Add(this, methodName, time, -1f); }
