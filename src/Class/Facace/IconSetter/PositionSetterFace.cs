@@ -201,7 +201,7 @@ public class PositionSetterFace : MonoBehaviour
         nowGroupIndex = 0;
         foreach (Transform eTrans in iconTransforms)
         {
-            if (nowMemberNum < GroupMemberNum)
+            if (nowMemberNum < GroupMemberNum && nowGroupIndex < groupNum)
             {
                 eTrans.parent = iconGroup[nowGroupIndex].transform;
 
