@@ -16,6 +16,7 @@ public class RecordButtonSetterFace : PositionSetterFace, IPosSetterFace
         {
             for (int i = 0; i < recordButtons.Length; i++)
             {
+                recordButtons[i].transform.parent.gameObject.SetActive(false);
                 Destroy(recordButtons[i].transform.parent.gameObject);
             }
             System.GC.Collect();
