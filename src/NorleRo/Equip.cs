@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class EquipmentTable : DataLoader
 {
@@ -162,15 +163,15 @@ public class EquipmentTable : DataLoader
 				}
 				
 				equipment.addProperties = new float[9];
-				equipment.addProperties[0] = float.Parse(node.SelectSingleNode("addAttackSpeed").InnerText);
-				equipment.addProperties[1] = float.Parse(node.SelectSingleNode("addMoveSpeed").InnerText);
-				equipment.addProperties[2] = float.Parse(node.SelectSingleNode("addCrit").InnerText);
-				equipment.addProperties[3] = float.Parse(node.SelectSingleNode("addMoney").InnerText);
-				equipment.addProperties[4] = float.Parse(node.SelectSingleNode("addEXP").InnerText);
-				equipment.addProperties[5] = float.Parse(node.SelectSingleNode("addPCsHp").InnerText);
-				equipment.addProperties[6] = float.Parse(node.SelectSingleNode("addPCsAtk").InnerText);
-				equipment.addProperties[7] = float.Parse(node.SelectSingleNode("addPCsDef").InnerText);
-				equipment.addProperties[8] = float.Parse(node.SelectSingleNode("timeSpan").InnerText);
+				equipment.addProperties[0] = float.Parse(node.SelectSingleNode("addAttackSpeed").InnerText, CultureInfo.InvariantCulture);
+				equipment.addProperties[1] = float.Parse(node.SelectSingleNode("addMoveSpeed").InnerText, CultureInfo.InvariantCulture);
+				equipment.addProperties[2] = float.Parse(node.SelectSingleNode("addCrit").InnerText, CultureInfo.InvariantCulture);
+				equipment.addProperties[3] = float.Parse(node.SelectSingleNode("addMoney").InnerText, CultureInfo.InvariantCulture);
+				equipment.addProperties[4] = float.Parse(node.SelectSingleNode("addEXP").InnerText, CultureInfo.InvariantCulture);
+				equipment.addProperties[5] = float.Parse(node.SelectSingleNode("addPCsHp").InnerText, CultureInfo.InvariantCulture);
+				equipment.addProperties[6] = float.Parse(node.SelectSingleNode("addPCsAtk").InnerText, CultureInfo.InvariantCulture);
+				equipment.addProperties[7] = float.Parse(node.SelectSingleNode("addPCsDef").InnerText, CultureInfo.InvariantCulture);
+				equipment.addProperties[8] = float.Parse(node.SelectSingleNode("timeSpan").InnerText, CultureInfo.InvariantCulture);
 
 				equipment.plusPrice = DataLoader.Encrypt(int.Parse(node.SelectSingleNode("plusPrice").InnerText));
 				equipment.buyPrice = DataLoader.Encrypt(int.Parse(node.SelectSingleNode("buyPrice").InnerText));
