@@ -256,7 +256,7 @@ public class Equipment : IItemData
 
     public int EquipLevel
     {
-        get { return equipLevel; }
+        get { return DataLoader.Decrypt(equipLevel); }
     }
 
     #endregion
