@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class ItemTable
 {
@@ -65,35 +66,35 @@ public class MonsterAITable : DataLoader
 				key = int.Parse(node.SelectSingleNode ("AI_ID").InnerText);
 				monsterAI.SelectDistance = int.Parse (node.SelectSingleNode ("SelectDistance").InnerText);
 				monsterAI.EscapeCondition = int.Parse (node.SelectSingleNode ("EscapeCondition").InnerText);
-				monsterAI.EscapeTime = float.Parse (node.SelectSingleNode ("EscapeTime").InnerText);
-				monsterAI.EscapeHP = float.Parse (node.SelectSingleNode ("EscapeHP").InnerText);
+				monsterAI.EscapeTime = float.Parse (node.SelectSingleNode ("EscapeTime").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.EscapeHP = float.Parse (node.SelectSingleNode ("EscapeHP").InnerText, CultureInfo.InvariantCulture);
 				monsterAI.EscapeTeamOrder = int.Parse (node.SelectSingleNode ("EscapeTeamOrder").InnerText);
-				monsterAI.AIChangeHP = float.Parse (node.SelectSingleNode ("AIChangeHP").InnerText);
+				monsterAI.AIChangeHP = float.Parse (node.SelectSingleNode ("AIChangeHP").InnerText, CultureInfo.InvariantCulture);
 				monsterAI.AIChangeID = int.Parse (node.SelectSingleNode ("AIChangeID").InnerText);
 				monsterAI.SiegeTeamOrder = int.Parse (node.SelectSingleNode ("SiegeTeamOrder").InnerText);
-				monsterAI.ShowLVUpAniPercent = float.Parse (node.SelectSingleNode ("ShowLVUpAniPercent").InnerText);
+				monsterAI.ShowLVUpAniPercent = float.Parse (node.SelectSingleNode ("ShowLVUpAniPercent").InnerText, CultureInfo.InvariantCulture);
 				monsterAI.SelectTargetEnemy = int.Parse (node.SelectSingleNode ("SelectTargetEnemy").InnerText);
-				monsterAI.SelectTargetPercent = float.Parse (node.SelectSingleNode ("SelectTargetPercent").InnerText);
-				monsterAI.SelectRandomPercent = float.Parse (node.SelectSingleNode ("SelectRandomPercent").InnerText);
-				monsterAI.HateByKnight = float.Parse (node.SelectSingleNode ("HateByKnight").InnerText);
-				monsterAI.HateByPaladin = float.Parse (node.SelectSingleNode ("HateByPaladin").InnerText);
-				monsterAI.HateByMelee = float.Parse (node.SelectSingleNode ("HateByMelee").InnerText);
-				monsterAI.HateByRange = float.Parse (node.SelectSingleNode ("HateByRange").InnerText);
-				monsterAI.HateReducesByS = float.Parse (node.SelectSingleNode ("HateReducesByS").InnerText);
-				monsterAI.AutoSearchByTime = float.Parse (node.SelectSingleNode ("AutoSearchByTime").InnerText);
-				monsterAI.AutoSearchSpeedUp = float.Parse (node.SelectSingleNode ("AutoSearchSpeedUp").InnerText);
-				monsterAI.AutoSearchResTime = float.Parse (node.SelectSingleNode ("AutoSearchResTime").InnerText);
-				monsterAI.RageLoudResist = float.Parse (node.SelectSingleNode ("RageLoudResist").InnerText);
+				monsterAI.SelectTargetPercent = float.Parse (node.SelectSingleNode ("SelectTargetPercent").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.SelectRandomPercent = float.Parse (node.SelectSingleNode ("SelectRandomPercent").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.HateByKnight = float.Parse (node.SelectSingleNode ("HateByKnight").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.HateByPaladin = float.Parse (node.SelectSingleNode ("HateByPaladin").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.HateByMelee = float.Parse (node.SelectSingleNode ("HateByMelee").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.HateByRange = float.Parse (node.SelectSingleNode ("HateByRange").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.HateReducesByS = float.Parse (node.SelectSingleNode ("HateReducesByS").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.AutoSearchByTime = float.Parse (node.SelectSingleNode ("AutoSearchByTime").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.AutoSearchSpeedUp = float.Parse (node.SelectSingleNode ("AutoSearchSpeedUp").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.AutoSearchResTime = float.Parse (node.SelectSingleNode ("AutoSearchResTime").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.RageLoudResist = float.Parse (node.SelectSingleNode ("RageLoudResist").InnerText, CultureInfo.InvariantCulture);
 				monsterAI.HPSkill1ID = int.Parse (node.SelectSingleNode ("HPSkill1ID").InnerText);
-				monsterAI.HPSkill1Percent = float.Parse (node.SelectSingleNode ("HPSkill1Percent").InnerText);
+				monsterAI.HPSkill1Percent = float.Parse (node.SelectSingleNode ("HPSkill1Percent").InnerText, CultureInfo.InvariantCulture);
 				monsterAI.HPSkill2ID = int.Parse (node.SelectSingleNode ("HPSkill2ID").InnerText);
-				monsterAI.HPSkill2Percent = float.Parse (node.SelectSingleNode ("HPSkill2Percent").InnerText);
+				monsterAI.HPSkill2Percent = float.Parse (node.SelectSingleNode ("HPSkill2Percent").InnerText, CultureInfo.InvariantCulture);
 				monsterAI.RandomSkill1ID = int.Parse (node.SelectSingleNode ("RandomSkill1ID").InnerText);
-				monsterAI.RandomSkill1Percent = float.Parse (node.SelectSingleNode ("RandomSkill1Percent").InnerText);
-				monsterAI.RandomSkill1CD = float.Parse (node.SelectSingleNode ("RandomSkill1CD").InnerText);
+				monsterAI.RandomSkill1Percent = float.Parse (node.SelectSingleNode ("RandomSkill1Percent").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.RandomSkill1CD = float.Parse (node.SelectSingleNode ("RandomSkill1CD").InnerText, CultureInfo.InvariantCulture);
 				monsterAI.RandomSkill2ID = int.Parse (node.SelectSingleNode ("RandomSkill2ID").InnerText);
-				monsterAI.RandomSkill2Percent = float.Parse (node.SelectSingleNode ("RandomSkill2Percent").InnerText);
-				monsterAI.RandomSkill2CD = float.Parse (node.SelectSingleNode ("RandomSkill2CD").InnerText);
+				monsterAI.RandomSkill2Percent = float.Parse (node.SelectSingleNode ("RandomSkill2Percent").InnerText, CultureInfo.InvariantCulture);
+				monsterAI.RandomSkill2CD = float.Parse (node.SelectSingleNode ("RandomSkill2CD").InnerText, CultureInfo.InvariantCulture);
 				
 				data.Add (key, monsterAI);
 			}
@@ -173,24 +174,24 @@ public class ActiveSkillTable : DataLoader
 				skill.upgradable = int.Parse(node.SelectSingleNode("upgradable").InnerText);
 				skill.upgradeID = int.Parse(node.SelectSingleNode("upgradeID").InnerText);
                 skill.iconLevelNum = byte.Parse(node.SelectSingleNode("iconLevelNum").InnerText);//用于索引专门的等级文件夹贴图
-				skill.reloadTime = float.Parse(node.SelectSingleNode("reloadTime").InnerText);
-				skill.atkPercent = float.Parse(node.SelectSingleNode("atkPercent").InnerText);
-				skill.powPercent = float.Parse(node.SelectSingleNode("powPercent").InnerText);
-				skill.moveSpeed = float.Parse(node.SelectSingleNode("moveSpeed").InnerText);
-				skill.duringTime = float.Parse(node.SelectSingleNode("duringTime").InnerText);
+				skill.reloadTime = float.Parse(node.SelectSingleNode("reloadTime").InnerText, CultureInfo.InvariantCulture);
+				skill.atkPercent = float.Parse(node.SelectSingleNode("atkPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.powPercent = float.Parse(node.SelectSingleNode("powPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.moveSpeed = float.Parse(node.SelectSingleNode("moveSpeed").InnerText, CultureInfo.InvariantCulture);
+				skill.duringTime = float.Parse(node.SelectSingleNode("duringTime").InnerText, CultureInfo.InvariantCulture);
 
-				skill.ourDRPercent = float.Parse(node.SelectSingleNode("ourDRPercent").InnerText);
-				skill.ourATKPercent = float.Parse(node.SelectSingleNode("ourATKPercent").InnerText);
-				skill.ourDEFPercent = float.Parse(node.SelectSingleNode("ourDEFPercent").InnerText);
-				skill.ourMOVPercent = float.Parse(node.SelectSingleNode("ourMOVPercent").InnerText);
-				skill.ourCritPercent = float.Parse(node.SelectSingleNode("ourCritPercent").InnerText);
-				skill.ourCritDPercent = float.Parse(node.SelectSingleNode("ourCritDPercent").InnerText);
-				skill.ourAPDPercent = float.Parse(node.SelectSingleNode("ourAPDPercent").InnerText);
-				skill.ourDISPercent = float.Parse(node.SelectSingleNode("ourDISPercent").InnerText);
-				skill.tarDRPercent = float.Parse(node.SelectSingleNode("tarDRPercent").InnerText);
-				skill.tarATKPercent = float.Parse(node.SelectSingleNode("tarATKPercent").InnerText);
-				skill.tarDEFPercent = float.Parse(node.SelectSingleNode("tarDEFPercent").InnerText);
-				skill.tarMOVPercent = float.Parse(node.SelectSingleNode("tarMOVPercent").InnerText);
+				skill.ourDRPercent = float.Parse(node.SelectSingleNode("ourDRPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.ourATKPercent = float.Parse(node.SelectSingleNode("ourATKPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.ourDEFPercent = float.Parse(node.SelectSingleNode("ourDEFPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.ourMOVPercent = float.Parse(node.SelectSingleNode("ourMOVPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.ourCritPercent = float.Parse(node.SelectSingleNode("ourCritPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.ourCritDPercent = float.Parse(node.SelectSingleNode("ourCritDPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.ourAPDPercent = float.Parse(node.SelectSingleNode("ourAPDPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.ourDISPercent = float.Parse(node.SelectSingleNode("ourDISPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.tarDRPercent = float.Parse(node.SelectSingleNode("tarDRPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.tarATKPercent = float.Parse(node.SelectSingleNode("tarATKPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.tarDEFPercent = float.Parse(node.SelectSingleNode("tarDEFPercent").InnerText, CultureInfo.InvariantCulture);
+				skill.tarMOVPercent = float.Parse(node.SelectSingleNode("tarMOVPercent").InnerText, CultureInfo.InvariantCulture);
 
 				skill.learnLevel = int.Parse(node.SelectSingleNode("learnLevel").InnerText);
 				skill.learnPrice = DataLoader.Encrypt(int.Parse(node.SelectSingleNode("learnPrice").InnerText));
@@ -245,24 +246,24 @@ public class ActiveSkillTable : DataLoader
                 skill.upgradable = int.Parse(node.SelectSingleNode("upgradable").InnerText);
                 skill.upgradeID = int.Parse(node.SelectSingleNode("upgradeID").InnerText);
                 skill.iconLevelNum = byte.Parse(node.SelectSingleNode("iconLevelNum").InnerText);//用于索引专门的等级文件夹贴图
-                skill.reloadTime = float.Parse(node.SelectSingleNode("reloadTime").InnerText);
-                skill.atkPercent = float.Parse(node.SelectSingleNode("atkPercent").InnerText);
-                skill.powPercent = float.Parse(node.SelectSingleNode("powPercent").InnerText);
-                skill.moveSpeed = float.Parse(node.SelectSingleNode("moveSpeed").InnerText);
-                skill.duringTime = float.Parse(node.SelectSingleNode("duringTime").InnerText);
+                skill.reloadTime = float.Parse(node.SelectSingleNode("reloadTime").InnerText, CultureInfo.InvariantCulture);
+                skill.atkPercent = float.Parse(node.SelectSingleNode("atkPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.powPercent = float.Parse(node.SelectSingleNode("powPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.moveSpeed = float.Parse(node.SelectSingleNode("moveSpeed").InnerText, CultureInfo.InvariantCulture);
+                skill.duringTime = float.Parse(node.SelectSingleNode("duringTime").InnerText, CultureInfo.InvariantCulture);
 
-                skill.ourDRPercent = float.Parse(node.SelectSingleNode("ourDRPercent").InnerText);
-                skill.ourATKPercent = float.Parse(node.SelectSingleNode("ourATKPercent").InnerText);
-                skill.ourDEFPercent = float.Parse(node.SelectSingleNode("ourDEFPercent").InnerText);
-                skill.ourMOVPercent = float.Parse(node.SelectSingleNode("ourMOVPercent").InnerText);
-                skill.ourCritPercent = float.Parse(node.SelectSingleNode("ourCritPercent").InnerText);
-                skill.ourCritDPercent = float.Parse(node.SelectSingleNode("ourCritDPercent").InnerText);
-                skill.ourAPDPercent = float.Parse(node.SelectSingleNode("ourAPDPercent").InnerText);
-                skill.ourDISPercent = float.Parse(node.SelectSingleNode("ourDISPercent").InnerText);
-                skill.tarDRPercent = float.Parse(node.SelectSingleNode("tarDRPercent").InnerText);
-                skill.tarATKPercent = float.Parse(node.SelectSingleNode("tarATKPercent").InnerText);
-                skill.tarDEFPercent = float.Parse(node.SelectSingleNode("tarDEFPercent").InnerText);
-                skill.tarMOVPercent = float.Parse(node.SelectSingleNode("tarMOVPercent").InnerText);
+                skill.ourDRPercent = float.Parse(node.SelectSingleNode("ourDRPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.ourATKPercent = float.Parse(node.SelectSingleNode("ourATKPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.ourDEFPercent = float.Parse(node.SelectSingleNode("ourDEFPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.ourMOVPercent = float.Parse(node.SelectSingleNode("ourMOVPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.ourCritPercent = float.Parse(node.SelectSingleNode("ourCritPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.ourCritDPercent = float.Parse(node.SelectSingleNode("ourCritDPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.ourAPDPercent = float.Parse(node.SelectSingleNode("ourAPDPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.ourDISPercent = float.Parse(node.SelectSingleNode("ourDISPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.tarDRPercent = float.Parse(node.SelectSingleNode("tarDRPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.tarATKPercent = float.Parse(node.SelectSingleNode("tarATKPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.tarDEFPercent = float.Parse(node.SelectSingleNode("tarDEFPercent").InnerText, CultureInfo.InvariantCulture);
+                skill.tarMOVPercent = float.Parse(node.SelectSingleNode("tarMOVPercent").InnerText, CultureInfo.InvariantCulture);
 
                 skill.learnLevel = int.Parse(node.SelectSingleNode("learnLevel").InnerText);
                 skill.learnPrice = DataLoader.Encrypt(int.Parse(node.SelectSingleNode("learnPrice").InnerText));
