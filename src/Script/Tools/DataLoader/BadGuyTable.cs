@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -73,30 +74,30 @@ public class BadGuyTable : DataLoader
                 if(stringIconID.Length > 3)
                     npcData.iconID = int.Parse(stringIconID.Substring(0,4));
                
-                npcData.chaHeight = float.Parse(node.SelectSingleNode("chaHeight").InnerText);
-                npcData.chaRadius = float.Parse(node.SelectSingleNode("chaRadius").InnerText);               
-                npcData.chaColliderRadius = float.Parse(node.SelectSingleNode("chaColliderRadius").InnerText);
-                npcData.chaClickWidth = float.Parse(node.SelectSingleNode("chaClickWidth").InnerText);
-                npcData.chaClickDepth = float.Parse(node.SelectSingleNode("chaClickDepth").InnerText);
-                npcData.chaClickHeight = float.Parse(node.SelectSingleNode("chaClickHeight").InnerText);
+                npcData.chaHeight = float.Parse(node.SelectSingleNode("chaHeight").InnerText, CultureInfo.InvariantCulture);
+                npcData.chaRadius = float.Parse(node.SelectSingleNode("chaRadius").InnerText, CultureInfo.InvariantCulture);               
+                npcData.chaColliderRadius = float.Parse(node.SelectSingleNode("chaColliderRadius").InnerText, CultureInfo.InvariantCulture);
+                npcData.chaClickWidth = float.Parse(node.SelectSingleNode("chaClickWidth").InnerText, CultureInfo.InvariantCulture);
+                npcData.chaClickDepth = float.Parse(node.SelectSingleNode("chaClickDepth").InnerText, CultureInfo.InvariantCulture);
+                npcData.chaClickHeight = float.Parse(node.SelectSingleNode("chaClickHeight").InnerText, CultureInfo.InvariantCulture);
                 npcData.level = int.Parse(node.SelectSingleNode("level").InnerText);
                 npcData.hp = int.Parse(node.SelectSingleNode("hp").InnerText);
                 npcData.atk = int.Parse(node.SelectSingleNode("atk").InnerText);
                 npcData.def = int.Parse(node.SelectSingleNode("def").InnerText);
-                npcData.aSpd = float.Parse(node.SelectSingleNode("aSpd").InnerText);
-                npcData.aRange = float.Parse(node.SelectSingleNode("aRange").InnerText);
+                npcData.aSpd = float.Parse(node.SelectSingleNode("aSpd").InnerText, CultureInfo.InvariantCulture);
+                npcData.aRange = float.Parse(node.SelectSingleNode("aRange").InnerText, CultureInfo.InvariantCulture);
                 npcData.move = int.Parse(node.SelectSingleNode("move").InnerText);
-                npcData.crit = float.Parse(node.SelectSingleNode("crit").InnerText);
-                npcData.critD = float.Parse(node.SelectSingleNode("critD").InnerText);
-                npcData.pow = float.Parse(node.SelectSingleNode("pow").InnerText);
-                npcData.weight = float.Parse(node.SelectSingleNode("weight").InnerText);
-                npcData.reg = float.Parse(node.SelectSingleNode("reg").InnerText);
+                npcData.crit = float.Parse(node.SelectSingleNode("crit").InnerText, CultureInfo.InvariantCulture);
+                npcData.critD = float.Parse(node.SelectSingleNode("critD").InnerText, CultureInfo.InvariantCulture);
+                npcData.pow = float.Parse(node.SelectSingleNode("pow").InnerText, CultureInfo.InvariantCulture);
+                npcData.weight = float.Parse(node.SelectSingleNode("weight").InnerText, CultureInfo.InvariantCulture);
+                npcData.reg = float.Parse(node.SelectSingleNode("reg").InnerText, CultureInfo.InvariantCulture);
                 npcData.exp = int.Parse(node.SelectSingleNode("exp").InnerText);
-                npcData.bigLevel = float.Parse(node.SelectSingleNode("bigLevel").InnerText);
+                npcData.bigLevel = float.Parse(node.SelectSingleNode("bigLevel").InnerText, CultureInfo.InvariantCulture);
                 npcData.normalAtkEffect = int.Parse(node.SelectSingleNode("normalAtkEffect").InnerText);
                 npcData.critAtkEffect = int.Parse(node.SelectSingleNode("critAtkEffect").InnerText);
                 npcData.soundID = int.Parse(node.SelectSingleNode("soundID").InnerText);
-                npcData.hitSoundPercent = float.Parse(node.SelectSingleNode("hitSoundPercent").InnerText);
+                npcData.hitSoundPercent = float.Parse(node.SelectSingleNode("hitSoundPercent").InnerText, CultureInfo.InvariantCulture);
 
                 data.Add(npcData.chaId, npcData);
             }
