@@ -58,7 +58,9 @@ public class GoodGuyTable : DataLoader
 						goodGuyData.classID = int.Parse(node.SelectSingleNode("classID").InnerText);
                         goodGuyData.autoAIRadius = float.Parse(node.SelectSingleNode("autoAIRadius").InnerText);
 						goodGuyData.modelID = int.Parse(node.SelectSingleNode("modelID").InnerText);
-						goodGuyData.iconID = int.Parse(node.SelectSingleNode("iconID").InnerText.Substring(0,4));
+						string iconText = node.SelectSingleNode("iconID").InnerText;
+						if(iconText.Length > 3)
+							goodGuyData.iconID = int.Parse(iconText.Substring(0,4));
 						goodGuyData.defaultWeaponID = int.Parse(node.SelectSingleNode("defaultWeaponID").InnerText);
 						goodGuyData.defaultArmorID = int.Parse(node.SelectSingleNode("defaultArmorID").InnerText);
 						goodGuyData.defaultGloveID = int.Parse(node.SelectSingleNode("defaultGloveID").InnerText);
