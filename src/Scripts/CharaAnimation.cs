@@ -40,11 +40,11 @@ public class CharaAnimation : MonoBehaviour
 				strAtk[i] = i < aniString.ani_Atk.Length ? aniString.ani_Atk[i] : string.Empty;
 			}
 			atkCount = Mathf.Clamp(aniString.ani_AtkCount, 1, strAtk.Length);
-		}
 
-		ani[strIdle].wrapMode = WrapMode.Loop;
-		ani[strMove].wrapMode = WrapMode.Loop;
-		ani[strDead].wrapMode = WrapMode.ClampForever;
+			ani[strIdle].wrapMode = WrapMode.Loop;
+			ani[strMove].wrapMode = WrapMode.Loop;
+			ani[strDead].wrapMode = WrapMode.ClampForever;
+		}
 		SetAttackAnimationSpeed();
 	}
 
@@ -110,7 +110,9 @@ public class CharaAnimation : MonoBehaviour
 		float length = 0f;
 		for (int i = 0; i < strAtk.Length; i++)
 		{
-			AnimationState state = ani[strAtk[i]];
+			AnimationState state = string.IsNullOrEmpty(strAtk[i]) ? null : ani[strAtk[i]];
+			if (state == null)
+				continue;
 			state.speed = (time > 0f && state.length > time) ? state.length / time : 1f;
 			length = Mathf.Max(length, state.length / state.speed);
 		}
