@@ -91,6 +91,14 @@ public class AchievementManager : MonoBehaviour
 	void Start() 
 	{
 		totalMonsterNum = 0;
+		if (weapon == null) {weapon = new List<int>();}
+		if (armor == null) {armor = new List<int>();}
+		if (gloves == null) {gloves = new List<int>();}
+		if (decoration == null) {decoration = new List<int>();}
+		if (patchweapon == null) {patchweapon = new List<int>();}
+		if (patcharmor == null) {patcharmor = new List<int>();}
+		if (patchgloves == null) {patchgloves = new List<int>();}
+		if (patchdecoration == null) {patchdecoration = new List<int>();}
 		playerAchievement = new List<AchievementData>();
 		newAchievement = new List<AchievementData>();
 		FBAchievement = new List<int>();
