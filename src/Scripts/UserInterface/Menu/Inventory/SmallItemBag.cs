@@ -134,7 +134,9 @@ public class SmallItemBag : MonoBehaviour, IItemBag {
 	public int[] GetTotalItemID() {
 		System.Collections.Generic.List<int> itemIDCollect = new System.Collections.Generic.List<int>();
 		for (int j = 0; j < items.Count; j++) {
-			itemIDCollect.Add(items[j].ItemID);
+			if (items[j] != null) {
+				itemIDCollect.Add(items[j].ItemID);
+			}
 		}
 		int[] ary = itemIDCollect.ToArray();
 		itemIDCollect.Clear();
