@@ -27,6 +27,6 @@ public class StepGetFirstParent : Step
 				tx = tx.parent;
 			}	
 		}
-		cacheObject = tx.gameObject;
+		cacheObject = tx != null ? tx.gameObject : null;
 	}	
 }
