@@ -52,9 +52,11 @@ public class StepRandomPlaceObject : Step
         Vector3 randomVector3 = new Vector3(randomVector2.x, 0.0f, randomVector2.y);
         value = transform.position + randomVector3;
         Vector3 viewport = Camera.main.WorldToViewportPoint(value);
-        while(Vector3.Distance(value, transform.position)<excludeRadius ||
+        int attempts = 0;
+        while((Vector3.Distance(value, transform.position)<excludeRadius ||
               viewport.x>1.0f || viewport.x<0.0f ||
-              viewport.y>1.0f || viewport.y<0.0f
+              viewport.y>1.0f || viewport.y<0.0f) &&
+              attempts++ < 1000
               )
         {
             randomVector2 = Random.insideUnitCircle * randomRadius;
