@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System.Collections.Generic;
+using System.Globalization;
 public class VVTable : MonoBehaviour 
 {
 	public static Dictionary<string,VVData> VV_Data = new Dictionary<string, VVData>();
@@ -85,7 +86,7 @@ public class VVTable : MonoBehaviour
 					var _type = VV_Data[Version].Type.ToLower();
 					if(_type =="double")
 					{
-						temp = double.Parse(VV_Data[Version].Value);
+						temp = double.Parse(VV_Data[Version].Value, CultureInfo.InvariantCulture);
 					}else{Debug.LogWarning(Version+"Wrong VersionVariable Type!");}
 				}else{Debug.LogWarning(Version+"Null VersionVariable Type!");}	
 			}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -56,7 +57,7 @@ public class GoodGuyTable : DataLoader
                         goodGuyData.chaId = int.Parse(node.SelectSingleNode("chaId").InnerText);
 						goodGuyData.nameID = int.Parse(node.SelectSingleNode("nameID").InnerText);
 						goodGuyData.classID = int.Parse(node.SelectSingleNode("classID").InnerText);
-                        goodGuyData.autoAIRadius = float.Parse(node.SelectSingleNode("autoAIRadius").InnerText);
+                        goodGuyData.autoAIRadius = float.Parse(node.SelectSingleNode("autoAIRadius").InnerText, CultureInfo.InvariantCulture);
 						goodGuyData.modelID = int.Parse(node.SelectSingleNode("modelID").InnerText);
 						string iconText = node.SelectSingleNode("iconID").InnerText;
 						if(iconText.Length > 3)
@@ -64,12 +65,12 @@ public class GoodGuyTable : DataLoader
 						goodGuyData.defaultWeaponID = int.Parse(node.SelectSingleNode("defaultWeaponID").InnerText);
 						goodGuyData.defaultArmorID = int.Parse(node.SelectSingleNode("defaultArmorID").InnerText);
 						goodGuyData.defaultGloveID = int.Parse(node.SelectSingleNode("defaultGloveID").InnerText);
-						goodGuyData.chaHeight = float.Parse(node.SelectSingleNode("chaHeight").InnerText);
-						goodGuyData.chaRadius = float.Parse(node.SelectSingleNode("chaRadius").InnerText);
-						goodGuyData.chaColliderRadius = float.Parse(node.SelectSingleNode("chaColliderRadius").InnerText);
-                        goodGuyData.chaClickWidth = float.Parse(node.SelectSingleNode("chaClickWidth").InnerText);
-                        goodGuyData.chaClickDepth = float.Parse(node.SelectSingleNode("chaClickDepth").InnerText);
-                        goodGuyData.chaClickHeight = float.Parse(node.SelectSingleNode("chaClickHeight").InnerText);
+						goodGuyData.chaHeight = float.Parse(node.SelectSingleNode("chaHeight").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.chaRadius = float.Parse(node.SelectSingleNode("chaRadius").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.chaColliderRadius = float.Parse(node.SelectSingleNode("chaColliderRadius").InnerText, CultureInfo.InvariantCulture);
+                        goodGuyData.chaClickWidth = float.Parse(node.SelectSingleNode("chaClickWidth").InnerText, CultureInfo.InvariantCulture);
+                        goodGuyData.chaClickDepth = float.Parse(node.SelectSingleNode("chaClickDepth").InnerText, CultureInfo.InvariantCulture);
+                        goodGuyData.chaClickHeight = float.Parse(node.SelectSingleNode("chaClickHeight").InnerText, CultureInfo.InvariantCulture);
 						goodGuyData.firstClassNameID = int.Parse(node.SelectSingleNode("firstClassNameID").InnerText);
 						goodGuyData.secondClassLevel = int.Parse(node.SelectSingleNode("secondClassLevel").InnerText);
 						goodGuyData.secondClassNameID = int.Parse(node.SelectSingleNode("secondClassNameID").InnerText);
@@ -82,19 +83,19 @@ public class GoodGuyTable : DataLoader
 						goodGuyData.hireCash = int.Parse(node.SelectSingleNode("hireCash").InnerText);
 						goodGuyData.level = int.Parse(node.SelectSingleNode("level").InnerText);
 						goodGuyData.hp = int.Parse(node.SelectSingleNode("hp").InnerText);
-						goodGuyData.atk = float.Parse(node.SelectSingleNode("atk").InnerText);
-						goodGuyData.def = float.Parse(node.SelectSingleNode("def").InnerText);
-						goodGuyData.aSpd = float.Parse(node.SelectSingleNode("aSpd").InnerText);
-						goodGuyData.aRange = float.Parse(node.SelectSingleNode("aRange").InnerText);
+						goodGuyData.atk = float.Parse(node.SelectSingleNode("atk").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.def = float.Parse(node.SelectSingleNode("def").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.aSpd = float.Parse(node.SelectSingleNode("aSpd").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.aRange = float.Parse(node.SelectSingleNode("aRange").InnerText, CultureInfo.InvariantCulture);
 						goodGuyData.move = int.Parse(node.SelectSingleNode("move").InnerText);
-						goodGuyData.crit = float.Parse(node.SelectSingleNode("crit").InnerText);
-						goodGuyData.critD = float.Parse(node.SelectSingleNode("critD").InnerText);
-						goodGuyData.pow = float.Parse(node.SelectSingleNode("pow").InnerText);
-						goodGuyData.weight = float.Parse(node.SelectSingleNode("weight").InnerText);
-						goodGuyData.reg = float.Parse(node.SelectSingleNode("reg").InnerText);
-						goodGuyData.hpUp = float.Parse(node.SelectSingleNode("hpUp").InnerText);
-						goodGuyData.atkUp = float.Parse(node.SelectSingleNode("atkUp").InnerText);
-						goodGuyData.defUp = float.Parse(node.SelectSingleNode("defUp").InnerText);            
+						goodGuyData.crit = float.Parse(node.SelectSingleNode("crit").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.critD = float.Parse(node.SelectSingleNode("critD").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.pow = float.Parse(node.SelectSingleNode("pow").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.weight = float.Parse(node.SelectSingleNode("weight").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.reg = float.Parse(node.SelectSingleNode("reg").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.hpUp = float.Parse(node.SelectSingleNode("hpUp").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.atkUp = float.Parse(node.SelectSingleNode("atkUp").InnerText, CultureInfo.InvariantCulture);
+						goodGuyData.defUp = float.Parse(node.SelectSingleNode("defUp").InnerText, CultureInfo.InvariantCulture);            
 						goodGuyData.activeSkill1ID = int.Parse(node.SelectSingleNode("activeSkill1ID").InnerText);
 						goodGuyData.activeSkill2ID = int.Parse(node.SelectSingleNode("activeSkill2ID").InnerText);
 						goodGuyData.activeSkill3ID = int.Parse(node.SelectSingleNode("activeSkill3ID").InnerText);
@@ -110,7 +111,7 @@ public class GoodGuyTable : DataLoader
 						goodGuyData.normalAtkEffect = int.Parse(node.SelectSingleNode("normalAtkEffect").InnerText);	
 						goodGuyData.critAtkEffect = int.Parse(node.SelectSingleNode("critAtkEffect").InnerText);
 						goodGuyData.soundID = int.Parse(node.SelectSingleNode("soundID").InnerText);
-                        goodGuyData.hitSoundPercent = float.Parse(node.SelectSingleNode("hitSoundPercent").InnerText);
+                        goodGuyData.hitSoundPercent = float.Parse(node.SelectSingleNode("hitSoundPercent").InnerText, CultureInfo.InvariantCulture);
 						goodGuyData.discripID = int.Parse(node.SelectSingleNode("discripID").InnerText);
 						
 						data.Add(goodGuyData.chaId, goodGuyData);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -99,7 +100,7 @@ public class DropBoxTable : DataLoader
 					
 					dropBoxData.id = int.Parse(row.SelectSingleNode("ID").InnerText);
 					dropBoxData.totalProb = int.Parse(row.SelectSingleNode("Total").InnerText);
-                    dropBoxData.nothingProb = float.Parse(row.SelectSingleNode("Nothing").InnerText);
+                    dropBoxData.nothingProb = float.Parse(row.SelectSingleNode("Nothing").InnerText, CultureInfo.InvariantCulture);
 
                     XmlNodeList dataList = row.SelectNodes("Array");	
 					
@@ -111,7 +112,7 @@ public class DropBoxTable : DataLoader
 						DropBoxData data = new DropBoxData();
 						
 						data.dropID = int.Parse(status.SelectSingleNode("dropID").InnerText);
-						data.prob = float.Parse(status.SelectSingleNode("Possi").InnerText);
+						data.prob = float.Parse(status.SelectSingleNode("Possi").InnerText, CultureInfo.InvariantCulture);
 						
 						dropBoxData.dropBoxData[i] = data;
 						i++;

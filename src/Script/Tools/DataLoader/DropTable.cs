@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -113,7 +114,7 @@ public class DropTable : DataLoader
                             treasureData.equipID = int.Parse(treasure.SelectSingleNode("ItemID").InnerText);
                         treasureData.numMin = int.Parse(treasure.SelectSingleNode("NumMin").InnerText);
                         treasureData.numMax = int.Parse(treasure.SelectSingleNode("NumMax").InnerText);
-                        treasureData.possi = float.Parse(treasure.SelectSingleNode("Possi").InnerText);
+                        treasureData.possi = float.Parse(treasure.SelectSingleNode("Possi").InnerText, CultureInfo.InvariantCulture);
 
 						
 						itemData.itemDataArray[i] = treasureData;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -61,22 +62,22 @@ public class PassiveSkillTable : DataLoader
 			skill.upgradeID = int.Parse(node.SelectSingleNode("upgradeID").InnerText);
 			skill.iconLevelNum = byte.Parse(node.SelectSingleNode("iconLevelNum").InnerText);
 
-			skill.HPPercent = float.Parse(node.SelectSingleNode("HPPercent").InnerText);
-			skill.ATKPercent = float.Parse(node.SelectSingleNode("ATKPercent").InnerText);
-			skill.DEFPercent = float.Parse(node.SelectSingleNode("DEFPercent").InnerText);
-			skill.addMaxHp = float.Parse(node.SelectSingleNode("addMaxHp").InnerText);
-			skill.addATK = DataLoader.Encrypt(float.Parse(node.SelectSingleNode("addATK").InnerText));
-			skill.addDEF = DataLoader.Encrypt(float.Parse(node.SelectSingleNode("addDEF").InnerText));
-			skill.ATKRange = float.Parse(node.SelectSingleNode("ATKRange").InnerText);
-			skill.addAPD = float.Parse(node.SelectSingleNode("addAPD").InnerText);
-			skill.addMOV = float.Parse(node.SelectSingleNode("addMOV").InnerText);
-			skill.addCrit = float.Parse(node.SelectSingleNode("addCrit").InnerText);
-			skill.addCritD = float.Parse(node.SelectSingleNode("addCritD").InnerText);
-			skill.addREG = float.Parse(node.SelectSingleNode("addREG").InnerText);
-			skill.addPOW = float.Parse(node.SelectSingleNode("addPOW").InnerText);
-			skill.addWGT = float.Parse(node.SelectSingleNode("addWGT").InnerText);
-			skill.addDrainBloodWhenNormalAttack = float.Parse(node.SelectSingleNode("addDrainBloodWhenNormalAttack").InnerText);
-			skill.addSkillReloadTime = float.Parse(node.SelectSingleNode("addSkillReloadTime").InnerText);
+			skill.HPPercent = float.Parse(node.SelectSingleNode("HPPercent").InnerText, CultureInfo.InvariantCulture);
+			skill.ATKPercent = float.Parse(node.SelectSingleNode("ATKPercent").InnerText, CultureInfo.InvariantCulture);
+			skill.DEFPercent = float.Parse(node.SelectSingleNode("DEFPercent").InnerText, CultureInfo.InvariantCulture);
+			skill.addMaxHp = float.Parse(node.SelectSingleNode("addMaxHp").InnerText, CultureInfo.InvariantCulture);
+			skill.addATK = DataLoader.Encrypt(float.Parse(node.SelectSingleNode("addATK").InnerText, CultureInfo.InvariantCulture));
+			skill.addDEF = DataLoader.Encrypt(float.Parse(node.SelectSingleNode("addDEF").InnerText, CultureInfo.InvariantCulture));
+			skill.ATKRange = float.Parse(node.SelectSingleNode("ATKRange").InnerText, CultureInfo.InvariantCulture);
+			skill.addAPD = float.Parse(node.SelectSingleNode("addAPD").InnerText, CultureInfo.InvariantCulture);
+			skill.addMOV = float.Parse(node.SelectSingleNode("addMOV").InnerText, CultureInfo.InvariantCulture);
+			skill.addCrit = float.Parse(node.SelectSingleNode("addCrit").InnerText, CultureInfo.InvariantCulture);
+			skill.addCritD = float.Parse(node.SelectSingleNode("addCritD").InnerText, CultureInfo.InvariantCulture);
+			skill.addREG = float.Parse(node.SelectSingleNode("addREG").InnerText, CultureInfo.InvariantCulture);
+			skill.addPOW = float.Parse(node.SelectSingleNode("addPOW").InnerText, CultureInfo.InvariantCulture);
+			skill.addWGT = float.Parse(node.SelectSingleNode("addWGT").InnerText, CultureInfo.InvariantCulture);
+			skill.addDrainBloodWhenNormalAttack = float.Parse(node.SelectSingleNode("addDrainBloodWhenNormalAttack").InnerText, CultureInfo.InvariantCulture);
+			skill.addSkillReloadTime = float.Parse(node.SelectSingleNode("addSkillReloadTime").InnerText, CultureInfo.InvariantCulture);
 			skill.plusInfoIDs = ParseList(node.SelectSingleNode("plusInfoIDs").InnerText);
 			skill.skillCoolDownTarget = ParseList(node.SelectSingleNode("skillCoolDownTarget").InnerText);
 
