@@ -36,7 +36,21 @@ public class StartAndDataTests : GameTest
     [Fact]
     public void TablesAnswerShippedIdsAndTakeTheirOwnPathForUnknownOnes()
     {
-        Boot();
+        // On a device whose locale writes decimals with a comma, the data's decimals read the same.
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Boot();
+            Assert.Equal(1.5f, GoodGuyTable.get_GoodGuy(0).aSpd);
+            Assert.Equal(1.5f, BadGuyTable.get_BadGuy(1001).chaHeight);
+            Assert.Equal(0.1f, EquipmentTable.get_Equip(301000).AddMoney);
+            Assert.Equal(3.5f, MonsterAITable.get_MonsterAI(1).EscapeTime);
+            Assert.Equal(1.2f, ActiveSkillTable.get_ActiveSkill(200).powPercent);
+            Assert.Equal(1.1f, PassiveSkillTable.get_PassiveSkill(100000).HPPercent);
+            Assert.Equal(1.5, VVTable.get_VVDouble("GoldRate"));
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 
         Assert.Equal(9, GoodGuyTable.get_GoodGuy(9).chaId);
         Assert.Null(GoodGuyTable.get_GoodGuy(12345));
