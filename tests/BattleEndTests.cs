@@ -202,6 +202,11 @@ public class BattleEndTests : GameTest
         Tap(ask.RetryButton[1]);
         Assert.False(ask.RetryMenu.activeSelf);
         Assert.Equal(EXPLists.RetryMoney1[0] - 1, PlayerData.money);
+        // Enough gold the next time: the confirming button is back, and the other in its place.
+        PlayerData.money = EXPLists.RetryMoney1[0];
+        Tap(ask);
+        Assert.True(ask.RetryButton[0].gameObject.activeSelf);
+        Assert.Equal(3f, ask.RetryButton[1].localPosition.x);
         Assert.Empty(UnityHost.Errors);
     }
 
