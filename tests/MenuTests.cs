@@ -358,7 +358,10 @@ public class MenuTests : GameTest, IDisposable
         Assert.Null(BagIcon(shop.bag, 900000));
         Assert.True(shop.selectingInfoBorad.moneyText.IsHidden());
 
-        // Restock for 100 gold: new stock, shown and saved.
+        // Restock for 100 gold: new stock, shown and saved; the gold panel, hidden and shown again
+        // as menus are, still follows the money.
+        scene.gold.transform.parent.gameObject.SetActive(false);
+        scene.gold.transform.parent.gameObject.SetActive(true);
         Press(shop.resetStoreButton);
         Answer(true);
         Assert.Equal(gold - 100, PlayerData.money);
