@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The end of a stage and what happens during it (issue 4): victory (EXP, chests, gold, the save),
+/// The end of a stage and what happens during it: victory (EXP, chests, gold, the save),
 /// defeat (retry for gold, the consolation on the way back), pause and the way back to the menu,
 /// props used in battle, and the story dialogues around an area.
 /// </summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Purchases in battle (issue 8): hero revive, half cooldown, the pause windows' offers (retry for gold: BattleEndTests).</summary>
+/// <summary>Purchases in battle: hero revive, half cooldown, the pause windows' offers (retry for gold: BattleEndTests).</summary>
 public class BattlePurchaseTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Battles (issue 4): the stage's start, combat, AI, waves, and the win and lose rules.</summary>
+/// <summary>Battles: the stage's start, combat, AI, waves, and the win and lose rules.</summary>
 public class BattleTests : GameTest
 {
     [Fact]

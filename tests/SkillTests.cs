@@ -4,7 +4,7 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Skills (issue 5): casting, the Go/Shot/Hit/End timeline, damage, buffs, heals, god mode and cooldowns.</summary>
+/// <summary>Skills: casting, the Go/Shot/Hit/End timeline, damage, buffs, heals, god mode and cooldowns.</summary>
 public class SkillTests : GameTest
 {
     [Fact]
