@@ -144,8 +144,9 @@ public class BigItemBag : MonoBehaviour, IItemBag {
 		System.Collections.Generic.List<int> itemIDCollect = new System.Collections.Generic.List<int>();
 		for (int i = 0; i < smallBag.Length; i++) {
 			for (int j = 0; j < smallBag[i].num_ItemFromBag(); j++) {
-				if (smallBag[i].get_ItemFromBag(j) != null) {
-					itemIDCollect.Add(smallBag[i].get_ItemFromBag(j).ItemID);
+				IItemData item = smallBag[i].get_ItemFromBag(j);
+				if (item != null) {
+					itemIDCollect.Add(item.ItemID);
 				}
 			}
 		}
